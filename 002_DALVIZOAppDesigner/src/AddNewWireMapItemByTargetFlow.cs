@@ -1,0 +1,59 @@
+namespace DALVIZO.AppDesigner
+{
+    using DALVIZO.AppDesigner.Contracts.Attributes;
+    using DALVIZO.AppDesigner.Contracts.BaseClasses;
+    using DALVIZO.AppDesigner.Contracts.DataTypes;
+    using DALVIZO.AppDesigner.Core.Patterns;
+    using DALVIZO.AppDesigner.WPF.Caches;
+    using DALVIZO.AppDesigner.WPF.FlowChartItems;
+    using DALVIZO.AppDesigner.WPF.Preparers;
+    using DALVIZO.AppDesigner.WPF.UserInterfaces;
+    using System;
+    using System.Runtime.CompilerServices;
+
+    /// <summary>
+    /// Mirrors the source flow for targets: a step item or a pin item supplies the target to its
+    /// own preparer.
+    /// </summary>
+    public class AddNewWireMapItemByTargetFlow
+    {
+        #region External Members Instantiation
+        private FlowChartStepItem _FlowChartStepItem = null;
+        private FlowChartStepPinItem _FlowChartStepPinItem = null;
+        private FlowChartFlowPinItem _FlowChartFlowPinItem = null;
+        #endregion External Members Instantiation
+
+        #region Variable Instantiation
+        private PrepareNewWireMapItem _PrepareNewWireMapItem = null;
+        #endregion Variable Instantiation
+
+        public void BuildInstances(AppBuilder appBuilder)
+        {
+            _FlowChartStepItem = appBuilder.SingleInstances.FlowChartStepItemInstance;
+
+            _PrepareNewWireMapItem = new PrepareNewWireMapItem();
+            _FlowChartStepPinItem = appBuilder.SingleInstances.FlowChartStepPinItemInstance;
+            _FlowChartFlowPinItem = appBuilder.SingleInstances.FlowChartFlowPinItemInstance;
+        }
+
+        public void BuildFlows()
+        {
+            // Event flow connections
+            FlowChartStepItem.AddWireToTargetClicked += _PrepareNewWireMapItem.TargetFlowMapItem;
+            // WireMapItem must have a subscriber before any target click, or invoking it throws.
+            _PrepareNewWireMapItem.Out += (a0) => WireMapItem(a0);
+            FlowChartStepPinItem.AddWireToTargetClicked += _PrepareNewWireMapItem.TargetPinItem;
+            FlowChartFlowPinItem.AddWireToTargetClicked += _PrepareNewWireMapItem.TargetPinItem;
+        }
+
+        public void Configure(object value)
+        {
+        }
+
+        public void Initialize(object value)
+        {
+        }
+
+        public event Action<AppWireMapItem> WireMapItem;
+    }
+}

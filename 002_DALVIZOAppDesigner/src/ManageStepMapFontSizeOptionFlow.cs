@@ -1,0 +1,51 @@
+namespace DALVIZO.AppDesigner
+{
+    using DALVIZO.AppBuilder.Generator;
+    using DALVIZO.AppDesigner.Core.Patterns;
+    using DALVIZO.AppDesigner.WPF;
+    using DALVIZO.AppDesigner.WPF.ConvertTypes;
+    using DALVIZO.AppDesigner.WPF.EventHandler;
+    using DALVIZO.AppDesigner.WPF.Savers;
+    using DALVIZO.AppDesigner.WPF.Senders;
+    using DALVIZO.AppDesigner.WPF.Setters;
+
+    /// <summary>
+    /// Holds the parts of the step map font size option: gallery handler, double converter, double
+    /// saver and the step map font size setter.
+    /// </summary>
+    public class ManageStepMapFontSizeOptionFlow
+    {
+        private SendUIControls _SendUIControls = null;
+        private HandleRibbonGallerySelectionChangedEvent _HandleRibbonGallerySelectionChangedEvent = null;
+        private ConvertToDouble _ConvertToDouble = null;
+        private SaveDoubleOption _SaveDoubleOption = null;
+        private SetStepMapFontSize _SetStepMapFontSize = null;
+        public Terminator<double> _TerminateAnything = null;
+        public ManageStepMapFontSizeOptionFlow()
+        {
+            // Empty
+        }
+        /// <summary>
+        /// Every part stays null until this runs. The UI sender is shared through the app builder,
+        /// and the other parts are made new here.
+        /// </summary>
+        public void BuildInstances(AppBuilder appBuilder)
+        {
+            _SendUIControls = appBuilder.SingleInstances.SendUIControlsInstance;
+            _HandleRibbonGallerySelectionChangedEvent = new HandleRibbonGallerySelectionChangedEvent();
+            _ConvertToDouble = new ConvertToDouble();
+            _SaveDoubleOption = new SaveDoubleOption();
+            _SetStepMapFontSize = new SetStepMapFontSize();
+            _TerminateAnything = new Terminator<double>();
+        }
+        /// <summary>
+        /// Nothing is configured here. It is kept so the parent can call every child the same way.
+        /// </summary>
+        public void Configure(object value)
+        {
+        }
+        public void Initialize(object value)
+        {
+        }
+    }
+}
