@@ -42,7 +42,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
             {
                 // add message
                 appBuilderDefinition.AddMessage(
-                    MessageClass.Trace,
+                    AppMessages.Debug,
                     "Flow class '{0}: Make wire connection '{1}?{2} -> {3}?{4}''",
                     flowClassContainer.FlowClassName,
                     wireDefinition.Source.StepKeyName,
@@ -62,7 +62,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
                 catch (Exception exception)
                 {
                     appBuilderDefinition.AddMessage(
-                        MessageClass.Error,
+                        AppMessages.Error,
                         "Wire '{0}?{1} -> {2}?{3}': Exception '{4}' catched!",
                         wireDefinition.Source.StepKeyName,
                         wireDefinition.Source.PinKeyName,

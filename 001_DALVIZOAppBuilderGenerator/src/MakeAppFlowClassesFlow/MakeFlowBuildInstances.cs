@@ -31,7 +31,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
                 if (field.Key.IsSingleInstance)
                 {
                     appBuilderDefinition.AddMessage(
-                        MessageClass.Trace,
+                        AppMessages.Debug,
                         string.Format("Flow class '{0}': Make build instance of code class field '{1}' by taking instance from single instances.",
                         flowClassContainer.FlowClassName, field.Key.ToInstanceNameString()));
 
@@ -40,7 +40,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
                 else if (!field.Key.IsPreparedInstance)
                 {
                     appBuilderDefinition.AddMessage(
-                        MessageClass.Trace,
+                        AppMessages.Debug,
                         string.Format("Flow class '{0}': Make build instance of code class field '{1}'.",
                         flowClassContainer.FlowClassName, field.Key.ToInstanceNameString()));
 
@@ -51,7 +51,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
             foreach (AppFlowMapItem flowMapItem in flowClassContainer.PatternClassFields.Collection)
             {
                 appBuilderDefinition.AddMessage(
-                    MessageClass.Trace,
+                    AppMessages.Debug,
                     string.Format("Flow class '{0}': Make build instance of pattern class field '{1}'.",
                     flowClassContainer.FlowClassName, flowMapItem.ToPatternInstanceNameString()));
 
@@ -83,7 +83,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
             foreach (AppFlowMapItem flowMapItem in flowClassContainer.FlowClassFields.Collection)
             {
                 appBuilderDefinition.AddMessage(
-                    MessageClass.Trace,
+                    AppMessages.Debug,
                     string.Format("Flow class '{0}': Make build instance call of sub flow '{1}'.",
                     flowClassContainer.FlowClassName, flowMapItem.ToInstanceNameString()));
 
@@ -93,7 +93,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
             foreach (KeyValuePair<AppFlowMapItem, AppCodeClassInfo> field in flowClassContainer.WrapperClassFields.Collection)
             {
                 appBuilderDefinition.AddMessage(
-                    MessageClass.Trace,
+                    AppMessages.Debug,
                     string.Format("Flow class '{0}': Make build instance of wrapper class field '{1}'.",
                     flowClassContainer.FlowClassName, field.Key.ToWrapperInstanceNameString()));
 

@@ -39,7 +39,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
                 {
                     // A step whose code class is not registered is logged and left out, so the
                     // constructor is still written without it.
-                    appBuilderDefinition.AddMessage(MessageClass.Error, "Step '{0}': Can't find code class of step!", mapItem.TypeName);
+                    appBuilderDefinition.AddMessage(AppMessages.Error, "Step '{0}': Can't find code class of step!", mapItem.TypeName);
                 }
             }
 
@@ -56,7 +56,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
                 foreach (AppFlowMapItem flowMapItem in flowClassFields)
                 {
                     appBuilderDefinition.AddMessage(
-                        MessageClass.Trace,
+                        AppMessages.Debug,
                         string.Format("Flow class '{0}': Make ctor of flow class field '{1}'.",
                         flowClassContainer.FlowClassName, flowMapItem.ToInstanceNameString()));
 
@@ -66,7 +66,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
                 foreach (KeyValuePair<AppFlowMapItem, AppCodeClassInfo> item in wrapperClassFields)
                 {
                     appBuilderDefinition.AddMessage(
-                        MessageClass.Trace,
+                        AppMessages.Debug,
                         string.Format("Flow class '{0}': Make ctor of wrapper class field '{1}'.",
                         flowClassContainer.FlowClassName, item.Key.ToWrapperInstanceNameString()));
 

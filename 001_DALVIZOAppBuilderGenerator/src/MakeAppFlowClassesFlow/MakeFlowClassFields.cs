@@ -25,7 +25,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
                 foreach (DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem flowMapItem in flowClassContainer.FlowClassFields.Collection)
                 {
                     appBuilderDefinition.AddMessage(
-                        MessageClass.Trace,
+                        AppMessages.Debug,
                         string.Format("Flow class '{0}': Make flow class field '{1}'.",
                         flowClassContainer.FlowClassName, flowMapItem.ToInstanceNameString()));
 

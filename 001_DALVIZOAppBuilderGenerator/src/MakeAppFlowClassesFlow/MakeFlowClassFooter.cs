@@ -16,7 +16,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
         {
             AppBuilderDefinition appBuilderDefinition = AppBuilderDefinition.Instance;
             appBuilderDefinition.AddMessage(
-                MessageClass.Trace,
+                AppMessages.Debug,
                 string.Format("Flow class '{0}': Make footer ...", flowClassContainer.FlowClassName));
             IList<string> fileContent = appBuilderDefinition.FileContent;
 

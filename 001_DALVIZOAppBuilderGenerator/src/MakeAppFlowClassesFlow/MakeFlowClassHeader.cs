@@ -14,7 +14,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
         {
             AppBuilderDefinition appBuilderDefinition = AppBuilderDefinition.Instance;
             appBuilderDefinition.AddMessage(
-                MessageClass.Trace,
+                AppMessages.Debug,
                 string.Format("Flow class '{0}': Make header ...", flowClassContainer.FlowClassName));
             var fileContent = appBuilderDefinition.FileContent;
 

@@ -97,7 +97,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
       catch(Exception e)
       {
         // An exception is logged as an error and the class text may be left half written.
-        appBuilderDefinition.AddMessage(MessageTypes.Error, "Step '{0}': Exception '{1}' catched!", flowMapItem.TypeName, e.Message);
+        appBuilderDefinition.AddMessage(AppMessages.Error, "Step '{0}': Exception '{1}' catched!", flowMapItem.TypeName, e.Message);
       }
     }
 

@@ -62,7 +62,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeSingleInstancesSteps
                 {
                     // Missing types only warn, so generation continues and no property or call is
                     // produced for that step.
-                    appBuilderDefinition.AddMessage(AppMessageTypes.Warning, "MakeAppSingleInstanceProperties: Single step class with name '{0}' can't be found within assemblies!", stepDefinition.TypeName);
+                    appBuilderDefinition.AddMessage(AppMessages.Warning, "MakeAppSingleInstanceProperties: Single step class with name '{0}' can't be found within assemblies!", stepDefinition.TypeName);
                 }
             }
 

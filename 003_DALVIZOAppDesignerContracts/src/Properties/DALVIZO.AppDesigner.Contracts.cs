@@ -753,7 +753,7 @@ namespace DALVIZO.AppDesigner.Contracts.Common {
         /// previous value, so "list=x, y, n=3" gives list "x,y" and n "3"; a leading piece without
         /// "=" is dropped.
         /// </summary>
-        public static System.Collections.Generic.Dictionary<string, string> GetKeyValuePairsFromString(string value) {
+        public static System.Collections.Generic.Dictionary<string, string> GetKeyValuePairsFromString(this string value) {
             if (string.IsNullOrEmpty(value)) {
                 throw new System.ArgumentNullException("value");
             }

@@ -70,7 +70,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
                                     result.ElementType = ElementTypes.Wire;
                                     break;
                                 default:
-                                    AppDefinition.Instance.Exceptions.Add(new AppException(currentAttribute.Index, ExceptionTypes.Error, $"Unknown design type with name '{currentAttribute.Value}' detected!"));
+                                    AppDefinition.Instance.Exceptions.Add(new AppException(currentAttribute.Index, AppExceptionLevels.Error, $"Unknown design type with name '{currentAttribute.Value}' detected!"));
                                     break;
                             }
                             break;
@@ -78,7 +78,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
                             result.ElementKey = currentAttribute.Value;
                             break;
                         default:
-                            AppDefinition.Instance.Exceptions.Add(new AppException(currentAttribute.Index, ExceptionTypes.Error, $"Unknown attribute with name '{currentAttribute.Name}' detected!"));
+                            AppDefinition.Instance.Exceptions.Add(new AppException(currentAttribute.Index, AppExceptionLevels.Error, $"Unknown attribute with name '{currentAttribute.Name}' detected!"));
                             break;
                     }
                 }
@@ -140,7 +140,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
                             }
                             else
                             {
-                                AppDefinition.Instance.Exceptions.Add(new AppException(currentAttribute.Index, ExceptionTypes.Error, $"Parameter PreparedInstance is not valid! (Given value = '{currentAttribute.Value}'. Possible values: 'True', 'False')"));
+                                AppDefinition.Instance.Exceptions.Add(new AppException(currentAttribute.Index, AppExceptionLevels.Error, $"Parameter PreparedInstance is not valid! (Given value = '{currentAttribute.Value}'. Possible values: 'True', 'False')"));
                             }
                             break;
                         case "Pattern":
@@ -167,7 +167,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
                                     result.Pattern = Patterns.ThreadAsynchronizer;
                                     break;
                                 default:
-                                    AppDefinition.Instance.Exceptions.Add(new AppException(currentAttribute.Index, ExceptionTypes.Error, $"Unknown pattern with name '{currentAttribute.Value}' detected!"));
+                                    AppDefinition.Instance.Exceptions.Add(new AppException(currentAttribute.Index, AppExceptionLevels.Error, $"Unknown pattern with name '{currentAttribute.Value}' detected!"));
                                     break;
                             }
                             break;
@@ -181,13 +181,13 @@ namespace DALVIZO.AppDesigner.Persistance.Common
                             }
                             else
                             {
-                                AppDefinition.Instance.Exceptions.Add(new AppException(currentAttribute.Index, ExceptionTypes.Error, $"Parameter SingleInstance is not valid! (Given value = '{currentAttribute.Value}'. Possible values: 'True', 'False')"));
+                                AppDefinition.Instance.Exceptions.Add(new AppException(currentAttribute.Index, AppExceptionLevels.Error, $"Parameter SingleInstance is not valid! (Given value = '{currentAttribute.Value}'. Possible values: 'True', 'False')"));
                             }
                             break;
                         default:
                             string parameterName = $"Unknown attribute with name '{currentAttribute.Name}' detected!";
 
-                            AppDefinition.Instance.Exceptions.Add(new AppException(currentAttribute.Index, ExceptionTypes.Error, parameterName));
+                            AppDefinition.Instance.Exceptions.Add(new AppException(currentAttribute.Index, AppExceptionLevels.Error, parameterName));
                             break;
                     }
                 }
@@ -211,7 +211,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
             // rejected.
             if (ends.Length != 2)
             {
-                AppDefinition.Instance.Exceptions.Add(new AppException(index, ExceptionTypes.Error, "Incomplete wire definition ($Wire) detected!"));
+                AppDefinition.Instance.Exceptions.Add(new AppException(index, AppExceptionLevels.Error, "Incomplete wire definition ($Wire) detected!"));
                 return null;
             }
 
@@ -268,7 +268,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
                 // With more than one '?', such as "A?B?C", the error is recorded and both keys
                 // stay unset.
                 if (parts.Length > 2)
-                    AppDefinition.Instance.Exceptions.Add(new AppException(index, ExceptionTypes.Error, "Wire with to much pins detected!"));
+                    AppDefinition.Instance.Exceptions.Add(new AppException(index, AppExceptionLevels.Error, "Wire with to much pins detected!"));
                 else
                 {
                     result.StepKeyName = parts[0].Trim();
