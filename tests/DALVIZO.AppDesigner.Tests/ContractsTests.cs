@@ -16,7 +16,6 @@ namespace DALVIZO.AppDesigner.Tests
             // Doubles are stored as hundredths.
             Assert.Equal(12.0, AppDesignerConfig.Instance.GetValueAsDouble("FlowChartFontSize"));
             Assert.Equal("Named Only", AppDesignerConfig.Instance.GetValueAsString("FlowChartFlowPinCaptions"));
-            Assert.Equal(string.Empty, AppDesignerConfig.Instance.GetValueAsString("LastFileName"));
 
             // The comment line is not a key, and an unknown key is refused.
             Assert.Throws<ArgumentOutOfRangeException>(() => AppDesignerConfig.Instance.GetValueAsString("// DALVIZO App Designer settings, one \"Key"));

@@ -35,7 +35,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
                     // False is the default when reading, so only True is written.
                     if (currentStepDefinition.IsPreparedInstance) subItems += " PreparedInstance = \"True\"";
                     if (currentStepDefinition.IsSingleInstance) subItems += " SingleInstance = \"True\"";
-                    if (currentStepDefinition.Pattern != Patterns.Normal) subItems += $" Pattern = \"{currentStepDefinition.Pattern}\"";
+                    if (currentStepDefinition.Pattern != Patterns.NoPattern) subItems += $" Pattern = \"{currentStepDefinition.Pattern}\"";
                     if (!string.IsNullOrEmpty(currentStepDefinition.PatternParameters)) subItems += $" PatternParameters = \"{currentStepDefinition.PatternParameters}\"";
                 }
 

@@ -17,7 +17,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
         /// Reads one $DesignAttribute block starting at the given line. When no block range is
         /// found, an object holding only Index and IndexRange is returned and no error is reported.
         /// </summary>
-        public static AppDesignAttribute ToDesignAttribute(AppFile appFile, int index)
+        public static AppDesignAttribute ToDesignAttribute(this AppFile appFile, int index)
         {
             AppDesignAttribute result = new AppDesignAttribute
             {
@@ -91,7 +91,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
         /// Only the header and the brace range of a flow are read here. The steps, wires and
         /// attributes inside it are not parsed by this method.
         /// </summary>
-        public static AppFlowDefinition ToFlowDefinition(AppFile appFile, int index)
+        public static AppFlowDefinition ToFlowDefinition(this AppFile appFile, int index)
         {
             // Removing "{" lets the header sit on the same line as the opening brace, e.g. "$Flow
             // Main {" gives "Main".
@@ -107,7 +107,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
             return result;
         }
 
-        public static AppStepDefinition ToStepDefinition(AppFile appFile, int index)
+        public static AppStepDefinition ToStepDefinition(this AppFile appFile, int index)
         {
             // Text after the first '{' holds the inline attributes, so it is split off before the
             // type name is taken.
@@ -144,8 +144,8 @@ namespace DALVIZO.AppDesigner.Persistance.Common
                             }
                             break;
                         case "Pattern":
-                            // Patterns.Normal has no case here, so a step without a Pattern
-                            // attribute keeps the default. The writer never emits Normal either.
+                            // Patterns.NoPattern has no case here, so a step without a Pattern
+                            // attribute keeps the default. The writer never emits NoPattern either.
                             switch (currentAttribute.Value)
                             {
                                 case "ConvertToTrigger":
@@ -200,7 +200,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
         /// Parses "$Wire Source -&gt; Target". Returns null when the line does not split into
         /// exactly two ends, so callers must handle null.
         /// </summary>
-        public static AppWireDefinition ToWireDefinition(AppFile appFile, int index)
+        public static AppWireDefinition ToWireDefinition(this AppFile appFile, int index)
         {
             // The line is trimmed first so that indentation does not prevent "$Wire " from being
             // removed.
@@ -230,7 +230,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
         /// including the header and the closing brace lines. Several pairs on one line are all
         /// returned.
         /// </summary>
-        public static IList<AppAttribute> ToAttributesbyRange(AppFile appFile, AppIndexRange range)
+        public static IList<AppAttribute> ToAttributesbyRange(this AppFile appFile, AppIndexRange range)
         {
             List<AppAttribute> attributes = new List<AppAttribute>();
 

@@ -11,17 +11,17 @@ namespace DALVIZO.AppDesigner.Persistance.Common
     public static class AppFileGetIndexRangeEx
     {
         #region public static Methods
-        public static AppIndexRange ByAppSettings(AppFile appFile, int index)
+        public static AppIndexRange ByAppSettings(this AppFile appFile, int index)
         {
             return GetIndexRange(appFile, index, "$App Settings");
         }
 
-        public static AppIndexRange ByAppGlobalStepDefinitions(AppFile appFile, int index)
+        public static AppIndexRange ByAppGlobalStepDefinitions(this AppFile appFile, int index)
         {
             return GetIndexRange(appFile, index, "$App GlobalStepDefinitions");
         }
 
-        public static AppIndexRange ByCodeGeneration(AppFile appFile, int index)
+        public static AppIndexRange ByCodeGeneration(this AppFile appFile, int index)
         {
             return GetIndexRange(appFile, index, "$CodeGeneration");
         }
@@ -89,7 +89,7 @@ namespace DALVIZO.AppDesigner.Persistance.Common
         /// Counts braces from the start line onward and returns the first line where they balance.
         /// Braces inside quoted values are counted as well.
         /// </summary>
-        public static int GetIndexRangeEnd(AppFile appFile, int index)
+        public static int GetIndexRangeEnd(this AppFile appFile, int index)
         {
             int depth = 0;
 

@@ -25,7 +25,7 @@ namespace DALVIZO.AppDesigner.Persistance.Steps {
 				// files comparable.
 				fileContent.AddStepsOfFlowDefinition(item);
 				fileContent.AddWiresOfFlowDefinition(item);
-				fileContent.AddDesignAttributesStartRegion(item);
+				fileContent.AddDesignAttributesStartRegion();
 
 				// The region parts are written in a fixed order: remarks, input pins, output pins,
 				// steps, wires.
@@ -35,7 +35,7 @@ namespace DALVIZO.AppDesigner.Persistance.Steps {
 				fileContent.AddDesignAttributesOfSteps(item);
 				fileContent.AddDesignAttributesOfWires(item);
 
-				fileContent.AddDesignAttributesEndRegion(item);
+				fileContent.AddDesignAttributesEndRegion();
 
 				fileContent.Add("}"); // close flow type definition
 				fileContent.Add(string.Empty);

@@ -29,9 +29,9 @@ namespace DALVIZO.AppDesigner.Persistance.Steps {
 						attributes += $" PreparedInstance = \"True\"";
 					if (step.IsSingleInstance)
 						attributes += $" SingleInstance = \"True\"";
-					// NeverAmend is the default and is not written, so a step with only default
+					// NoPattern is the default and is not written, so a step with only default
 					// values saves as a bare "$Step Name" line.
-					if (step.Pattern != Patterns.NeverAmend)
+					if (step.Pattern != Patterns.NoPattern)
 						attributes += $" Pattern = \"{step.Pattern}\"";
 					if (!string.IsNullOrEmpty(step.PatternParameters))
 						attributes += $" PatternParameters = \"{step.PatternParameters}\"";

@@ -27,7 +27,7 @@ namespace DALVIZO.AppDesigner.Persistance.Steps {
 				AppDefinition.Instance.File.Content = new List<string>(File.ReadAllLines(fileName));
 				// The original content is the first undo state, so undo can return to the file as
 				// loaded.
-				AppDefinition.Instance.File.UndoContentStates.Add(new AppFileContentState(FileContentStates.Original, AppDefinition.Instance.File.Content));
+				AppDefinition.Instance.File.UndoContentStates.Add(new AppFileContentState(FileContentStates.Initial, AppDefinition.Instance.File.Content));
 
 				DefaultOutputPin();
 			}

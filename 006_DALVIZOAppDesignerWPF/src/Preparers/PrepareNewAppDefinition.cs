@@ -17,7 +17,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers {
     public void DefaultInputPin() {
       AppDefinition.Instance = new AppDefinition();
       // The first undo state records an unchanged empty content.
-      AppDefinition.Instance.File.UndoContentStates.Add(new AppFileContentState(FileContentStates.UnChanged, string.Empty));
+      AppDefinition.Instance.File.UndoContentStates.Add(new AppFileContentState(FileContentStates.Initial, string.Empty));
       var dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
       var path = Path.Combine(dir, "DALVIZO.NewFileTemplate.dalvizo");
       // If the template file is not found, the new definition keeps its default content and no
