@@ -32,9 +32,9 @@ namespace DALVIZO.AppDesigner {
             _PrepareNewFlowMapItem = new PrepareNewFlowMapItem();
             _SplitTwoFlowMapItems = new SplitTwoFlowMapItems();
             _AddFlowMapItem = new AddFlowMapItem();
-            // QueueSingleTasks lets only one add run at a time, with further requests queued
+            // QueueSingleTask lets only one add run at a time, with further requests queued
             // rather than run together.
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppFlowMapItem>(TaskLockOptions.QueueSingleTasks);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppFlowMapItem>(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<AppFlowMapItem>();
             _TerminateAnything = new Terminator<AppFlowMapItem>();
             EditFlowMapItemValuesFlowInstance.BuildInstances(appBuilder);

@@ -111,9 +111,9 @@ namespace DALVIZO.AppDesigner
       
       #region Asynchronizer Assignment - Start of Editable Code AddNewRootFlowMapItemFlow
 
-      // TaskLockOptions.False, with this flow's own asynchronizer instance. No lock is shared with
+      // TaskLockOptions.UnlockedTask, with this flow's own asynchronizer instance. No lock is shared with
       // the other flows.
-      _AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.False);
+      _AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.UnlockedTask);
       #endregion Asynchronizer Assignment - End of Editable Code AddNewRootFlowMapItemFlow
       
       #region Trigger Instances - Start of Editable Code AddNewRootFlowMapItemFlow

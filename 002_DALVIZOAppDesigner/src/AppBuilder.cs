@@ -317,7 +317,7 @@ namespace DALVIZO.AppDesigner
     public void BuildInstances(
       AppBuilder appBuilder)
     {
-      _AsynchronizeQueueSingleTask = new TaskAsynchronizer(TaskLockOptions.LockChangedInput);
+      _AsynchronizeQueueSingleTask = new TaskAsynchronizer(TaskLockOptions.QueueSingleTask);
       _TerminateAnything = new Terminator();
       ChangeCodeStepItemFlowInstance.BuildInstances(appBuilder);
       RenderFlowMapItemsFlowInstance.BuildInstances(appBuilder);
@@ -573,7 +573,7 @@ namespace DALVIZO.AppDesigner
       _AddFlowMapItem = new AddFlowMapItem();
       _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
       _SetItemCache = new SetItemCache();
-      _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppFlowMapItem>(TaskLockOptions.LockChangedInput);
+      _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppFlowMapItem>(TaskLockOptions.QueueSingleTask);
       _ConvertAnythingToTrigger1 = new ConvertToTrigger<IItem>();
       _TerminateAnything = new Terminator<AppFlowMapItem>();
       EditFlowMapItemValuesFlowInstance.BuildInstances(appBuilder);
@@ -591,7 +591,7 @@ namespace DALVIZO.AppDesigner
       // The split produces two outputs from the edited item. Only the second reaches the queue and
       // is added; the first is ended at the terminator.
       _SplitTwoFlowMapItems.OutputPin1 += _TerminateAnything.DefaultInputPin;
-      // The add step runs behind its own queue, created with LockChangedInput, separate from the
+      // The add step runs behind its own queue, created with QueueSingleTask, separate from the
       // queue in ChangeItemFlow.
       _SplitTwoFlowMapItems.OutputPin2 += _AsynchronizeQueueSingleTask.DefaultInputPin;
       _AsynchronizeQueueSingleTask.DefaultOutputPin += _AddFlowMapItem.NewCodeStepItem;

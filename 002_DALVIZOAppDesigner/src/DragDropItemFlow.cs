@@ -70,7 +70,7 @@ namespace DALVIZO.AppDesigner
         private AddFlowMapItem _AddFlowMapItem = null;
         private ItemCache _ItemCache = null;
         /// <summary>
-        /// TaskLockOptions.None is passed, so only the wrapper's own queuing, not a lock, orders
+        /// TaskLockOptions.UnlockedTask is passed, so only the wrapper's own queuing, not a lock, orders
         /// the work it starts.
         /// </summary>
         public TaskAsynchronizer _AsynchronizeQueueSingleTask = null;
@@ -126,7 +126,7 @@ namespace DALVIZO.AppDesigner
             _AddFlowMapItem = new AddFlowMapItem();
             _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
             // Created before the sub-flows so BuildFlows can link ReSelectFlowChartItemFlow to it.
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer(TaskLockOptions.None);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer(TaskLockOptions.UnlockedTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<IItem>();
             _TerminateAnything = new Terminator();
             #endregion
@@ -321,8 +321,8 @@ namespace DALVIZO.AppDesigner
             _PrepareNewFlowMapItem = new PrepareNewFlowMapItem();
             _HandleStepMapDragDrop = appBuilder.SingleInstances.HandleStepMapDragDropInstance;
             // Moves the drop handling off the drag and drop event into a queued task;
-            // TaskLockOptions.None adds no lock of its own.
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppStepMapItem, Point>(TaskLockOptions.None);
+            // TaskLockOptions.UnlockedTask adds no lock of its own.
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppStepMapItem, Point>(TaskLockOptions.UnlockedTask);
             #endregion
         }
 
@@ -401,7 +401,7 @@ namespace DALVIZO.AppDesigner
             #region Source Code Instantiations
             _HandleFlowMapDragDrop = appBuilder.SingleInstances.HandleFlowMapDragDropInstance;
             _PrepareNewFlowMapItem = new PrepareNewFlowMapItem();
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppFlowMapItem, Point>(TaskLockOptions.None);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppFlowMapItem, Point>(TaskLockOptions.UnlockedTask);
             #endregion
         }
 

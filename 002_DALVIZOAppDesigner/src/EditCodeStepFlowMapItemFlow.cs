@@ -47,7 +47,7 @@ namespace DALVIZO.AppDesigner
 			_SetItemCache = new DALVIZO.AppDesigner.WPF.Setters.SetItemCache();
 			// Edits are serialized, so two quick saves cannot run UpdateCodeStepFlowMapItem at the
 			// same time.
-			_AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem, DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.SerializeMultiThreadedCalls);
+			_AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem, DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.QueueSingleTask);
 			_ConvertAnythingToTrigger1 = new DALVIZO.AppDesigner.Core.Patterns.ConvertToTrigger<DALVIZO.AppDesigner.Contracts.Interfaces.IItem>();
 			EditFlowMapItemValuesFlowInstance.BuildInstances(appBuilder);
 		}

@@ -57,7 +57,7 @@ namespace DALVIZO.AppDesigner
 			_AppFlowMapItemCache = new DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItemCache();
 			_ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
 			// Saves run one at a time, in the order the calls arrive.
-			_AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem, DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.SerializeMultiThreadedCalls);
+			_AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem, DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.QueueSingleTask);
 			_ConvertAnythingToTrigger1 = new DALVIZO.AppDesigner.Core.Patterns.ConvertToTrigger<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>();
 			EditStepMapItemValuesFlowInstance.BuildInstances(appBuilder);
 		}

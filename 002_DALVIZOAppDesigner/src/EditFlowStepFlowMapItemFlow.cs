@@ -22,26 +22,26 @@ namespace DALVIZO.AppDesigner {
         #region public methods
         public void BuildInstances(AppBuilder appBuilder) {
             _UpdateFlowStepFlowMapItem = new UpdateFlowStepFlowMapItem();
-            // The chart step item is shared through appBuilder, so its DoubleClicked event serves
-            // every flow attached to it.
+            // DoubleClicked is a static event of the chart step item, so it serves every flow
+            // attached to it.
             _FlowChartStepItem = appBuilder.SingleInstances.FlowChartStepItemInstance;
             _FilterFlowMapItem = new FilterFlowMapItem();
             _AppFlowMapItemCache = new AppFlowMapItemCache();
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppFlowMapItem, AppFlowMapItem>(TaskLockOptions.QueueSingleTasks);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppFlowMapItem, AppFlowMapItem>(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<AppFlowMapItem>();
             EditFlowMapItemValuesFlowInstance.BuildInstances(appBuilder);
         }
 
         public void BuildFlows() {
             EditFlowMapItemValuesFlowInstance.DefaultOutputPin += _AsynchronizeQueueSingleTask.DefaultInputPin;
-            // QueueSingleTasks runs one update at a time, so edits made quickly are applied in
+            // QueueSingleTask runs one update at a time, so edits made quickly are applied in
             // turn.
             _AsynchronizeQueueSingleTask.DefaultOutputPin += _UpdateFlowStepFlowMapItem.In;
             _UpdateFlowStepFlowMapItem.Out += _AppFlowMapItemCache.ValueInputPin;
             _ConvertAnythingToTrigger1.DefaultOutputPin += () => this.TriggerOut();
             // Every entry point goes through the same filter, so only flow step items reach the
             // value editor.
-            _FlowChartStepItem.DoubleClicked += _FilterFlowMapItem.PassIsFlowStepItemThrough;
+            FlowChartStepItem.DoubleClicked += _FilterFlowMapItem.PassIsFlowStepItemThrough;
             _FilterFlowMapItem.Out += EditFlowMapItemValuesFlowInstance.DefaultInputPin;
             _AppFlowMapItemCache.ValueOutputPin += _ConvertAnythingToTrigger1.DefaultInputPin;
             // These are static events: each build adds another handler, so BuildFlows must run

@@ -100,9 +100,9 @@ namespace DALVIZO.AppDesigner
       
       #region Asynchronizer Assignment - Start of Editable Code EditFlowStepStepMapItemFlow
 
-      // Each flow creates its own asynchronizer with TaskLockOptions.False. No lock object is
+      // Each flow creates its own asynchronizer with TaskLockOptions.UnlockedTask. No lock object is
       // shared with the other edit and remove flows.
-      _AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem, DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.False);
+      _AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem, DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.UnlockedTask);
       #endregion Asynchronizer Assignment - End of Editable Code EditFlowStepStepMapItemFlow
       
       #region Trigger Instances - Start of Editable Code EditFlowStepStepMapItemFlow

@@ -66,7 +66,7 @@ public  class EditPinItemFlow
         _PresentException = new PresentException();
         _FlowMapPinTreeViewItem = appBuilder.SingleInstances.FlowMapPinTreeViewItemInstance;
         _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
-        _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppPinItem , AppPinItem>(TaskLockOptions.None);
+        _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppPinItem , AppPinItem>(TaskLockOptions.UnlockedTask);
         _ConvertAnythingToTrigger1 = new ConvertToTrigger<AppFlowMapItem>();
         _TerminateAnything = new Terminator<Exception>();
 

@@ -42,7 +42,7 @@ namespace DALVIZO.AppDesigner
         {
             _UpdateRootFlowMapItem = new UpdateRootFlowMapItem();
             _FilterFlowMapItem = new FilterFlowMapItem();
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppFlowMapItem, AppFlowMapItem>();
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppFlowMapItem, AppFlowMapItem>(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<AppFlowMapItem>();
             EditFlowMapItemValuesFlowInstance.BuildInstances(appBuilder);
         }

@@ -29,7 +29,7 @@ namespace DALVIZO.AppDesigner
         {
             _FilterStepMapItem = new FilterStepMapItem();
             _UpdateRootStepMapItem = new UpdateRootStepMapItem();
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppStepMapItem, AppStepMapItem>();
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppStepMapItem, AppStepMapItem>(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<AppStepMapItem>();
             EditStepMapItemValuesFlowInstance.BuildInstances(appBuilder);
         }

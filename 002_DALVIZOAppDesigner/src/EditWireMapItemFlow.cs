@@ -46,7 +46,7 @@ public  class EditWireMapItemFlow
         _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
         // Updates pass through this queue, so an edit that was confirmed reaches UpdateWireMapItem
         // through the task asynchronizer rather than straight from the editor.
-        _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppWireMapItem , AppWireMapItem>(TaskLockOptions.None);
+        _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppWireMapItem , AppWireMapItem>(TaskLockOptions.UnlockedTask);
         _ConvertAnythingToTrigger1 = new ConvertToTrigger<IItem>();
 
         EditWireMapItemValuesFlowInstance.BuildInstances(appBuilder);

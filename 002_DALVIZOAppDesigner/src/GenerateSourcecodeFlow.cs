@@ -52,7 +52,7 @@ namespace DALVIZO.AppDesigner
 			this._AbortAppBuilderDefinitionErrors = new DALVIZO.AppBuilder.Generator.AbortAppBuilderDefinitionErrors();
 			this._SlowDownProgressMessages = new DALVIZO.AppDesigner.WPF.SlowDowns.SlowDownProgressMessages();
 			this._PresentAppProgressMessages = new DALVIZO.AppDesigner.WPF.Presenters.PresentAppProgressMessages();
-			this._AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.PullSecondCall);
+			this._AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.QueueSingleTask);
 			this._SynchronizeAnything = new DALVIZO.AppDesigner.Core.Patterns.Synchronizer<List<DALVIZO.AppDesigner.Contracts.DataTypes.AppProgressMessage>>();
 			this._TerminateAnything = new DALVIZO.AppDesigner.Core.Patterns.Terminator();
 			this.ReflectAssembliesFlowInstance.BuildInstances(appBuilder);

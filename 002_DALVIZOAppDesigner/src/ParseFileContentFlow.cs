@@ -35,9 +35,9 @@ namespace DALVIZO.AppDesigner
 			this._ParseStepsOfFlowDefinitions = new DALVIZO.AppDesigner.Persistance.Steps.ParseStepsOfFlowDefinitions();
 			this._ParseWireDefinitions = new DALVIZO.AppDesigner.Persistance.Steps.ParseWireDefinitions();
 			this._ParseDesignAttributes = new DALVIZO.AppDesigner.Persistance.Steps.ParseDesignAttributes();
-			// ThreadAsynchronizer with SkipFurtherCalls; going by the option names, a trigger that
-			// arrives while a parse is still running is dropped, not queued.
-			this._AsynchronizeTrigger = new DALVIZO.AppDesigner.Core.Patterns.ThreadAsynchronizer(DALVIZO.AppDesigner.Core.Patterns.ThreadOptions.Unlimited, DALVIZO.AppDesigner.Core.Patterns.ThreadLockOptions.SkipFurtherCalls);
+			// ThreadAsynchronizer with LockedThread: a trigger that arrives while a parse is still
+			// running waits for it, so no parse is dropped or aborted.
+			this._AsynchronizeTrigger = new DALVIZO.AppDesigner.Core.Patterns.ThreadAsynchronizer(DALVIZO.AppDesigner.Core.Patterns.ThreadOptions.IsBackgroundThread, DALVIZO.AppDesigner.Core.Patterns.ThreadLockOptions.LockedThread);
 		}
 		
 		public void BuildFlows()

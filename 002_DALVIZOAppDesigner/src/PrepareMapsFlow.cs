@@ -36,9 +36,9 @@ namespace DALVIZO.AppDesigner
 			this._PrepareRootFlowMapItems = new DALVIZO.AppDesigner.WPF.Preparers.PrepareRootFlowMapItems();
 			this._PrepareChildrenFlowMapItems = new DALVIZO.AppDesigner.WPF.Preparers.PrepareChildrenFlowMapItems();
 			this._AppFlowMapItemsCache = new DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItemsCache();
-			// PullSecondCall lock option: going by its name, a second call during a running task
-			// is held and run afterwards instead of overlapping.
-			this._AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.PullSecondCall);
+			// QueueSingleTask lock option: a second call during a running task is held and run
+			// afterwards instead of overlapping.
+			this._AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.QueueSingleTask);
 			this._ConvertAnythingToTrigger1 = new DALVIZO.AppDesigner.Core.Patterns.ConvertToTrigger<List<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>>();
 			// The nested flow needs BuildInstances, BuildFlows, Configure and Initialize forwarded
 			// in the same order as this flow.

@@ -46,9 +46,9 @@ namespace DALVIZO.AppDesigner
             _PresentRemoveButton = new PresentRemoveButton();
             _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
             _AppFlowMapItemCache = new AppFlowMapItemCache();
-            // QueueOnLock queues a new request while one is running instead of running it at the
+            // QueueSingleTask queues a new request while one is running instead of running it at the
             // same time.
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer(TaskLockOptions.QueueOnLock);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<IItem>();
             _SynchronizeAnything = new Synchronizer<IItem>();
             RenderFlowChartFlowInstance.BuildInstances(appBuilder);

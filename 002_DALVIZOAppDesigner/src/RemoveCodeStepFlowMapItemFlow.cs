@@ -82,7 +82,7 @@ namespace DALVIZO.AppDesigner
             // get instance defined in appBuilder
             _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
             _SendCachedItem = new SendCachedItem();
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer< IItem >(TaskLockOptions.Queue);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer< IItem >(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger< AppFlowMapItem >();
             // BuildInstances call for child instances
             ClearSelectedSingleItemCacheInstance.BuildInstances(appBuilder);

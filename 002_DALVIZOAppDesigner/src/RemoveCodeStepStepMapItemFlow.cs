@@ -54,7 +54,7 @@ namespace DALVIZO.AppDesigner
             _ConvertToParentFlowMapItem = new ConvertToParentFlowMapItem();
             _AppFlowMapItemCache = new AppFlowMapItemCache();
             _FilterStepMapItem = new FilterStepMapItem();
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer< IItem >(TaskLockOptions.Queue);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer< IItem >(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger< AppFlowMapItem >();
             // BuildInstances call for child instances
             ClearSelectedSingleItemCacheInstance.BuildInstances(appBuilder);

@@ -177,7 +177,7 @@ namespace DALVIZO.AppDesigner
       
       #region Asynchronizer Assignment - Start of Editable Code RemoveFlowStepFlowMapItemFlow
 
-      _AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.Interfaces.IItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.False);
+      _AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.Interfaces.IItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.UnlockedTask);
       #endregion Asynchronizer Assignment - End of Editable Code RemoveFlowStepFlowMapItemFlow
       
       #region Trigger Instances - Start of Editable Code RemoveFlowStepFlowMapItemFlow

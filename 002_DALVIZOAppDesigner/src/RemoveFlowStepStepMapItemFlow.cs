@@ -122,7 +122,7 @@ namespace DALVIZO.AppDesigner
       
       #region Asynchronizer Assignment - Start of Editable Code RemoveFlowStepStepMapItemFlow
 
-      _AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.Interfaces.IItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.False);
+      _AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.Interfaces.IItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.UnlockedTask);
       #endregion Asynchronizer Assignment - End of Editable Code RemoveFlowStepStepMapItemFlow
       
       #region Trigger Instances - Start of Editable Code RemoveFlowStepStepMapItemFlow

@@ -47,7 +47,7 @@ public  class RemovePinItemFlow
         _RemoveItem = new RemoveItem();
         _FlowChartFlowPinItem = appBuilder.SingleInstances.FlowChartFlowPinItemInstance;
         _FlowMapPinTreeViewItem = appBuilder.SingleInstances.FlowMapPinTreeViewItemInstance;
-        _AsynchronizeQueueSingleTask = new TaskAsynchronizer<IItem>(TaskLockOptions.None);
+        _AsynchronizeQueueSingleTask = new TaskAsynchronizer<IItem>(TaskLockOptions.UnlockedTask);
         _ConvertAnythingToTrigger1 = new ConvertToTrigger<IItem>();
 
         ClearSelectedSingleItemCacheInstance.BuildInstances(appBuilder);

@@ -63,7 +63,7 @@ namespace DALVIZO.AppDesigner
             _FilterFlowMapItem = new FilterFlowMapItem();
             _FilterStepMapItem = new FilterStepMapItem();
             _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<IItem>();
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<IItem>(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<IItem>();
             _ConvertAnythingToTrigger2 = new ConvertToTrigger<AppFlowMapItem>();
             ClearSelectedSingleItemCacheInstance.BuildInstances(appBuilder);

@@ -48,7 +48,7 @@ namespace DALVIZO.AppDesigner
             _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
             // Clicks are queued through a single task, so removals for successive clicks do not
             // overlap.
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>(TaskLockOptions.CurrentMethod);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<IItem> ();
         	
         }

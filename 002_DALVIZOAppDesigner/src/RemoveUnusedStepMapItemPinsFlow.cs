@@ -61,7 +61,7 @@ namespace DALVIZO.AppDesigner
             _AppFlowMapItemCache = new AppFlowMapItemCache ();
             _ConvertToStepMapItem = new ConvertToStepMapItem ();
             _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem>(TaskLockOptions.CurrentMethod);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem>(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<AppFlowMapItem> ();
         	
         }

@@ -57,7 +57,7 @@ public  class RemoveWireItemFlow
         _AppFlowMapItemCache = new AppFlowMapItemCache();
         _FlowChartWireItem = appBuilder.SingleInstances.FlowChartWireItemInstance;
         _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
-        _AsynchronizeQueueSingleTask = new TaskAsynchronizer<IItem>(TaskLockOptions.None);
+        _AsynchronizeQueueSingleTask = new TaskAsynchronizer<IItem>(TaskLockOptions.UnlockedTask);
         _ConvertAnythingToTrigger1 = new ConvertToTrigger<AppFlowMapItem>();
 
         ClearSelectedSingleItemCacheInstance.BuildInstances(appBuilder);

@@ -41,7 +41,7 @@ namespace DALVIZO.AppDesigner
             _AddUnusedPins = new AddUnusedPins ();
             // A single queued task runs one request at a time, so repeated clicks are handled in
             // turn.
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>(TaskLockOptions.CurrentMethod);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<AppFlowMapItem> ();
         	
         }
