@@ -10,6 +10,8 @@ using DALVIZO.AppBuilder.Generator.MakeSingleInstancesSteps;
 using DALVIZO.AppBuilder.Generator.WrapperClassParts;
 using DALVIZO.AppDesigner.Contracts.Registration;
 using DALVIZO.AppDesigner.Core;
+using DALVIZO.AppDesigner.Contracts.DataTypes;
+using DALVIZO.AppDesigner.Core.Interfaces;
 using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.Persistance.ComponentsLib.ContainerComponent;
 using DALVIZO.AppDesigner.Persistance.Controls;
@@ -405,6 +407,20 @@ namespace DALVIZO.AppDesigner
         public Terminator<AppWrapperClassContainer> _TerminateAnything = null;
     }
     
+    /// <summary>
+    /// Reads the start values of the switch tables from the cfg: "ShowGridLines" takes the
+    /// FlowChartGridLines setting.
+    /// </summary>
+    public class InitializeSwitchTables : IInitialize
+    {
+        public void Initialize(object arg)
+        {
+            DefaultOutputPin(AppDesignerConfig.Instance.GetValueAsBoolean("FlowChartGridLines"));
+        }
+
+        public event Action<bool> DefaultOutputPin;
+    }
+
     public class InitializeSwitchTablesFlow
     {
         /// <summary>
@@ -438,16 +454,21 @@ namespace DALVIZO.AppDesigner
         public InitializeSwitchTablesFlow()
         {
         }
-        /// <summary>
-        /// There is no BuildFlows here. The converter and the switch are created but not connected
-        /// to each other in this class.
-        /// </summary>
         public void BuildInstances(AppBuilder appBuilder)
         {
             _ConvertToString = new ConvertToString();
             _InitializeSwitchTables = new InitializeSwitchTables();
 
             _SwitchRenderGridLines = new SwitchRenderGridLines();
+        }
+        /// <summary>
+        /// The cfg value goes through the converter into the switch table, which every
+        /// SwitchRenderGridLines reads.
+        /// </summary>
+        public void BuildFlows()
+        {
+            _InitializeSwitchTables.DefaultOutputPin += _ConvertToString.BoolInputPin;
+            _ConvertToString.DefaultOutputPin += _SwitchRenderGridLines.SetSwitchValueInputPin;
         }
         public void Configure(object value)
         {

@@ -11,8 +11,7 @@ namespace DALVIZO.AppDesigner
 
     /// <summary>
     /// Holds the parts of the flow chart font family option: a ribbon gallery selection handler, a
-    /// string option saver and the chart font family setter. The parts are created here but joined
-    /// nowhere in this class.
+    /// string option saver and the chart font family setter.
     /// </summary>
     public class ManageFlowChartFontFamilyOptionFlow
     {
@@ -36,6 +35,15 @@ namespace DALVIZO.AppDesigner
             _SaveStringOption = new SaveStringOption();
             _SetFlowChartFontFamily = new SetFlowChartFontFamily();
             _TerminateAnything = new Terminator<string>();
+        }
+        public void BuildFlows()
+        {
+            _SendUIControls.FlowChartFontFamilyControl += _HandleRibbonGallerySelectionChangedEvent.ControlInputPin;
+            _SendUIControls.FlowChartFontFamilyParameterName += _SaveStringOption.ParameterNameInputPin;
+            // The chosen family is saved to the cfg first, then shown.
+            _HandleRibbonGallerySelectionChangedEvent.DefaultOutputPin += _SaveStringOption.ValueInputPin;
+            _SaveStringOption.DefaultOutputPin += _SetFlowChartFontFamily.DefaultInputPin;
+            _SetFlowChartFontFamily.DefaultOutputPin += _TerminateAnything.DefaultInputPin;
         }
         /// <summary>
         /// Nothing is configured here. The method exists so the parent can call every child the

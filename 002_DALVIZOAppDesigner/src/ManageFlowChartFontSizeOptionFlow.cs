@@ -39,6 +39,16 @@ namespace DALVIZO.AppDesigner
             _SetFlowChartFontSize = new SetFlowChartFontSize();
             _TerminateAnything = new Terminator<double>();
         }
+        public void BuildFlows()
+        {
+            _SendUIControls.FlowChartFontSizeControl += _HandleRibbonGallerySelectionChangedEvent.ControlInputPin;
+            _SendUIControls.FlowChartFontSizeParameterName += _SaveDoubleOption.ParameterNameInputPin;
+            // The gallery hands out the size as text; it is saved to the cfg as a double, then shown.
+            _HandleRibbonGallerySelectionChangedEvent.DefaultOutputPin += _ConvertToDouble.StringInputPin;
+            _ConvertToDouble.DefaultOutputPin += _SaveDoubleOption.ValueInputPin;
+            _SaveDoubleOption.DefaultOutputPin += _SetFlowChartFontSize.DefaultInputPin;
+            _SetFlowChartFontSize.DefaultOutputPin += _TerminateAnything.DefaultInputPin;
+        }
         /// <summary>
         /// Nothing is configured here. It is kept so the parent can call every child the same way.
         /// </summary>

@@ -50,6 +50,18 @@ namespace DALVIZO.AppDesigner
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<string>();
             _SwitchRenderGridLines = new SwitchRenderGridLines();
         }
+        public void BuildFlows()
+        {
+            _SendUIControls.FlowChartGridLinesControl += _HandleTwoStateRibbonCheckBoxClickEvent.ControlInputPin;
+            _SendUIControls.FlowChartGridLinesParameterName += _SaveBoolOption.ParameterNameInputPin;
+            // The check state is saved to the cfg and set as the "ShowGridLines" switch value, which the
+            // render flow's switch shares, then the flow chart is rendered again.
+            _HandleTwoStateRibbonCheckBoxClickEvent.DefaultOutputPin += _SaveBoolOption.ValueInputPin;
+            _SaveBoolOption.DefaultOutputPin += _ConvertToString.BoolInputPin;
+            _ConvertToString.DefaultOutputPin += _SwitchRenderGridLines.SetSwitchValueInputPin;
+            _SwitchRenderGridLines.SwitchValueOutputPin += _ConvertAnythingToTrigger1.DefaultInputPin;
+            _ConvertAnythingToTrigger1.DefaultOutputPin += () => DefaultOutputPin();
+        }
         public void Configure(object value)
         {
         }

@@ -31,6 +31,15 @@ namespace DALVIZO.AppDesigner
             _SaveStringOption = new SaveStringOption();
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<string>();
         }
+        public void BuildFlows()
+        {
+            _SendUIControls.FlowChartStepPinCaptionsControl += _HandleRibbonGallerySelectionChangedEvent.ControlInputPin;
+            _SendUIControls.FlowChartStepPinCaptionsParameterName += _SaveStringOption.ParameterNameInputPin;
+            // The caption mode is saved to the cfg, then the flow chart is rendered again with it.
+            _HandleRibbonGallerySelectionChangedEvent.DefaultOutputPin += _SaveStringOption.ValueInputPin;
+            _SaveStringOption.DefaultOutputPin += _ConvertAnythingToTrigger1.DefaultInputPin;
+            _ConvertAnythingToTrigger1.DefaultOutputPin += () => DefaultOutputPin();
+        }
         public void Configure(object value)
         {
         }

@@ -30,6 +30,15 @@ namespace DALVIZO.AppDesigner
             _SaveBoolOption = new SaveBoolOption();
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<bool>();
         }
+        public void BuildFlows()
+        {
+            _SendUIControls.FlowChartWireCaptionsControl += _HandleTwoStateRibbonCheckBoxClickEvent.ControlInputPin;
+            _SendUIControls.FlowChartWireCaptionsParameterName += _SaveBoolOption.ParameterNameInputPin;
+            // The check state is saved to the cfg, then the flow chart is rendered again with it.
+            _HandleTwoStateRibbonCheckBoxClickEvent.DefaultOutputPin += _SaveBoolOption.ValueInputPin;
+            _SaveBoolOption.DefaultOutputPin += _ConvertAnythingToTrigger1.DefaultInputPin;
+            _ConvertAnythingToTrigger1.DefaultOutputPin += () => DefaultOutputPin();
+        }
         public void Configure(object value)
         {
         }

@@ -38,6 +38,16 @@ namespace DALVIZO.AppDesigner
             _SetFlowMapFontSize = new SetFlowMapFontSize();
             _TerminateAnything = new Terminator<double>();
         }
+        public void BuildFlows()
+        {
+            _SendUIControls.FlowMapFontSizeControl += _HandleRibbonGallerySelectionChangedEvent.ControlInputPin;
+            _SendUIControls.FlowMapFontSizeParameterName += _SaveDoubleOption.ParameterNameInputPin;
+            // The gallery hands out the size as text; it is saved to the cfg as a double, then shown.
+            _HandleRibbonGallerySelectionChangedEvent.DefaultOutputPin += _ConvertToDouble.StringInputPin;
+            _ConvertToDouble.DefaultOutputPin += _SaveDoubleOption.ValueInputPin;
+            _SaveDoubleOption.DefaultOutputPin += _SetFlowMapFontSize.DefaultInputPin;
+            _SetFlowMapFontSize.DefaultOutputPin += _TerminateAnything.DefaultInputPin;
+        }
         /// <summary>
         /// Nothing is configured here. It is kept so the parent can call every child the same way.
         /// </summary>

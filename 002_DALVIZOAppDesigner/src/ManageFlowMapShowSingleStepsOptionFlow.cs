@@ -38,6 +38,18 @@ namespace DALVIZO.AppDesigner
             // UI sender.
             PresentMapsFlowInstance.BuildInstances(appBuilder);
         }
+        public void BuildFlows()
+        {
+            _SendUIControls.FlowMapSingleStepsControl += _HandleTwoStateRibbonCheckBoxClickEvent.ControlInputPin;
+            _SendUIControls.FlowMapSingleStepsParameterName += _SaveBoolOption.ParameterNameInputPin;
+            // The check state is saved to the cfg, then the maps are presented again with it.
+            _HandleTwoStateRibbonCheckBoxClickEvent.DefaultOutputPin += _SaveBoolOption.ValueInputPin;
+            _SaveBoolOption.DefaultOutputPin += _ConvertAnythingToTrigger1.DefaultInputPin;
+            _ConvertAnythingToTrigger1.DefaultOutputPin += PresentMapsFlowInstance.TriggerIn;
+            PresentMapsFlowInstance.TriggerOut += _TerminateAnything.DefaultInputPin;
+
+            PresentMapsFlowInstance.BuildFlows();
+        }
         /// <summary>
         /// Passes the value only to the presenter, which is the only child here that needs it.
         /// </summary>

@@ -36,6 +36,15 @@ namespace DALVIZO.AppDesigner
             _SetStepMapFontFamily = new SetStepMapFontFamily();
             _TerminateAnything = new Terminator<string>();
         }
+        public void BuildFlows()
+        {
+            _SendUIControls.StepMapFontFamilyControl += _HandleRibbonGallerySelectionChangedEvent.ControlInputPin;
+            _SendUIControls.StepMapFontFamilyParameterName += _SaveStringOption.ParameterNameInputPin;
+            // The chosen family is saved to the cfg first, then shown.
+            _HandleRibbonGallerySelectionChangedEvent.DefaultOutputPin += _SaveStringOption.ValueInputPin;
+            _SaveStringOption.DefaultOutputPin += _SetStepMapFontFamily.DefaultInputPin;
+            _SetStepMapFontFamily.DefaultOutputPin += _TerminateAnything.DefaultInputPin;
+        }
         /// <summary>
         /// Nothing is configured here. It is kept so the parent can call every child the same way.
         /// </summary>
