@@ -81,7 +81,7 @@ namespace DALVIZO.AppBuilder.Generator.FlowClassParts
 
         if (currentFlowStep.IsFlowStep == false)
         {
-          if (currentFlowStep.Pattern == Patterns.JumpInFlowModel)
+          if (currentFlowStep.Pattern == Patterns.NoPattern)
             ResolveParameterArgInfosFromSingleStep(currentFlowStep, wireDefinition);
           else
             ResolveParameterArgInfosFromPatternStep(currentFlowStep);

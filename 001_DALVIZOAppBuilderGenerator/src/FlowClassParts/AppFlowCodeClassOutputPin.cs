@@ -61,7 +61,7 @@ namespace DALVIZO.AppBuilder.Generator.FlowClassParts
                 // pin are ignored.
                 if (sourceStepOrFlow.IsFlowStep == false)
                 {
-                    if (sourceStepOrFlow.Pattern == Patterns.None)
+                    if (sourceStepOrFlow.Pattern == Patterns.NoPattern)
                         this.ResolveEventArgInfosFromSingleStep(sourceStepOrFlow, desWireDefToTargetPin);
                     else
                         this.ResolveEventArgInfosFromPatternStep(sourceStepOrFlow, desWireDefToTargetPin);

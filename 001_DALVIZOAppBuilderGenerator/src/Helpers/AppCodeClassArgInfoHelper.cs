@@ -63,7 +63,7 @@ namespace DALVIZO.AppBuilder.Generator.Helpers
     /// The names are positional and only the count matters: three infos give " (a0, a1, a2) " and
     /// none give " () ".
     /// </summary>
-    internal static string GetBracketString(AppCodeClassArgInfos eventArgInfos)
+    internal static string GetBracketString(this AppCodeClassArgInfos eventArgInfos)
     {
       int eventArgInfoCount = eventArgInfos.Collection.Count;
 

@@ -39,13 +39,13 @@ namespace DALVIZO.AppBuilder.Generator.Helpers
 
     public static string ToPatternTypeString(this AppFlowMapItem flowMapItem)
     {
-      // Every supported pattern uses its KeyName unchanged as the type name. JumpInFlowModel
+      // Every supported pattern uses its KeyName unchanged as the type name. NoPattern
       // throws because an item with that value is a plain step, not a pattern.
       switch (flowMapItem.Pattern)
       {
-        case Patterns.None:
+        case Patterns.ConvertToTrigger:
           return flowMapItem.KeyName;
-        case Patterns.JumpInFlowModel:
+        case Patterns.NoPattern:
           throw new ArgumentOutOfRangeException("flowMapItem", "AppFlowMapItemEx.ToPatternTypeNameString: Given type is no pattern! This is not possible!");
         case Patterns.Synchronizer:
           return flowMapItem.KeyName;
@@ -68,9 +68,9 @@ namespace DALVIZO.AppBuilder.Generator.Helpers
       // types.
       switch (flowMapItem.Pattern)
       {
-        case Patterns.None:
+        case Patterns.ConvertToTrigger:
           return "DALVIZO.AppDesigner.Core.Patterns.ConvertToTrigger";
-        case Patterns.JumpInFlowModel:
+        case Patterns.NoPattern:
           throw new ArgumentOutOfRangeException("flowMapItem", "AppFlowMapItemEx.ToPatternBaseTypeString: Given type is no pattern! This is not possible!");
         case Patterns.Synchronizer:
           return " DALVIZO.AppDesigner.Core.Patterns.Synchronizer";
@@ -92,9 +92,9 @@ namespace DALVIZO.AppBuilder.Generator.Helpers
       // Switch has no case here, so it reaches the default branch and throws.
       switch (flowMapItem.Pattern)
       {
-        case Patterns.None:
+        case Patterns.ConvertToTrigger:
           return "DefaultInputPin";
-        case Patterns.JumpInFlowModel:
+        case Patterns.NoPattern:
           throw new ArgumentOutOfRangeException("flowMapItem", "AppFlowMapItemEx.ToPatternDefaultInputMethodName: Given type is no pattern! This is not possible!");
         case Patterns.Synchronizer:
           return "DefaultInputPin";
@@ -115,9 +115,9 @@ namespace DALVIZO.AppBuilder.Generator.Helpers
       // a Switch come from ToPatternOutputPinNames.
       switch (flowMapItem.Pattern)
       {
-        case Patterns.None:
+        case Patterns.ConvertToTrigger:
           return "DefaultOutputPin";
-        case Patterns.JumpInFlowModel:
+        case Patterns.NoPattern:
           throw new ArgumentOutOfRangeException("flowMapItem", "AppFlowMapItemEx.ToPatternDefaultOutputEventName: Given type is no pattern! This is not possible!");
         case Patterns.Synchronizer:
           return "DefaultOutputPin";
@@ -165,9 +165,9 @@ namespace DALVIZO.AppBuilder.Generator.Helpers
     {
       switch (flowMapItem.Pattern)
       {
-        case Patterns.None:
+        case Patterns.ConvertToTrigger:
           return string.Empty;
-        case Patterns.JumpInFlowModel:
+        case Patterns.NoPattern:
           throw new ArgumentOutOfRangeException("flowMapItem", "AppFlowMapItemEx.ToPatternBaseTypeCtorParameterString: Given type is no pattern! This is not possible!");
         case Patterns.Switch:
           return flowMapItem.ToPatternBaseTypeCtorParameterStringOfSwitch();

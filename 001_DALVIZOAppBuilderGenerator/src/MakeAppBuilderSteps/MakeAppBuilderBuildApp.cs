@@ -3,7 +3,6 @@ using System;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppBuilder.Generator.DataTypes;
-using DALVIZO.AppDesigner.Contracts.Attributes;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
 {

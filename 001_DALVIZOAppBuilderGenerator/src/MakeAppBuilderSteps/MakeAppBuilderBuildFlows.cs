@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppBuilder.Generator.DataTypes;
-using DALVIZO.AppDesigner.Contracts.Attributes;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
 {

@@ -5,7 +5,6 @@ using System.Linq;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppBuilder.Generator.DataTypes;
-using DALVIZO.AppDesigner.Contracts.Attributes;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
 {

@@ -120,7 +120,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
             {
                 switch (tSourceFlowMapItem.Pattern)
                 {
-                    case Patterns.Generic:
+                    case Patterns.NoPattern:
                         {
                             AppCodeClassInfo tCodeClassInfo = AppBuilderDefinition.Instance.CodeClassInfos.Collection[tSourceFlowMapItem.TypeName];
 
@@ -158,8 +158,8 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
                             }
                             break;
                         }
-                    // EndCode patterns take the wire's pin name directly as the event name.
-                    case Patterns.EndCode:
+                    // Switch patterns take the wire's pin name directly as the event name.
+                    case Patterns.Switch:
                         {
                             instanceName = "this." + tSourceFlowMapItem.ToPatternInstanceNameString();
                             pinName = sourceWirePart.PinKeyName;
@@ -213,7 +213,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
             {
                 switch (tFlowMapItem.Pattern)
                 {
-                    case Patterns.Generic:
+                    case Patterns.NoPattern:
                         {
                             AppCodeClassInfo tCodeClassInfo = AppBuilderDefinition.Instance.CodeClassInfos.Collection[tFlowMapItem.TypeName];
 
@@ -239,9 +239,9 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
                             }
                             break;
                         }
-                    case Patterns.EndCode:
+                    case Patterns.Switch:
                         {
-                            // EndCode and the default pattern targets get no "this." prefix,
+                            // Switch and the default pattern targets get no "this." prefix,
                             // unlike the source side.
                             instanceName = tFlowMapItem.ToPatternInstanceNameString();
                             methodName = targetWirePart.PinKeyName;

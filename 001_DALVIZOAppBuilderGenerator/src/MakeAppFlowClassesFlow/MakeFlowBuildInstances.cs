@@ -7,6 +7,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
     using DALVIZO.AppBuilder.Generator.FlowClassParts;
     using DALVIZO.AppBuilder.Generator.Helpers;
     using DALVIZO.AppDesigner.Contracts.DataTypes;
+    using DALVIZO.AppDesigner.Contracts.Enumerators;
 
     /// <summary>
     /// Writes BuildInstances(AppBuilder), assigning code class and pattern fields and then
@@ -55,26 +56,26 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
                     string.Format("Flow class '{0}': Make build instance of pattern class field '{1}'.",
                     flowClassContainer.FlowClassName, flowMapItem.ToPatternInstanceNameString()));
 
-                // Only EndCode creates its own implemented type; every other listed pattern uses
+                // Only Switch creates its own implemented type; every other listed pattern uses
                 // the generic base type, and unlisted patterns get no line.
                 switch (flowMapItem.Pattern)
                 {
-                    case DALVIZO.AppDesigner.Contracts.Enumerators.Patterns.None:
+                    case DALVIZO.AppDesigner.Contracts.Enumerators.Patterns.ConvertToTrigger:
                         MakeFlowBuildInstances.DoMakeFlowBuildInstancesForGenericPattern(fileContent, flowClassContainer, flowMapItem);
                         break;
-                    case DALVIZO.AppDesigner.Contracts.Enumerators.Patterns.BeginCode:
+                    case DALVIZO.AppDesigner.Contracts.Enumerators.Patterns.Synchronizer:
                         MakeFlowBuildInstances.DoMakeFlowBuildInstancesForGenericPattern(fileContent, flowClassContainer, flowMapItem);
                         break;
-                    case DALVIZO.AppDesigner.Contracts.Enumerators.Patterns.EndCode:
+                    case DALVIZO.AppDesigner.Contracts.Enumerators.Patterns.Switch:
                         MakeFlowBuildInstances.DoMakeFlowBuildInstancesForImplementedPattern(fileContent, flowMapItem);
                         break;
-                    case DALVIZO.AppDesigner.Contracts.Enumerators.Patterns.LogGate:
+                    case DALVIZO.AppDesigner.Contracts.Enumerators.Patterns.TaskAsynchronizer:
                         MakeFlowBuildInstances.DoMakeFlowBuildInstancesForGenericPattern(fileContent, flowClassContainer, flowMapItem);
                         break;
-                    case DALVIZO.AppDesigner.Contracts.Enumerators.Patterns.SwitchGate:
+                    case DALVIZO.AppDesigner.Contracts.Enumerators.Patterns.Terminator:
                         MakeFlowBuildInstances.DoMakeFlowBuildInstancesForGenericPattern(fileContent, flowClassContainer, flowMapItem);
                         break;
-                    case DALVIZO.AppDesigner.Contracts.Enumerators.Patterns.InvokeFlow:
+                    case DALVIZO.AppDesigner.Contracts.Enumerators.Patterns.ThreadAsynchronizer:
                         MakeFlowBuildInstances.DoMakeFlowBuildInstancesForGenericPattern(fileContent, flowClassContainer, flowMapItem);
                         break;
                 }

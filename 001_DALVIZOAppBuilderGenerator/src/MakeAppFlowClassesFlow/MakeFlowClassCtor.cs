@@ -24,7 +24,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
 
             // Wrapper fields are collected from the flow map here, not taken from the container's
             // WrapperClassFields.
-            foreach (AppFlowMapItem mapItem in flowClassContainer.FlowMapItem.Children.Values.Where(w => !w.IsFlowStep && w.Pattern == Patterns.Generic))
+            foreach (AppFlowMapItem mapItem in flowClassContainer.FlowMapItem.Children.Values.Where(w => !w.IsFlowStep && w.Pattern == Patterns.NoPattern))
             {
                 if (appBuilderDefinition.CodeClassInfos.Collection.ContainsKey(mapItem.TypeName))
                 {

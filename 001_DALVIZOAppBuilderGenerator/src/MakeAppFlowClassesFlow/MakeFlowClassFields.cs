@@ -5,6 +5,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
     using DALVIZO.AppBuilder.Generator.DataTypes;
     using DALVIZO.AppBuilder.Generator.FlowClassParts;
     using DALVIZO.AppBuilder.Generator.Helpers;
+    using DALVIZO.AppDesigner.Contracts.Enumerators;
 
     /// <summary>
     /// Writes one public property with a private setter for each sub flow; with none, no region is

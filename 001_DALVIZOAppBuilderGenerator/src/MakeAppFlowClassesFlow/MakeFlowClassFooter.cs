@@ -5,6 +5,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
     using System.Linq;
     using DALVIZO.AppBuilder.Generator.DataTypes;
     using DALVIZO.AppBuilder.Generator.FlowClassParts;
+    using DALVIZO.AppDesigner.Contracts.Enumerators;
 
     /// <summary>
     /// Closes the class and its region; the blank separator line is left out after the last flow

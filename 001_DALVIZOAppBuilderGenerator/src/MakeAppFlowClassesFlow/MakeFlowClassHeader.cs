@@ -3,6 +3,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
     using System;
     using DALVIZO.AppBuilder.Generator.DataTypes;
     using DALVIZO.AppBuilder.Generator.FlowClassParts;
+    using DALVIZO.AppDesigner.Contracts.Enumerators;
 
     /// <summary>
     /// Opens a region and a public class named after the flow; the footer step writes the matching

@@ -94,7 +94,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
           var flowCodeClassInputPin = flowClassContainer.FlowClassInputPins.Collection[w.Target.PinKeyName];
           fileContent.Add("\t\t\tthis." + flowMapItem.ToInstanceNameString() + "." + flowCodeClassInputPin.MethodName + "(" + codeClassInputPin.ParameterArgInfos.ToArgNames() + ");");
         }
-        else if (flowMapItem.Pattern == Patterns.NotApplied)
+        else if (flowMapItem.Pattern == Patterns.NoPattern)
         {
           var codeClassInfo = AppBuilderDefinition.Instance.CodeClassInfos.Collection[flowMapItem.TypeName];
           // Wrapped code classes are called through their wrapper field and the wrapper's input

@@ -30,26 +30,26 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
           appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make pattern class field '{1}'.",
                                                            flowClassContainer.FlowClassName,
                                                            flowMapItem.ToPatternInstanceNameString()));
-          // Composite uses its own generated nested class type; every other known pattern uses the
+          // Switch uses its own generated nested class type; every other known pattern uses the
           // generic base type.
           switch (flowMapItem.Pattern)
           {
-            case Patterns.Callable:
+            case Patterns.ConvertToTrigger:
               DoMakePatternClassFieldsForGenericPattern(fileContent,flowClassContainer,flowMapItem);
               break;
-            case Patterns.Composite:
+            case Patterns.Switch:
               DoMakePatternClassFieldsForImplementedPattern(fileContent,flowMapItem);
               break;
-            case Patterns.Alternative:
+            case Patterns.Synchronizer:
               DoMakePatternClassFieldsForGenericPattern(fileContent,flowClassContainer,flowMapItem);
               break;
-            case Patterns.Branch:
+            case Patterns.TaskAsynchronizer:
               DoMakePatternClassFieldsForGenericPattern(fileContent,flowClassContainer,flowMapItem);
               break;
-            case Patterns.Parallel:
+            case Patterns.Terminator:
               DoMakePatternClassFieldsForGenericPattern(fileContent,flowClassContainer,flowMapItem);
               break;
-            case Patterns.Reference:
+            case Patterns.ThreadAsynchronizer:
               DoMakePatternClassFieldsForGenericPattern(fileContent,flowClassContainer,flowMapItem);
               break;
             default:

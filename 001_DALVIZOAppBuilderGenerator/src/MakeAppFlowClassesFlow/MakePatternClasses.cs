@@ -9,7 +9,7 @@ using DALVIZO.AppDesigner.Contracts.Enumerators;
 namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
 {
   /// <summary>
-  /// Writes nested class definitions for pattern fields; only Composite patterns get a class, the
+  /// Writes nested class definitions for pattern fields; only Switch patterns get a class, the
   /// others use a generic base type.
   /// </summary>
   public class MakePatternClasses
@@ -21,7 +21,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
     public void DefaultInputPin(AppFlowClassContainer flowClassContainer)
     {
       // The region is opened when any pattern field exists, so it can be empty if none is
-      // Composite.
+      // Switch.
       if (flowClassContainer.PatternClassFields.Collection.Count != 0)
       {
         var appBuilderDefinition = AppBuilderDefinition.Instance;
@@ -29,7 +29,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
         fileContent.Add("\t\t#region Pattern based classes");
         foreach (var flowMapItem in flowClassContainer.PatternClassFields.Collection)
         {
-          if (flowMapItem.Pattern == Patterns.Composite)
+          if (flowMapItem.Pattern == Patterns.Switch)
             DoMakePatternClasses(flowClassContainer,appBuilderDefinition,flowMapItem);
         }
         fileContent.Add("\t\t#endregion");
@@ -90,7 +90,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
 
         fileContent.Add("\t\t}");
         // Compares against the last pattern field overall, so a trailing blank line can remain if
-        // the last field is not Composite.
+        // the last field is not Switch.
         if (flowMapItem != flowClassContainer.PatternClassFields.Collection.Last())
           fileContent.Add(string.Empty);
       }

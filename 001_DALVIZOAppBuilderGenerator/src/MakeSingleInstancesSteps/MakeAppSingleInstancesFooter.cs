@@ -2,7 +2,6 @@ using System;
 
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppBuilder.Generator.DataTypes;
-using DALVIZO.AppDesigner.Contracts.Attributes;
 
 namespace DALVIZO.AppBuilder.Generator.MakeSingleInstancesSteps
 {

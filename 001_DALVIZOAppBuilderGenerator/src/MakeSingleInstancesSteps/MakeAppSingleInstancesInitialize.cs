@@ -3,7 +3,6 @@ using System.Linq;
 
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppBuilder.Generator.DataTypes;
-using DALVIZO.AppDesigner.Contracts.Attributes;
 
 namespace DALVIZO.AppBuilder.Generator.MakeSingleInstancesSteps
 {

@@ -9,7 +9,7 @@ using System.Linq;
 namespace DALVIZO.AppBuilder.Generator.ReflectAssembliesSteps
 {
     /// <summary>
-    /// Finds the one exported class for each non-flow step that uses the function pattern.
+    /// Finds the one exported class for each non-flow step that uses no pattern.
     /// </summary>
     public class FindAppCodeClassInfos
     {
@@ -17,8 +17,8 @@ namespace DALVIZO.AppBuilder.Generator.ReflectAssembliesSteps
         {
             var tAppBuilderDefinition = AppBuilderDefinition.Instance;
 
-            // Step with single function patterns
-            foreach (var tAppStepMapItem in Cache<List<AppStepMapItem>>.Value.Where(w => !w.IsFlowStep).Where(w => w.Pattern == Patterns.Function))
+            // Steps without pattern
+            foreach (var tAppStepMapItem in Cache<List<AppStepMapItem>>.Value.Where(w => !w.IsFlowStep).Where(w => w.Pattern == Patterns.NoPattern))
             {
                 var tAppCodeClassInfos = new List<AppCodeClassInfo>();
 

@@ -26,7 +26,7 @@ namespace DALVIZO.AppBuilder.Generator.WrapperClassParts
 			// The flow class itself is looked up with a null parent, and its children are the
 			// candidate steps.
 			var fmiMasterFlow = AppFlowMapItemsCache.GetFlowMapItem(null, this.FlowClassName);
-			foreach (AppFlowMapItem fmiStep in fmiMasterFlow.Children.Values.Where(w => !w.IsFlowStep && w.Pattern == Patterns.SinglyStep))
+			foreach (AppFlowMapItem fmiStep in fmiMasterFlow.Children.Values.Where(w => !w.IsFlowStep && w.Pattern == Patterns.NoPattern))
 			{
 				// A step whose type has no code class info is logged at level 2 and skipped rather
 				// than failing the whole build.
