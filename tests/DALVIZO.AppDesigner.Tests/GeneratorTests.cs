@@ -1,0 +1,384 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using DALVIZO.AppBuilder.Generator;
+using DALVIZO.AppBuilder.Generator.DataTypes;
+using DALVIZO.AppBuilder.Generator.FlowClassParts;
+using DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps;
+using DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow;
+using DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow;
+using DALVIZO.AppBuilder.Generator.MakeCodeFileSteps;
+using DALVIZO.AppBuilder.Generator.MakeSingleInstancesSteps;
+using DALVIZO.AppBuilder.Generator.ReflectAssembliesSteps;
+using DALVIZO.AppBuilder.Generator.WrapperClassParts;
+using DALVIZO.AppDesigner.Contracts.DataTypes;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
+using DALVIZO.AppDesigner.Core.Patterns;
+using DALVIZO.AppDesigner.Persistance.Steps;
+using DALVIZO.AppDesigner.WPF.Finders;
+using DALVIZO.AppDesigner.WPF.Preparers;
+using Microsoft.CodeAnalysis;
+using Microsoft.CodeAnalysis.CSharp;
+using Xunit;
+
+namespace DALVIZO.AppDesigner.Tests
+{
+    public class GeneratorTests
+    {
+        [Fact]
+        public void Generate_WritesOneCodeFile_ThatCompilesAgainstCoreAndTheCodeSteps()
+        {
+            var generate = new GenerateFlow(PrepareDesign("Generated", null));
+
+            generate.Run();
+
+            Assert.Empty(generate.Errors);
+            Assert.Null(AppBuilderDefinition.Instance.Assemblies);
+            string text = File.ReadAllText(generate.CodeFileName);
+            Assert.Contains("namespace Generated.App", text);
+            Assert.Contains("\tpublic class AppBuilder", text);
+            Assert.Contains("\t\tpublic MainFlow MainFlowInstance { get; set; }", text);
+            Assert.Contains("\tpublic class AppSingleInstances", text);
+            Assert.Contains("\t\t\tthis.LoggerInstance = new CodeSteps.Logger();", text);
+            Assert.Contains("\t\t\tthis.LoggerInstance.Configure(value);", text);
+
+            string main = FlowClass(text, "MainFlow");
+            Assert.Contains("\t\tpublic SubFlow SubFlowInstance { get; private set; }", main);
+            Assert.Contains("\t\tprivate CodeSteps.Printer _Printer = null;", main);
+            Assert.Contains("\t\tpublic DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<System.Int32> _InBackground = null;", main);
+            Assert.Contains("\t\t\tthis._InBackground = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<System.Int32>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.QueueSingleTask);", main);
+            Assert.Contains("\t\t\tthis.SubFlowInstance.BuildInstances(appBuilder);", main);
+            Assert.Contains("\t\tpublic void Start()\n\t\t{\n\t\t\tthis._Loader.Load();", main);
+            Assert.Contains("\t\tpublic event Action Finished;", main);
+            Assert.Equal(new[]
+            {
+                "this._Loader.Loaded += _InBackground.DefaultInputPin;",
+                "this._InBackground.DefaultOutputPin += this.SubFlowInstance.Count;",
+                "SubFlowInstance.Done += _ToCaller.DefaultInputPin;",
+                "this._ToCaller.DefaultOutputPin += this._Printer.Print;",
+                "SubFlowInstance.Logged += _ToTrigger.DefaultInputPin;",
+                "this._ToTrigger.DefaultOutputPin +=  ()  => Finished () ;",
+                "this.SubFlowInstance.BuildFlows();"
+            }, BuildFlows(main));
+            Assert.Contains("\t\tpublic void Configure(object value)", main);
+            Assert.Contains("\t\tpublic void Initialize(object value)", main);
+
+            string sub = FlowClass(text, "SubFlow");
+            Assert.Contains("\t\tprivate CodeSteps.Printer _Printer = null;", sub);
+            Assert.Contains("\t\t\tthis._Logger = appBuilder.SingleInstances.LoggerInstance;", sub);
+            Assert.Contains("\t\tpublic class SwitchState:  DALVIZO.AppDesigner.Core.Patterns.Switch<System.Int32>", sub);
+            Assert.Contains("\t\t\tpublic SwitchState(): base(\"State\", \"Valid\", \"Invalid\")", sub);
+            Assert.Contains("\t\tpublic void Count(System.Int32 count)", sub);
+            Assert.Contains("\t\tpublic event Action<System.String> Logged;", sub);
+            Assert.Equal(new[]
+            {
+                "this._Validator.State += _SwitchState.SetSwitchValueInputPin;",
+                "this._Validator.Checked += _SwitchState.DoSwitchInputPin;",
+                "this._Validator.State += this._Logger.Log;",
+                "this._SwitchState.ValidOutputPin +=  (a0)  => Done (a0) ;",
+                "this._SwitchState.InvalidOutputPin += _InThread.DefaultInputPin;",
+                "this._InThread.DefaultOutputPin += this._Printer.Print;",
+                "this._Printer.Printed += _Stop.DefaultInputPin;",
+                "CodeSteps.Logger.Logged +=  (a0)  => Logged (a0) ;"
+            }, BuildFlows(sub));
+            Assert.Contains("\t\tpublic void Configure(object value)", sub);
+            Assert.Contains("\t\tpublic void Initialize(object value)", sub);
+
+            Assert.Empty(Compile(text, generate.CodeStepsFileName));
+        }
+
+        [Theory]
+        [InlineData("", "Code generation failed because of missing bin folder parameter!")]
+        [InlineData("nowhere", "Folder '{0}' of app libraries does NOT exist! Abort ...")]
+        [InlineData("native", "Code generation failed because of missing assemblies!")]
+        public void Generate_WithoutAssembliesInTheBinFolder_ReportsAnError_AndWritesNoFile(string binFolder, string error)
+        {
+            string fileName = PrepareDesign("NoBin" + binFolder, content => content.Replace("BinFolder = \"bin\"", "BinFolder = \"" + binFolder + "\""));
+            // A dll that is no .NET assembly is left out.
+            Directory.CreateDirectory(Path.Combine(Path.GetDirectoryName(fileName), "native"));
+            File.WriteAllText(Path.Combine(Path.GetDirectoryName(fileName), "native", "Native.dll"), "no assembly");
+            var generate = new GenerateFlow(fileName);
+
+            generate.Run();
+
+            Assert.Equal(new[] { string.Format(error, Path.Combine(Path.GetDirectoryName(fileName), binFolder)) }, generate.Errors);
+            Assert.False(File.Exists(generate.CodeFileName));
+        }
+
+        [Theory]
+        [InlineData("ToCaller -> Printer?Print", "ToCaller -> Printer?Paint", "Class 'CodeSteps.Printer': Could not find method for input pin 'Paint'")]
+        [InlineData("Loader?Loaded -> InBackground", "Loader?Unloaded -> InBackground", "Class 'CodeSteps.Loader': Could not find event, function or continuation method for output pin 'Unloaded'")]
+        public void Generate_WithAWireToAPinTheClassDoesNotHave_ReportsThePin_AndWritesNoFile(string wire, string wrongWire, string error)
+        {
+            var generate = new GenerateFlow(PrepareDesign("WrongPin", content => content.Replace(wire, wrongWire)));
+
+            generate.Run();
+
+            Assert.Equal(new[] { error, "The following steps can't be done if errors occoured! Abort ..." }, generate.Errors);
+            Assert.False(File.Exists(generate.CodeFileName));
+        }
+
+        /// <summary>
+        /// Job 9, the chain after the design file is open (OpenFileFlow, as PersistanceTests.OpenFlow
+        /// runs it), without its task asynchronizer and message presenters, so it runs on the test's
+        /// thread. PrepareMapsFlow: FindRootFlowTypeNames -> PrepareRootFlowMapItems ->
+        /// PrepareChildrenFlowMapItems -> AppFlowMapItemsCache -> UpdateStepMapItemsCache
+        /// (PrepareStepMapItems -> AppStepMapItemsCache). GenerateSourcecodeFlow: SaveFile ->
+        /// PrepareAppBuilderDefinition -> ReflectAssembliesFlow (LoadAppAssemblies ->
+        /// FindAppCodeClassInfos -> FindAppCodeClassMethodInfos -> FindAppCodeClassEventInfos ->
+        /// UnloadAppAssemblies) -> AbortAppBuilderDefinitionErrors -> MakeCodeFileFlow with its
+        /// sub-flows in ManageAppBuilderFlow.cs.
+        /// </summary>
+        private class GenerateFlow
+        {
+            private readonly string _FileName;
+            private readonly FindRootFlowTypeNames _FindRootFlowTypeNames = new FindRootFlowTypeNames();
+            private readonly PrepareRootFlowMapItems _PrepareRootFlowMapItems = new PrepareRootFlowMapItems();
+            private readonly PrepareChildrenFlowMapItems _PrepareChildrenFlowMapItems = new PrepareChildrenFlowMapItems();
+            private readonly AppFlowMapItemsCache _AppFlowMapItemsCache = new AppFlowMapItemsCache();
+            private readonly ConvertToTrigger<List<AppFlowMapItem>> _ConvertAnythingToTrigger1 = new ConvertToTrigger<List<AppFlowMapItem>>();
+            private readonly PrepareStepMapItems _PrepareStepMapItems = new PrepareStepMapItems();
+            private readonly AppStepMapItemsCache _AppStepMapItemsCache = new AppStepMapItemsCache();
+            private readonly SaveFile _SaveFile = new SaveFile();
+            private readonly PrepareAppBuilderDefinition _PrepareAppBuilderDefinition = new PrepareAppBuilderDefinition();
+            private readonly LoadAppAssemblies _LoadAppAssemblies = new LoadAppAssemblies();
+            private readonly FindAppCodeClassInfos _FindAppCodeClassInfos = new FindAppCodeClassInfos();
+            private readonly FindAppCodeClassMethodInfos _FindAppCodeClassMethodInfos = new FindAppCodeClassMethodInfos();
+            private readonly FindAppCodeClassEventInfos _FindAppCodeClassEventInfos = new FindAppCodeClassEventInfos();
+            private readonly UnloadAppAssemblies _UnloadAppAssemblies = new UnloadAppAssemblies();
+            private readonly AbortAppBuilderDefinitionErrors _AbortAppBuilderDefinitionErrors = new AbortAppBuilderDefinitionErrors();
+            private readonly MakeUsings _MakeUsings = new MakeUsings();
+            private readonly MakeNamespaceHeader _MakeNamespaceHeader = new MakeNamespaceHeader();
+            private readonly MakeNamespaceFooter _MakeNamespaceFooter = new MakeNamespaceFooter();
+            private readonly MakeFile _MakeFile = new MakeFile();
+            private IEnumerable<AppProgressMessage> _Messages = null;
+            private bool _MapsPrepared;
+            private bool _Generated;
+
+            public GenerateFlow(string fileName)
+            {
+                _FileName = fileName;
+
+                _FindRootFlowTypeNames.Out += _PrepareRootFlowMapItems.DefaultInputPin;
+                _PrepareRootFlowMapItems.DefaultOutputPin += _PrepareChildrenFlowMapItems.DefaultInputPin;
+                _PrepareChildrenFlowMapItems.DefaultOutputPin += _AppFlowMapItemsCache.ValueInputPin;
+                _AppFlowMapItemsCache.ValueOutputPin += _ConvertAnythingToTrigger1.DefaultInputPin;
+                _ConvertAnythingToTrigger1.DefaultOutputPin += _PrepareStepMapItems.DefaultInputPin;
+                _PrepareStepMapItems.DefaultOutputPin += _AppStepMapItemsCache.ValueInputPin;
+                _AppStepMapItemsCache.ValueOutputPin += items => _MapsPrepared = true;
+
+                _SaveFile.DefaultOutputPin += _PrepareAppBuilderDefinition.DefaultInputPin;
+                _PrepareAppBuilderDefinition.MessagesOutputPin += messages => _Messages = messages;
+                _PrepareAppBuilderDefinition.TriggerOut += _LoadAppAssemblies.DefaultInputPin;
+                _LoadAppAssemblies.DefaultOutputPin += _FindAppCodeClassInfos.DefaultInputPin;
+                _FindAppCodeClassInfos.DefaultOutputPin += _FindAppCodeClassMethodInfos.DefaultInputPin;
+                _FindAppCodeClassMethodInfos.DefaultOutputPin += _FindAppCodeClassEventInfos.DefaultInputPin;
+                _FindAppCodeClassEventInfos.DefaultOutputPin += _UnloadAppAssemblies.DefaultInputPin;
+                _UnloadAppAssemblies.DefaultOutputPin += _AbortAppBuilderDefinitionErrors.DefaultInputPin;
+                _AbortAppBuilderDefinitionErrors.DefaultOutputPin += _MakeUsings.DefaultInputPin;
+
+                var appBuilderClass = new MakeAppBuilderClassFlow();
+                var singleInstances = new MakeAppSingleInstancesFlow();
+                var flowClasses = new MakeAppFlowClassesFlow();
+                _MakeUsings.DefaultOutputPin += _MakeNamespaceHeader.DefaultInputPin;
+                _MakeNamespaceHeader.DefaultOutputPin += appBuilderClass.DefaultInputPin;
+                appBuilderClass.DefaultOutputPin += singleInstances.DefaultInputPin;
+                singleInstances.DefaultOutputPin += flowClasses.DefaultInputPin;
+                flowClasses.DefaultOutputPin += _MakeNamespaceFooter.DefaultInputPin;
+                _MakeNamespaceFooter.DefaultOutputPin += _MakeFile.DefaultInputPin;
+                _MakeFile.DefaultOutputPin += () => _Generated = true;
+            }
+
+            public string CodeFileName => Path.Combine(Path.GetDirectoryName(_FileName), "generated", Path.GetFileNameWithoutExtension(_FileName) + ".cs");
+
+            public string CodeStepsFileName => Path.Combine(Path.GetDirectoryName(_FileName), "bin", "CodeSteps.dll");
+
+            public IList<string> Errors => _Messages.Where(w => w.MessageLevel == AppMessages.Error).Select(s => s.Content).ToList();
+
+            public void Run()
+            {
+                new PersistanceTests.OpenFlow(_FileName).Run();
+                _FindRootFlowTypeNames.In();
+                Assert.True(_MapsPrepared);
+                _SaveFile.DefaultInputPin();
+                Assert.Equal(Errors.Count == 0, _Generated);
+            }
+        }
+
+        /// <summary>
+        /// MakeAppBuilderClassFlow in ManageAppBuilderFlow.cs.
+        /// </summary>
+        private class MakeAppBuilderClassFlow
+        {
+            private readonly MakeAppBuilderHeader _MakeAppBuilderHeader = new MakeAppBuilderHeader();
+
+            public MakeAppBuilderClassFlow()
+            {
+                var properties = new MakeAppBuilderProperties();
+                var ctor = new MakeAppBuilderCtor();
+                var buildApp = new MakeAppBuilderBuildApp();
+                var buildInstances = new MakeAppBuilderBuildInstances();
+                var buildFlows = new MakeAppBuilderBuildFlows();
+                var configure = new MakeAppBuilderConfigure();
+                var initialize = new MakeAppBuilderInitialize();
+                var footer = new MakeAppBuilderFooter();
+                _MakeAppBuilderHeader.DefaultOutputPin += properties.DefaultInputPin;
+                properties.DefaultOutputPin += ctor.DefaultInputPin;
+                ctor.DefaultOutputPin += buildApp.DefaultInputPin;
+                buildApp.DefaultOutputPin += buildInstances.DefaultInputPin;
+                buildInstances.DefaultOutputPin += buildFlows.DefaultInputPin;
+                buildFlows.DefaultOutputPin += configure.DefaultInputPin;
+                configure.DefaultOutputPin += initialize.DefaultInputPin;
+                initialize.DefaultOutputPin += footer.DefaultInputPin;
+                footer.DefaultOutputPin += () => DefaultOutputPin();
+            }
+
+            public void DefaultInputPin() => _MakeAppBuilderHeader.DefaultInputPin();
+
+            public event Action DefaultOutputPin;
+        }
+
+        /// <summary>
+        /// MakeAppSingleInstancesFlow in ManageAppBuilderFlow.cs.
+        /// </summary>
+        private class MakeAppSingleInstancesFlow
+        {
+            private readonly MakeAppSingleInstancesHeader _MakeAppSingleInstancesHeader = new MakeAppSingleInstancesHeader();
+
+            public MakeAppSingleInstancesFlow()
+            {
+                var properties = new MakeAppSingleInstancesProperties();
+                var buildInstances = new MakeAppSingleInstancesBuildInstances();
+                var configure = new MakeAppSingleInstancesConfigure();
+                var initialize = new MakeAppSingleInstancesInitialize();
+                var footer = new MakeAppSingleInstancesFooter();
+                _MakeAppSingleInstancesHeader.DefaultOutputPin += properties.DefaultInputPin;
+                properties.DefaultOutputPin += buildInstances.DefaultInputPin;
+                buildInstances.DefaultOutputPin += configure.DefaultInputPin;
+                configure.DefaultOutputPin += initialize.DefaultInputPin;
+                initialize.DefaultOutputPin += footer.DefaultInputPin;
+                footer.DefaultOutputPin += () => DefaultOutputPin();
+            }
+
+            public void DefaultInputPin() => _MakeAppSingleInstancesHeader.DefaultInputPin();
+
+            public event Action DefaultOutputPin;
+        }
+
+        /// <summary>
+        /// MakeAppFlowClassesFlow with MakeAppWrapperClassesFlow in ManageAppBuilderFlow.cs.
+        /// </summary>
+        private class MakeAppFlowClassesFlow
+        {
+            private readonly MakeFlowClassContainers _MakeFlowClassContainers = new MakeFlowClassContainers();
+
+            public MakeAppFlowClassesFlow()
+            {
+                var header = new MakeFlowClassHeader();
+                var flowClassFields = new MakeFlowClassFields();
+                var codeClassFields = new MakeCodeClassFields();
+                var wrapperClassFields = new MakeWrapperClassFields();
+                var patternClassFields = new MakePatternClassFields();
+                var patternClasses = new MakePatternClasses();
+                var wrapperClassContainers = new MakeWrapperClassContainers();
+                var ctor = new MakeFlowClassCtor();
+                var buildInstances = new MakeFlowBuildInstances();
+                var buildFlows = new MakeFlowBuildFlows();
+                var configure = new MakeFlowConfigure();
+                var initialize = new MakeFlowInitialize();
+                var inputPins = new MakeFlowClassInputPins();
+                var outputPins = new MakeFlowClassOutputPins();
+                var footer = new MakeFlowClassFooter();
+                _MakeFlowClassContainers.SingleFlowClassContainerOutputPin += header.DefaultInputPin;
+                header.DefaultOutputPin += flowClassFields.DefaultInputPin;
+                flowClassFields.DefaultOutputPin += codeClassFields.DefaultInputPin;
+                codeClassFields.DefaultOutputPin += wrapperClassFields.DefaultInputPin;
+                wrapperClassFields.DefaultOutputPin += patternClassFields.DefaultInputPin;
+                patternClassFields.DefaultOutputPin += patternClasses.DefaultInputPin;
+                patternClasses.DefaultOutputPin += wrapperClassContainers.DefaultInputPin;
+                wrapperClassContainers.DefaultOutputPin += ctor.DefaultInputPin;
+                ctor.DefaultOutputPin += buildInstances.DefaultInputPin;
+                buildInstances.DefaultOutputPin += buildFlows.DefaultInputPin;
+                buildFlows.DefaultOutputPin += configure.DefaultInputPin;
+                configure.DefaultOutputPin += initialize.DefaultInputPin;
+                initialize.DefaultOutputPin += inputPins.DefaultInputPin;
+                inputPins.DefaultOutputPin += outputPins.DefaultInputPin;
+                outputPins.DefaultOutputPin += footer.DefaultInputPin;
+                _MakeFlowClassContainers.DefaultOutputPin += () => DefaultOutputPin();
+                footer.DefaultOutputPin += new Terminator<AppFlowClassContainer>().DefaultInputPin;
+
+                var wrapperHeader = new MakeWrapperClassHeader();
+                var wrapperCodeClassField = new MakeWrapperCodeClassField();
+                var wrapperBuildInstances = new MakeWrapperBuildInstances();
+                var wrapperBuildFlows = new MakeWrapperBuildFlows();
+                var wrapperConfigure = new MakeWrapperConfigure();
+                var wrapperInitialize = new MakeWrapperInitialize();
+                var wrapperInputPins = new MakeWrapperClassInputPins();
+                var wrapperOutputPins = new MakeWrapperClassOutputPins();
+                var wrapperFooter = new MakeWrapperClassFooter();
+                wrapperClassContainers.SingleWrapperClassContainerOutputPin += wrapperHeader.DefaultInputPin;
+                wrapperHeader.DefaultOutputPin += wrapperCodeClassField.DefaultInputPin;
+                wrapperCodeClassField.DefaultOutputPin += wrapperBuildInstances.DefaultInputPin;
+                wrapperBuildInstances.DefaultOutputPin += wrapperBuildFlows.DefaultInputPin;
+                wrapperBuildFlows.DefaultOutputPin += wrapperConfigure.DefaultInputPin;
+                wrapperConfigure.DefaultOutputPin += wrapperInitialize.DefaultInputPin;
+                wrapperInitialize.DefaultOutputPin += wrapperInputPins.DefaultInputPin;
+                wrapperInputPins.DefaultOutputPin += wrapperOutputPins.DefaultInputPin;
+                wrapperOutputPins.DefaultOutputPin += wrapperFooter.DefaultInputPin;
+                wrapperFooter.DefaultOutputPin += new Terminator<AppWrapperClassContainer>().DefaultInputPin;
+            }
+
+            public void DefaultInputPin() => _MakeFlowClassContainers.DefaultInputPin();
+
+            public event Action DefaultOutputPin;
+        }
+
+        /// <summary>
+        /// Lays the design file Data/Generate.dalvizo, changed by the caller, into a folder of its own
+        /// with the code-step assembly in its bin folder and an empty code folder.
+        /// </summary>
+        private static string PrepareDesign(string folderName, Func<string, string> change)
+        {
+            string folder = Path.Combine(AppContext.BaseDirectory, "Generate", folderName);
+            if (Directory.Exists(folder))
+                Directory.Delete(folder, true);
+            Directory.CreateDirectory(Path.Combine(folder, "bin"));
+            Directory.CreateDirectory(Path.Combine(folder, "generated"));
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "CodeSteps", "CodeSteps.dll"), Path.Combine(folder, "bin", "CodeSteps.dll"));
+            string content = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "Generate.dalvizo"));
+            string fileName = Path.Combine(folder, "Generate.dalvizo");
+            File.WriteAllText(fileName, change == null ? content : change(content));
+            return fileName;
+        }
+
+        private static string FlowClass(string text, string flowClassName)
+        {
+            return Regex.Match(text.Replace("\r\n", "\n"), "\n\t#region " + flowClassName + "\n(.*?)\n\t#endregion", RegexOptions.Singleline).Groups[1].Value;
+        }
+
+        private static IList<string> BuildFlows(string flowClass)
+        {
+            string body = Regex.Match(flowClass, @"public void BuildFlows\(\)\n\t\t\{\n(.*?)\n\t\t\}", RegexOptions.Singleline).Groups[1].Value;
+            return body.Split('\n').Select(s => s.Trim()).ToList();
+        }
+
+        /// <summary>
+        /// Compiles the text against the framework, Core and the code-step assembly, and gives the
+        /// errors.
+        /// </summary>
+        private static IList<string> Compile(string text, string codeStepsFileName)
+        {
+            string frameworkFolder = Path.GetDirectoryName(typeof(object).Assembly.Location);
+            var references = ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
+                .Where(w => Path.GetDirectoryName(w) == frameworkFolder)
+                .Append(typeof(Terminator).Assembly.Location)
+                .Append(codeStepsFileName)
+                .Select(s => (MetadataReference)MetadataReference.CreateFromFile(s));
+            var compilation = CSharpCompilation.Create("Generated", new[] { CSharpSyntaxTree.ParseText(text) }, references,
+                new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
+            return compilation.GetDiagnostics().Where(w => w.Severity == DiagnosticSeverity.Error).Select(s => s.ToString()).ToList();
+        }
+    }
+}
