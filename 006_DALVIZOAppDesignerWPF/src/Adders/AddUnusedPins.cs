@@ -20,11 +20,11 @@ namespace DALVIZO.AppDesigner.WPF.Adders
 
             // Only left-edge input pins count, so stacking continues below the lowest of them;
             // pins on other edges are ignored.
-            var pin = item.InputPins.Values.Where(w=>w.StepPinPosition.Edge == PinEdges.Left).OrderBy(o=>o.StepPinPosition.Offset).LastOrDefault();
+            var pin = item.InputPins.Values.Where(w=>w.StepPinPosition.Edge == PinEdges.LeftEdge).OrderBy(o=>o.StepPinPosition.Offset).LastOrDefault();
             if (pin != null)
                 inputPinMaxOffset = pin.StepPinPosition.Offset;
 
-            pin = item.OutputPins.Values.Where(w => w.StepPinPosition.Edge == PinEdges.Right).OrderBy(o => o.StepPinPosition.Offset).LastOrDefault();
+            pin = item.OutputPins.Values.Where(w => w.StepPinPosition.Edge == PinEdges.RightEdge).OrderBy(o => o.StepPinPosition.Offset).LastOrDefault();
             if (pin != null)
                 outputPinMaxOffset = pin.StepPinPosition.Offset;
 
@@ -53,7 +53,7 @@ namespace DALVIZO.AppDesigner.WPF.Adders
                             StepPinCaptionPosition = new AppRelativePosition(),
                             StepPinPosition = new AppEdgePosition()
                             { 
-                                Edge = PinEdges.Left, 
+                                Edge = PinEdges.LeftEdge, 
                                 Offset = inputPinMaxOffset
                             }                           
                         };
@@ -81,7 +81,7 @@ namespace DALVIZO.AppDesigner.WPF.Adders
                         StepPinCaptionPosition = new AppRelativePosition(),
                         StepPinPosition = new AppEdgePosition()
                         {
-                            Edge = PinEdges.Right,
+                            Edge = PinEdges.RightEdge,
                             Offset = outputPinMaxOffset
                         }
                     };

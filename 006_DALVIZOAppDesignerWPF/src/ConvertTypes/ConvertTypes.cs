@@ -4,8 +4,6 @@ using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppDesigner.Contracts.Interfaces;
 using DALVIZO.AppDesigner.WPF.Interfaces;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
-using DALVIZO.AppDesigner.Contracts.Global;
-using DALVIZO.AppDesigner.WPF.Elements;
 using DALVIZO.AppDesigner.Contracts.Enumerators;
 using DALVIZO.AppDesigner.Contracts.Common;
 using System.Windows;

@@ -48,7 +48,7 @@ namespace DALVIZO.AppDesigner.WPF.Decorators
             };
 
             // CaptionMoveDecorator
-            if (flowChartFlowPinItem.CaptionTextBlock != null && flowChartFlowPinItem.IsSelected == SelectionModes.Single)
+            if (flowChartFlowPinItem.CaptionTextBlock != null && flowChartFlowPinItem.IsSelected == SelectionModes.SingleSelected)
             {
                 _CaptionMoveDecorator = new FlowChartTextBlockMoveDecorator(_FlowChartFlowPinItem.CaptionTextBlock);
                 _FlowChartFlowPinItem.ParentFlowChart.View.Children.Add(_CaptionMoveDecorator.View);

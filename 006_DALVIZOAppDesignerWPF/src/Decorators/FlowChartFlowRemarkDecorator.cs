@@ -46,7 +46,7 @@ namespace DALVIZO.AppDesigner.WPF.Decorators
             };
 
             // ResizeDecorator
-            if (_FlowChartFlowRemarkItem.IsSelected == SelectionModes.Single)
+            if (_FlowChartFlowRemarkItem.IsSelected == SelectionModes.SingleSelected)
             {
                 _ResizeDecorator = new FlowChartBorderResizeDecorator(flowChartFlowRemarkItem.FlowRemarkBorder);
 

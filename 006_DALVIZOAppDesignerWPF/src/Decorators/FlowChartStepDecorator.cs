@@ -56,7 +56,7 @@ namespace DALVIZO.AppDesigner.WPF.Decorators
             _MoveDecorator.View.PreviewMouseLeftButtonUp += (sender, e) => { if (e.ClickCount == 1) SingleClickedEvent(); };
 
             //Resize
-            if (_FlowChartStepItem.IsSelected == Contracts.Enumerators.SelectionModes.Single)
+            if (_FlowChartStepItem.IsSelected == Contracts.Enumerators.SelectionModes.SingleSelected)
             {
                 _ResizeDecorator = new FlowChartBorderResizeDecorator(_FlowChartStepItem.StepBorder);
                 foreach (var flowChartBorderCornerDecorator in _ResizeDecorator.Children)

@@ -5,7 +5,6 @@ using DALVIZO.AppDesigner.WPF.EditWindows;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using System.Collections.ObjectModel;
 using System.Windows;
-using DALVIZO.AppDesigner.Contracts.Global;
 
 namespace DALVIZO.AppDesigner.WPF.Editors
 {

@@ -45,10 +45,10 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
         {
             switch (item.Direction)
             {
-                case Directions.Input:
+                case Directions.In:
                     return("I");
 
-                case Directions.Output:
+                case Directions.Out:
                     return("O");
 
                 default:
@@ -60,10 +60,10 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
         {
             switch (item.Direction)
             {
-                case Directions.Input:
+                case Directions.In:
                     return(new Image { Source = Resources.InputPinIcon64x64.ToBitmapImage(), Width = 16 });
 
-                case Directions.Output:
+                case Directions.Out:
                     return(new Image { Source = Resources.OutputPinIcon64x64.ToBitmapImage(), Width = 16 });
 
                 default:
@@ -80,7 +80,7 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
             // ToContextMenuString doubles underscores so WPF shows them as text instead of
             // treating them as access keys.
             if (!string.IsNullOrEmpty(item.KeyName)) return(("?" + item.KeyName).ToContextMenuString());
-            else if (item.Direction == Directions.Input) return("{DefaultInputPin}");
+            else if (item.Direction == Directions.In) return("{DefaultInputPin}");
             else return("{DefaultOutputPin}");
         }
 
@@ -97,7 +97,7 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
             // Item.Parent must not be null. Step pins are addressed as step key, then "?", then
             // pin key.
             if (!string.IsNullOrEmpty(item.KeyName)) return((item.Parent.KeyName + "?" + item.KeyName).ToContextMenuString());
-            else if (item.Direction == Directions.Input) return((item.Parent.KeyName + "?{DefaultInputPin}").ToContextMenuString());
+            else if (item.Direction == Directions.In) return((item.Parent.KeyName + "?{DefaultInputPin}").ToContextMenuString());
             else return((item.Parent.KeyName + "?{DefaultOutputPin}").ToContextMenuString());
         }
 
@@ -118,7 +118,7 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
 
             switch (item.StepPinPosition.Edge)
             {
-                case PinEdges.Bottom:
+                case PinEdges.BottomEdge:
                     // On the bottom and top edges the offset runs along the width. On the left and
                     // right edges it runs along the height.
                     if (cornerOffset > flowChartStepItem.StepBorder.Width - LayoutEx.StepCornerBase) cornerOffset = flowChartStepItem.StepBorder.Width - LayoutEx.StepCornerBase;
@@ -128,7 +128,7 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
                         Top = flowChartStepItem.StepBorder.Margin.Top + flowChartStepItem.StepBorder.Height
                     });
 
-                case PinEdges.Left:
+                case PinEdges.LeftEdge:
                     if (cornerOffset > flowChartStepItem.StepBorder.Height - LayoutEx.StepCornerBase) cornerOffset = flowChartStepItem.StepBorder.Height - LayoutEx.StepCornerBase;
                     // Left pins sit a full PinSize outside the border. Top pins do the same above
                     // it. Right and bottom pins start exactly at the border's far side. The step
@@ -139,7 +139,7 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
                         Top = flowChartStepItem.StepBorder.Margin.Top + cornerOffset
                     });
 
-                case PinEdges.Top:
+                case PinEdges.TopEdge:
                     if (cornerOffset > flowChartStepItem.StepBorder.Width - LayoutEx.StepCornerBase) cornerOffset = flowChartStepItem.StepBorder.Width - LayoutEx.StepCornerBase;
                     return (new Thickness
                     {
@@ -147,7 +147,7 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
                         Top = flowChartStepItem.StepBorder.Margin.Top - LayoutEx.PinSize
                     });
 
-                case PinEdges.Right:
+                case PinEdges.RightEdge:
                     if (cornerOffset > flowChartStepItem.StepBorder.Height - LayoutEx.StepCornerBase) cornerOffset = flowChartStepItem.StepBorder.Height - LayoutEx.StepCornerBase;
                     return (new Thickness
                     {
@@ -164,11 +164,11 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
         {
             switch (item.Direction)
             {
-                case Directions.Input:
+                case Directions.In:
                     if (string.IsNullOrEmpty(item.KeyName)) return("Default input pin");
                     else return(string.Format("Input pin with name '{0}'", item.KeyName));
 
-                case Directions.Output:
+                case Directions.Out:
                     if (string.IsNullOrEmpty(item.KeyName)) return("Default output pin");
                     else return(string.Format("Output pin with name '{0}'", item.KeyName));
 
@@ -188,10 +188,10 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
             {
                 switch (item.Direction)
                 {
-                    case Directions.Input:
+                    case Directions.In:
                         return("{DefaultInputPin}");
 
-                    case Directions.Output:
+                    case Directions.Out:
                         return("{DefaultOutputPin}");
 
                     default:

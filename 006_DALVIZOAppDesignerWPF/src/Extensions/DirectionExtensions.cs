@@ -13,11 +13,11 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
         {
             switch (direction)
             {
-                case Directions.Input:
-                    return(PinEdges.Left);
+                case Directions.In:
+                    return(PinEdges.LeftEdge);
 
-                case Directions.Output:
-                    return(PinEdges.Right);
+                case Directions.Out:
+                    return(PinEdges.RightEdge);
 
                 default:
                     throw(new ArgumentOutOfRangeException("direction", "PinHelper: This kind of direction isn't supported!"));

@@ -27,7 +27,7 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
 
             switch (item.PinItem.Direction)
             {
-                case Directions.Input:
+                case Directions.In:
                     var leftPoint = new Point
                     {
                         X = item.IconBorder.Margin.Left + size / 2,
@@ -50,7 +50,7 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
 
                     return(leftPoint);
 
-                case Directions.Output:
+                case Directions.Out:
                     var rightPoint = new Point
                     {
                         X = item.IconBorder.Margin.Left + size / 2,

@@ -42,11 +42,11 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
 
                 switch (item.PinItem.Direction)
                 {
-                    case Directions.Input:
+                    case Directions.In:
                         margin.Top = item.IconBorder.Margin.Top + item.IconBorder.Height + _CaptionOffset;
                         break;
 
-                    case Directions.Output:
+                    case Directions.Out:
                         margin.Top = item.IconBorder.Margin.Top - _CaptionOffset - item.CaptionTextBlock.ActualHeight;
                         break;
 
@@ -62,11 +62,11 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
                 margin.Left = item.IconBorder.Margin.Left + _CaptionOffset;
                 switch (item.PinItem.Direction)
                 {
-                    case Directions.Input:
+                    case Directions.In:
                         margin.Top = item.IconBorder.Margin.Top + item.IconBorder.Height + _CaptionOffset;
                         break;
 
-                    case Directions.Output:
+                    case Directions.Out:
                         margin.Top = item.IconBorder.Margin.Top - _CaptionOffset - item.CaptionTextBlock.ActualHeight;
                         break;
 
@@ -82,11 +82,11 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
                 margin.Top = item.IconBorder.Margin.Top + item.IconBorder.Width - _CaptionOffset - item.CaptionTextBlock.ActualHeight;
                 switch (item.PinItem.Direction)
                 {
-                    case Directions.Input:
+                    case Directions.In:
                         margin.Left = item.IconBorder.Margin.Left + item.IconBorder.Width + _CaptionOffset;
                         break;
 
-                    case Directions.Output:
+                    case Directions.Out:
                         margin.Left = item.IconBorder.Margin.Left - _CaptionOffset - item.CaptionTextBlock.ActualWidth;
                         break;
                     default:
@@ -99,11 +99,11 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
                 margin.Top = item.IconBorder.Margin.Top + _CaptionOffset;
                 switch (item.PinItem.Direction)
                 {
-                    case Directions.Input:
+                    case Directions.In:
                         margin.Left = item.IconBorder.Margin.Left + item.IconBorder.Width + _CaptionOffset;
                         break;
 
-                    case Directions.Output:
+                    case Directions.Out:
                         margin.Left = item.IconBorder.Margin.Left - _CaptionOffset - item.CaptionTextBlock.ActualWidth;
                         break;
 
@@ -163,10 +163,10 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
         /// </summary>
         internal static AppEdgePosition ToStepPinEdgePosition(this FlowChartStepPinItem item)
         {
-            if (item.IconBorder.Margin.Left < item.ParentStepItem.StepBorder.Margin.Left) return (new AppEdgePosition { Edge = PinEdges.Left, Offset = (int)(item.IconBorder.Margin.Top - item.ParentStepItem.StepBorder.Margin.Top - 10) });
-            else if (item.IconBorder.Margin.Left == item.ParentStepItem.StepBorder.Margin.Left + item.ParentStepItem.StepBorder.Width) return (new AppEdgePosition { Edge = PinEdges.Right, Offset = (int)(item.IconBorder.Margin.Top - item.ParentStepItem.StepBorder.Margin.Top - 10) });
-            else if (item.IconBorder.Margin.Top < item.ParentStepItem.StepBorder.Margin.Top) return (new AppEdgePosition { Edge = PinEdges.Top, Offset = (int)(item.IconBorder.Margin.Left - item.ParentStepItem.StepBorder.Margin.Left - 10) });
-            else if (item.IconBorder.Margin.Top == item.ParentStepItem.StepBorder.Margin.Top + item.ParentStepItem.StepBorder.Height) return (new AppEdgePosition { Edge = PinEdges.Bottom, Offset = (int)(item.IconBorder.Margin.Left - item.ParentStepItem.StepBorder.Margin.Left - 10) });
+            if (item.IconBorder.Margin.Left < item.ParentStepItem.StepBorder.Margin.Left) return (new AppEdgePosition { Edge = PinEdges.LeftEdge, Offset = (int)(item.IconBorder.Margin.Top - item.ParentStepItem.StepBorder.Margin.Top - 10) });
+            else if (item.IconBorder.Margin.Left == item.ParentStepItem.StepBorder.Margin.Left + item.ParentStepItem.StepBorder.Width) return (new AppEdgePosition { Edge = PinEdges.RightEdge, Offset = (int)(item.IconBorder.Margin.Top - item.ParentStepItem.StepBorder.Margin.Top - 10) });
+            else if (item.IconBorder.Margin.Top < item.ParentStepItem.StepBorder.Margin.Top) return (new AppEdgePosition { Edge = PinEdges.TopEdge, Offset = (int)(item.IconBorder.Margin.Left - item.ParentStepItem.StepBorder.Margin.Left - 10) });
+            else if (item.IconBorder.Margin.Top == item.ParentStepItem.StepBorder.Margin.Top + item.ParentStepItem.StepBorder.Height) return (new AppEdgePosition { Edge = PinEdges.BottomEdge, Offset = (int)(item.IconBorder.Margin.Left - item.ParentStepItem.StepBorder.Margin.Left - 10) });
             else throw(new ArgumentOutOfRangeException("item", "FlowChartStepPinItemExtensions.ToStepPinEdgePosition: This should be impossible!"));
         }
     }

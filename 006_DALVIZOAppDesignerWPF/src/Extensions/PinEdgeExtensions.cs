@@ -15,16 +15,16 @@ namespace DALVIZO.AppDesigner.WPF.Extensions
         {
             switch (item)
             {
-                case PinEdges.Bottom:
+                case PinEdges.BottomEdge:
                     return(LayoutEx.StepPinBottomEdgeCornerRadius);
 
-                case PinEdges.Left:
+                case PinEdges.LeftEdge:
                     return(LayoutEx.StepPinLeftEdgeCornerRadius);
 
-                case PinEdges.Top:
+                case PinEdges.TopEdge:
                     return(LayoutEx.StepPinTopEdgeCornerRadius);
 
-                case PinEdges.Right:
+                case PinEdges.RightEdge:
                     return(LayoutEx.StepPinRightEdgeCornerRadius);
 
                 default:

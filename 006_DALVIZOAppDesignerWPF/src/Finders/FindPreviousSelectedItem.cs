@@ -51,14 +51,14 @@ namespace DALVIZO.AppDesigner.WPF.Finders
 					// pins deeper down are not restored.
 					if (tPreviousPinItem.Parent.KeyName == tFlowMapItem.KeyName)
 					{
-						if (tPreviousPinItem.Direction == Directions.Input && tFlowMapItem.InputPins.ContainsKey(tPreviousPinItem.KeyName)) tItem = tFlowMapItem.InputPins[tPreviousPinItem.KeyName];
-						else if (tPreviousPinItem.Direction == Directions.Output && tFlowMapItem.OutputPins.ContainsKey(tPreviousPinItem.KeyName)) tItem = tFlowMapItem.OutputPins[tPreviousPinItem.KeyName];
+						if (tPreviousPinItem.Direction == Directions.In && tFlowMapItem.InputPins.ContainsKey(tPreviousPinItem.KeyName)) tItem = tFlowMapItem.InputPins[tPreviousPinItem.KeyName];
+						else if (tPreviousPinItem.Direction == Directions.Out && tFlowMapItem.OutputPins.ContainsKey(tPreviousPinItem.KeyName)) tItem = tFlowMapItem.OutputPins[tPreviousPinItem.KeyName];
 					}
 					else if (tFlowMapItem.Children.ContainsKey(tPreviousPinItem.Parent.KeyName))
 					{
 						var tParent = tFlowMapItem.Children[tPreviousPinItem.Parent.KeyName];
-						if (tPreviousPinItem.Direction == Directions.Input && tParent.InputPins.ContainsKey(tPreviousPinItem.KeyName)) tItem = tParent.InputPins[tPreviousPinItem.KeyName];
-						else if (tPreviousPinItem.Direction == Directions.Output && tParent.OutputPins.ContainsKey(tPreviousPinItem.KeyName)) tItem = tParent.OutputPins[tPreviousPinItem.KeyName];
+						if (tPreviousPinItem.Direction == Directions.In && tParent.InputPins.ContainsKey(tPreviousPinItem.KeyName)) tItem = tParent.InputPins[tPreviousPinItem.KeyName];
+						else if (tPreviousPinItem.Direction == Directions.Out && tParent.OutputPins.ContainsKey(tPreviousPinItem.KeyName)) tItem = tParent.OutputPins[tPreviousPinItem.KeyName];
 					}
 				}
 				else if (tPreviousItem is AppWireMapItem)

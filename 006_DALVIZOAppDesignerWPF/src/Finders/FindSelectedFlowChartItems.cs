@@ -161,7 +161,7 @@ namespace DALVIZO.AppDesigner.WPF.Finders
 					{
 						FlowChartFlowPinItem tFlowChartFlowPinItem = (FlowChartFlowPinItem)flowChartItem;
 						// A wire source at flow level is an input pin of the flow.
-						tSourceIsIn |= tFlowChartFlowPinItem.PinItem.Direction == Directions.Input && tFlowChartFlowPinItem.PinItem.KeyName == tFlowChartWireItem.WireMapItem.Source.PinKeyName;
+						tSourceIsIn |= tFlowChartFlowPinItem.PinItem.Direction == Directions.In && tFlowChartFlowPinItem.PinItem.KeyName == tFlowChartWireItem.WireMapItem.Source.PinKeyName;
 					}
 				}
 				else
@@ -179,7 +179,7 @@ namespace DALVIZO.AppDesigner.WPF.Finders
 					{
 						FlowChartFlowPinItem tFlowChartFlowPinItem = (FlowChartFlowPinItem)flowChartItem;
 						// A wire target at flow level is an output pin of the flow.
-						tTargetIsIn |= tFlowChartFlowPinItem.PinItem.Direction == Directions.Output && tFlowChartFlowPinItem.PinItem.KeyName == tFlowChartWireItem.WireMapItem.Target.PinKeyName;
+						tTargetIsIn |= tFlowChartFlowPinItem.PinItem.Direction == Directions.Out && tFlowChartFlowPinItem.PinItem.KeyName == tFlowChartWireItem.WireMapItem.Target.PinKeyName;
 					}
 				}
 				else

@@ -1,7 +1,5 @@
 using System;
 using System.Windows;
-using DALVIZO.AppDesigner.Contracts.Adorners;
-using DALVIZO.AppDesigner.Contracts.Interface.Visuals;
 
 namespace DALVIZO.AppDesigner.WPF.Helpers
 {

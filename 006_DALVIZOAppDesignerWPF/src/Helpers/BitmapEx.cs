@@ -6,7 +6,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
 {
   internal static class BitmapEx
   {
-    internal static BitmapImage ToBitmapImage(System.Drawing.Image bitmap)
+    internal static BitmapImage ToBitmapImage(this System.Drawing.Image bitmap)
     {
       using (var stream = new MemoryStream())
       {

@@ -17,7 +17,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers {
   internal static class ConvertDataTypesEx {
 
     #region Methods
-    internal static IFlowChartItem ToSourceFlowChartPinItem(AppWireMapItem wireMapItem) {
+    internal static IFlowChartItem ToSourceFlowChartPinItem(this AppWireMapItem wireMapItem) {
       // An empty step key means the wire starts at a flow input pin of the chart itself, not at a
       // step pin.
       if(string.IsNullOrEmpty(wireMapItem.Source.StepKeyName)) return Cache<FlowChart>.Value.InputPinItems.FirstOrDefault(w => w.PinItem.KeyName == wireMapItem.Source.PinKeyName);
@@ -29,7 +29,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers {
       return tStepItem.OutputPinItems.FirstOrDefault(w => w.PinItem.KeyName == wireMapItem.Source.PinKeyName);
     }
 
-    internal static IFlowChartItem ToTargetFlowChartPinItem(AppWireMapItem wireMapItem) {
+    internal static IFlowChartItem ToTargetFlowChartPinItem(this AppWireMapItem wireMapItem) {
       // An empty step key means the wire ends at a flow output pin of the chart.
       if(string.IsNullOrEmpty(wireMapItem.Target.StepKeyName)) return Cache<FlowChart>.Value.OutputPinItems.FirstOrDefault(w => w.PinItem.KeyName == wireMapItem.Target.PinKeyName);
 
@@ -50,8 +50,8 @@ namespace DALVIZO.AppDesigner.WPF.Helpers {
         // step pin.
         if(flowChart.FlowMapItem == tItem.Parent) {
           switch(tItem.Direction) {
-            case Directions.Input: return flowChart.InputPinItems.FirstOrDefault(w => w.PinItem == item);
-            case Directions.Output: return flowChart.OutputPinItems.FirstOrDefault(w => w.PinItem == item);
+            case Directions.In: return flowChart.InputPinItems.FirstOrDefault(w => w.PinItem == item);
+            case Directions.Out: return flowChart.OutputPinItems.FirstOrDefault(w => w.PinItem == item);
             default: throw new NotSupportedException();
           }
         } else {
@@ -63,8 +63,8 @@ namespace DALVIZO.AppDesigner.WPF.Helpers {
 
           if(tFlowChartStepItem == null) return null;
           switch(tItem.Direction) {
-            case Directions.Input: return tFlowChartStepItem.InputPinItems.FirstOrDefault(w => w.PinItem == tItem);
-            case Directions.Output: return tFlowChartStepItem.OutputPinItems.FirstOrDefault(w => w.PinItem == tItem);
+            case Directions.In: return tFlowChartStepItem.InputPinItems.FirstOrDefault(w => w.PinItem == tItem);
+            case Directions.Out: return tFlowChartStepItem.OutputPinItems.FirstOrDefault(w => w.PinItem == tItem);
             default: throw new NotSupportedException();
           }
         }
@@ -74,7 +74,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers {
       return null;
     }
 
-    internal static List<IFlowChartItem> ToFlowChartItems(IItem item) {
+    internal static List<IFlowChartItem> ToFlowChartItems(this IItem item) {
       if(item == null) return new List<IFlowChartItem>();
 
       // A multiple selection passes back its own list, not a copy.
@@ -90,7 +90,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers {
     /// Null or empty gives null, one element gives its item, and more elements are wrapped in a
     /// MultipleFlowChartItems.
     /// </summary>
-    internal static IItem ToItem(IEnumerable<IFlowChartItem> flowChartItems) {
+    internal static IItem ToItem(this IEnumerable<IFlowChartItem> flowChartItems) {
       if(flowChartItems == null) return null;
       // The sequence is counted up to twice and read again, so it should be a collection that can
       // be enumerated more than once.
@@ -100,7 +100,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers {
       return new MultipleFlowChartItems(flowChartItems);
     }
 
-    internal static IItem ToItem(IFlowChartItem flowChartItem) {
+    internal static IItem ToItem(this IFlowChartItem flowChartItem) {
       if(flowChartItem is FlowChartFlowRemarkItem) return ((FlowChartFlowRemarkItem)flowChartItem).FlowRemarkItem;
       if(flowChartItem is FlowChartStepItem) return ((FlowChartStepItem)flowChartItem).FlowMapItem;
       if(flowChartItem is FlowChartFlowPinItem) return ((FlowChartFlowPinItem)flowChartItem).PinItem;

@@ -25,7 +25,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
     /// Expects "left,top"; a string without a comma gives the default position, and an unparsable
     /// part becomes 0. A null value throws.
     /// </summary>
-    internal static AppAbsolutePosition GetAbsolutePosition(string value)
+    internal static AppAbsolutePosition GetAbsolutePosition(this string value)
     {
       var position = new AppAbsolutePosition();
 
@@ -39,7 +39,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
       return position;
     }
 
-    internal static AppRelativePosition GetRelativePosition(string s)
+    internal static AppRelativePosition GetRelativePosition(this string s)
     {
       var note = new AppRelativePosition();
       if (s.Contains(","))
@@ -55,7 +55,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
     /// Accepts "width,height", a single width, or empty text; missing or unparsable parts fall back
     /// to 80 wide by 40 high. Example: "120" gives 120,40. A null value takes the default branch.
     /// </summary>
-    internal static AppSize GetSize(string value)
+    internal static AppSize GetSize(this string value)
     {
       var size = new AppSize();
       if (value.Contains(","))
@@ -103,10 +103,10 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
       switch (edgePosition.Edge)
       {
         // These edge prefixes must match the ones GetEdge tests with StartsWith.
-        case PinEdges.Bottom: return "BottomEdge," + edgePosition.Offset;
-        case PinEdges.Left: return "LeftEdge," + edgePosition.Offset;
-        case PinEdges.Top: return "TopEdge," + edgePosition.Offset;
-        case PinEdges.Right: return "RightEdge," + edgePosition.Offset;
+        case PinEdges.BottomEdge: return "BottomEdge," + edgePosition.Offset;
+        case PinEdges.LeftEdge: return "LeftEdge," + edgePosition.Offset;
+        case PinEdges.TopEdge: return "TopEdge," + edgePosition.Offset;
+        case PinEdges.RightEdge: return "RightEdge," + edgePosition.Offset;
         default: throw new NotSupportedException();
       }
     }

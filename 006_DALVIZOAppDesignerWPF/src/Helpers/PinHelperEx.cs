@@ -15,9 +15,9 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
       if (string.IsNullOrWhiteSpace(pinName))
         switch (direction)
         {
-          case Directions.Input:
+          case Directions.In:
             return "{DefaultInputPin}";
-          case Directions.Output:
+          case Directions.Out:
             return "{DefaultOutputPin}";
           default:
             throw new ArgumentOutOfRangeException("direction", "PinHelper: This kind of direction isn't supported!");
@@ -30,7 +30,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
     /// Parses "Edge,offset". Empty text gives the direction's default edge with offset 0; text
     /// without exactly two parts is read as an edge name alone.
     /// </summary>
-    public static AppEdgePosition GetEdgePosition(string value, Directions direction)
+    public static AppEdgePosition GetEdgePosition(this string value, Directions direction)
     {
       AppEdgePosition model = null;
       if (string.IsNullOrEmpty(value))
@@ -59,13 +59,13 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
       if (string.IsNullOrEmpty(value))
         return direction.ToDefaultEdge();
       else if (value.StartsWith("LeftEdge", StringComparison.Ordinal))
-        return PinEdges.Left;
+        return PinEdges.LeftEdge;
       else if (value.StartsWith("TopEdge", StringComparison.Ordinal))
-        return PinEdges.Top;
+        return PinEdges.TopEdge;
       else if (value.StartsWith("RightEdge", StringComparison.Ordinal))
-        return PinEdges.Right;
+        return PinEdges.RightEdge;
       else if (value.StartsWith("BottomEdge", StringComparison.Ordinal))
-        return PinEdges.Bottom;
+        return PinEdges.BottomEdge;
       else
         return direction.ToDefaultEdge();
     }
@@ -84,7 +84,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
     /// target a flow output. Otherwise the named child step gets an output for the source or an
     /// input for the target. A child key missing from Children throws.
     /// </summary>
-    internal static void TryAddPinItemToParentFlowMapItem(AppWireMapItem item)
+    internal static void TryAddPinItemToParentFlowMapItem(this AppWireMapItem item)
     {
       var sourcePin = item.Source;
       var targetPin = item.Target;
@@ -100,7 +100,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
         //because we need a target flow item to create a work flow in code file
         if (!parent.InputPins.ContainsKey(sourcePin.PinKeyName))
         {
-          sourceItem = new AppPinItem(parent, Directions.Input, sourcePin.PinKeyName);
+          sourceItem = new AppPinItem(parent, Directions.In, sourcePin.PinKeyName);
           parent.InputPins.Add(sourceItem.KeyName, sourceItem);
         }
       }
@@ -110,7 +110,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
         parentOfPin = parent.Children[sourcePin.StepKeyName];
         if (!parentOfPin.OutputPins.ContainsKey(sourcePin.PinKeyName))
         {
-          sourceItem = new AppPinItem(parentOfPin, Directions.Output, sourcePin.PinKeyName);
+          sourceItem = new AppPinItem(parentOfPin, Directions.Out, sourcePin.PinKeyName);
           parentOfPin.OutputPins.Add(sourceItem.KeyName, sourceItem);
         }
       }
@@ -122,7 +122,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
         //because we need a target flow item to create a work flow in code file
         if (!parent.OutputPins.ContainsKey(targetPin.PinKeyName))
         {
-          targetItem = new AppPinItem(parent, Directions.Output, targetPin.PinKeyName);
+          targetItem = new AppPinItem(parent, Directions.Out, targetPin.PinKeyName);
           parent.OutputPins.Add(targetItem.KeyName, targetItem);
         }
       }
@@ -132,7 +132,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
         parentOfPin = parent.Children[targetPin.StepKeyName];
         if (!parentOfPin.InputPins.ContainsKey(targetPin.PinKeyName))
         {
-          targetItem = new AppPinItem(parentOfPin, Directions.Input, targetPin.PinKeyName);
+          targetItem = new AppPinItem(parentOfPin, Directions.In, targetPin.PinKeyName);
           parentOfPin.InputPins.Add(targetItem.KeyName, targetItem);
         }
       }
@@ -157,7 +157,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
       if (parent.IsRootFlow
       || parent.IsFlowStep)
       {
-        if (pinItem.Direction == Directions.Input)
+        if (pinItem.Direction == Directions.In)
           pinItem.FlowPinPosition = new AppAbsolutePosition { Left = 20, Top = 20 };
         else
           pinItem.FlowPinPosition = new AppAbsolutePosition { Left = 20, Top = 60 };
@@ -169,9 +169,9 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
       || !parent.IsRootFlow)
       {
         // define edge
-        if (pinItem.Direction == Directions.Input)
+        if (pinItem.Direction == Directions.In)
         {
-          tEdge = PinEdges.Left;
+          tEdge = PinEdges.LeftEdge;
           // The new pin is excluded so it does not count itself. It goes 40 below the lowest pin
           // on its edge; the first pin gets offset 0.
           lastPin = parent.InputPins.Values.Where(w => w.StepPinPosition.Edge == tEdge && !(w == pinItem)).OrderBy(o => o.StepPinPosition.Offset).LastOrDefault();
@@ -180,7 +180,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
         }
         else
         {
-          tEdge = PinEdges.Right;
+          tEdge = PinEdges.RightEdge;
           lastPin = parent.OutputPins.Values.Where(w => w.StepPinPosition.Edge == tEdge && !(w == pinItem)).OrderBy(o => o.StepPinPosition.Offset).LastOrDefault();
           if (lastPin != null)
             offset = lastPin.StepPinPosition.Offset + 40;

@@ -44,11 +44,11 @@ namespace DALVIZO.AppDesigner.WPF.Optimizers {
         if(parentFlowDefinition.WireDefinitions.Count(w => w.Target.StepKeyName == stepDefinition.KeyName) != 0) return false;
       } else {
         // Any setting besides the defaults (custom name, prepared or single instance, a pattern
-        // other than Flow, pattern parameters) keeps the local definition whatever the wires are.
+        // other than NoPattern, pattern parameters) keeps the local definition whatever the wires are.
         if(!string.IsNullOrEmpty(stepDefinition.CustomName)) return true;
         if(stepDefinition.IsPreparedInstance) return true;
         if(stepDefinition.IsSingleInstance) return true;
-        if(stepDefinition.Pattern != Patterns.Flow) return true;
+        if(stepDefinition.Pattern != Patterns.NoPattern) return true;
         if(!string.IsNullOrEmpty(stepDefinition.PatternParameters)) return true;
         if(parentFlowDefinition.WireDefinitions.Count(w => w.Source.StepKeyName == stepDefinition.KeyName) != 0) return false;
         if(parentFlowDefinition.WireDefinitions.Count(w => w.Target.StepKeyName == stepDefinition.KeyName) != 0) return false;

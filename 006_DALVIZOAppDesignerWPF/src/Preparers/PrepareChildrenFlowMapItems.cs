@@ -101,7 +101,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
                         };
 
                         // The wire's source pin becomes an output pin of the step it leaves.
-                        TryAddPinItem(childFlowMapItem, wireDefinitionItem.Source.PinKeyName, Directions.Output);
+                        TryAddPinItem(childFlowMapItem, wireDefinitionItem.Source.PinKeyName, Directions.Out);
 
                         flowMapItem.Children.Add(stepDefinition.KeyName, childFlowMapItem);
                     }
@@ -118,7 +118,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
                             PatternParameters = globalStepDefinition.PatternParameters,
                         };
 
-                        TryAddPinItem(childFlowMapItem, wireDefinitionItem.Source.PinKeyName, Directions.Output);
+                        TryAddPinItem(childFlowMapItem, wireDefinitionItem.Source.PinKeyName, Directions.Out);
 
                         flowMapItem.Children.Add(globalStepDefinition.KeyName, childFlowMapItem);
                     }
@@ -128,7 +128,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
                         // name.
                         var childFlowMapItem = new AppFlowMapItem(flowMapItem, wireDefinitionItem.Source.StepKeyName);
 
-                        TryAddPinItem(childFlowMapItem, wireDefinitionItem.Source.PinKeyName, Directions.Output);
+                        TryAddPinItem(childFlowMapItem, wireDefinitionItem.Source.PinKeyName, Directions.Out);
 
                         flowMapItem.Children.Add(wireDefinitionItem.Source.StepKeyName, childFlowMapItem);
                     }
@@ -139,7 +139,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
                     // present is left as it is.
                     var childFlowMapItem = flowMapItem.Children[wireDefinitionItem.Source.StepKeyName];
 
-                    TryAddPinItem(childFlowMapItem, wireDefinitionItem.Source.PinKeyName, Directions.Output);
+                    TryAddPinItem(childFlowMapItem, wireDefinitionItem.Source.PinKeyName, Directions.Out);
                 }
             }
 
@@ -162,7 +162,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
                             PatternParameters = stepDefinition.PatternParameters,
                         }; 
 
-                        TryAddPinItem(childFlowMapItem, wireDefinitionItem.Target.PinKeyName, Directions.Input);
+                        TryAddPinItem(childFlowMapItem, wireDefinitionItem.Target.PinKeyName, Directions.In);
 
                         flowMapItem.Children.Add(stepDefinition.KeyName, childFlowMapItem);
                     }
@@ -179,7 +179,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
                             PatternParameters = globalStepDefinition.PatternParameters
                         };
 
-                        TryAddPinItem(childFlowMapItem, wireDefinitionItem.Target.PinKeyName, Directions.Input);
+                        TryAddPinItem(childFlowMapItem, wireDefinitionItem.Target.PinKeyName, Directions.In);
 
                         flowMapItem.Children.Add(globalStepDefinition.KeyName, childFlowMapItem);
                     }
@@ -187,7 +187,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
                     {
                         var childFlowMapItem = new AppFlowMapItem(flowMapItem, wireDefinitionItem.Target.StepKeyName);
 
-                        TryAddPinItem(childFlowMapItem, wireDefinitionItem.Target.PinKeyName, Directions.Input);
+                        TryAddPinItem(childFlowMapItem, wireDefinitionItem.Target.PinKeyName, Directions.In);
 
                         flowMapItem.Children.Add(wireDefinitionItem.Target.StepKeyName, childFlowMapItem);
                     }
@@ -196,19 +196,19 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
                 {
                     var childFlowMapItem = flowMapItem.Children[wireDefinitionItem.Target.StepKeyName];
 
-                    TryAddPinItem(childFlowMapItem, wireDefinitionItem.Target.PinKeyName, Directions.Input);
+                    TryAddPinItem(childFlowMapItem, wireDefinitionItem.Target.PinKeyName, Directions.In);
                 }
             }
 
             // A wire with no source step starts at the flow's own edge, so its pin is an input pin
             // of the flow itself.
             foreach (var w in flowDefinition.WireDefinitions.Where(s => string.IsNullOrEmpty(s.Source.StepKeyName)).ToList())
-                TryAddPinItem(flowMapItem, w.Source.PinKeyName, Directions.Input);
+                TryAddPinItem(flowMapItem, w.Source.PinKeyName, Directions.In);
 
             // A wire with no target step ends at the flow's own edge, so its pin is an output pin
             // of the flow itself.
             foreach (var w in flowDefinition.WireDefinitions.Where(s => string.IsNullOrEmpty(s.Target.StepKeyName)).ToList())
-                TryAddPinItem(flowMapItem, w.Target.PinKeyName, Directions.Output);
+                TryAddPinItem(flowMapItem, w.Target.PinKeyName, Directions.Out);
 
             // Wire items are added in the same order as the wire definitions. Layout entries for
             // wires address them by this position.
@@ -225,7 +225,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
 
             // Remarks are free notes on the flow. They carry only a caption, an absolute position
             // and a size.
-            foreach (var flowDesignAttribute in flowDefinition.DesignAttributes.Where(w => w.ElementType == ElementTypes.Remark))
+            foreach (var flowDesignAttribute in flowDefinition.DesignAttributes.Where(w => w.ElementType == ElementTypes.FlowRemark))
                 flowMapItem.FlowRemarks.Add(new AppFlowRemarkItem
                 {
                     Caption = flowDesignAttribute.Caption,
@@ -250,7 +250,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
         /// </summary>
         private static void TryAddPinItem(AppFlowMapItem flowMapItem, string pinName, Directions direction)
         {
-            var collection = direction == Directions.Input ? flowMapItem.InputPins : flowMapItem.OutputPins;
+            var collection = direction == Directions.In ? flowMapItem.InputPins : flowMapItem.OutputPins;
 
             if (collection.ContainsKey(pinName) == false)
             {
@@ -270,7 +270,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
             // ElementKey forms: empty means the flow's own unnamed pin, "?name" means the flow's
             // own pin "name", "step" means that child's unnamed pin, and "step?name" means that
             // child's pin "name".
-            foreach (var flowDesignAttribute in flowDefinition.DesignAttributes.Where(w => w.ElementType == ElementTypes.Pin))
+            foreach (var flowDesignAttribute in flowDefinition.DesignAttributes.Where(w => w.ElementType == ElementTypes.InputPin))
             {
                 if (string.IsNullOrEmpty(flowDesignAttribute.ElementKey))
                 {
@@ -280,7 +280,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
                     // even when no wire uses it.
                     if (flowMapItem.InputPins.ContainsKey(string.Empty) == false)
                     {
-                        pinItem = new AppPinItem(flowMapItem, Directions.Input);
+                        pinItem = new AppPinItem(flowMapItem, Directions.In);
 
                         flowMapItem.InputPins.Add(pinItem.KeyName, pinItem);
                     }
@@ -301,7 +301,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
 
                     if (!flowMapItem.InputPins.ContainsKey(pinKeyName))
                     {
-                        pinItem = new AppPinItem(flowMapItem, Directions.Input, pinKeyName);
+                        pinItem = new AppPinItem(flowMapItem, Directions.In, pinKeyName);
 
                         flowMapItem.InputPins.Add(pinItem.KeyName, pinItem);
                     }
@@ -321,7 +321,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
 
                         if (!childFlowMapItem.InputPins.ContainsKey(string.Empty))
                         {
-                            pinItem = new AppPinItem(childFlowMapItem, Directions.Input);
+                            pinItem = new AppPinItem(childFlowMapItem, Directions.In);
 
                             childFlowMapItem.InputPins.Add(pinItem.KeyName, pinItem);
                         }
@@ -349,7 +349,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
 
                         if (!childFlowMapItem.InputPins.ContainsKey(pinKeyName))
                         {
-                            pinItem = new AppPinItem(childFlowMapItem, Directions.Input, pinKeyName);
+                            pinItem = new AppPinItem(childFlowMapItem, Directions.In, pinKeyName);
 
                             childFlowMapItem.InputPins.Add(pinItem.KeyName, pinItem);
                         }
@@ -363,7 +363,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
             }
 
             // Same key forms as Pin entries, applied to output pins.
-            foreach (var flowDesignAttribute in flowDefinition.DesignAttributes.Where(w => w.ElementType == ElementTypes.Join))
+            foreach (var flowDesignAttribute in flowDefinition.DesignAttributes.Where(w => w.ElementType == ElementTypes.OutputPin))
             {
                 if (string.IsNullOrEmpty(flowDesignAttribute.ElementKey))
                 {
@@ -371,7 +371,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
 
                     if (!flowMapItem.OutputPins.ContainsKey(string.Empty))
                     {
-                        pinItem = new AppPinItem(flowMapItem, Directions.Output);
+                        pinItem = new AppPinItem(flowMapItem, Directions.Out);
 
                         flowMapItem.OutputPins.Add(pinItem.KeyName, pinItem);
                     }
@@ -389,7 +389,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
 
                     if (!flowMapItem.OutputPins.ContainsKey(pinKeyName))
                     {
-                        pinItem = new AppPinItem(flowMapItem, Directions.Output, pinKeyName);
+                        pinItem = new AppPinItem(flowMapItem, Directions.Out, pinKeyName);
 
                         flowMapItem.OutputPins.Add(pinItem.KeyName, pinItem);
                     }
@@ -409,7 +409,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
 
                         if (!childFlowMapItem.OutputPins.ContainsKey(string.Empty))
                         {
-                            pinItem = new AppPinItem(childFlowMapItem, Directions.Output);
+                            pinItem = new AppPinItem(childFlowMapItem, Directions.Out);
 
                             childFlowMapItem.OutputPins.Add(pinItem.KeyName, pinItem);
                         }
@@ -433,7 +433,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
 
                         if (!childFlowMapItem.OutputPins.ContainsKey(pinKeyName))
                         {
-                            pinItem = new AppPinItem(childFlowMapItem, Directions.Output, pinKeyName);
+                            pinItem = new AppPinItem(childFlowMapItem, Directions.Out, pinKeyName);
 
                             childFlowMapItem.OutputPins.Add(pinItem.KeyName, pinItem);
                         }

@@ -283,7 +283,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
                         Top = stepInputPin.FlowPinPosition.Top
                     },
                     StepPinCaptionPosition = new AppRelativePosition(),
-                    StepPinPosition = new AppEdgePosition { Edge = PinEdges.Left, Offset = xLeft }
+                    StepPinPosition = new AppEdgePosition { Edge = PinEdges.LeftEdge, Offset = xLeft }
                 };
                 clone.InputPins.Add(flowPin.KeyName, flowPin);
                 xLeft += 40;
@@ -306,7 +306,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
                         Top = stepOutputPin.FlowPinPosition.Top
                     },
                     StepPinCaptionPosition = new AppRelativePosition(),
-                    StepPinPosition = new AppEdgePosition { Edge = PinEdges.Right, Offset = xRight }
+                    StepPinPosition = new AppEdgePosition { Edge = PinEdges.RightEdge, Offset = xRight }
                 };
                 clone.OutputPins.Add(flowPin.KeyName, flowPin);
                 xRight += 40;

@@ -28,7 +28,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
             // An output pin is the exit of a step inside the parent flow. Any other pin is the
             // flow's own boundary pin, so the wire lives inside that flow and the step key is left
             // empty.
-            if (source.Direction == Directions.Output)
+            if (source.Direction == Directions.Out)
             {
                 // wire FROM ... goes OUT of the STEP
                 var sourceFlow = (AppFlowMapItem)source.Parent;
@@ -69,7 +69,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
             AppWireMapItem result;
             // The target side mirrors the source side: an input pin sits on a step in the parent
             // flow, and any other pin is the boundary of the flow itself.
-            if (target.Direction == Directions.Input)
+            if (target.Direction == Directions.In)
             { 
                 // wire FROM ... goes INTO the STEP
                 var parent = (AppFlowMapItem)target.Parent;

@@ -2,8 +2,6 @@ using System;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using DALVIZO.AppDesigner.Contracts.CompiledData;
-using DALVIZO.AppDesigner.Contracts.Extensions;
 
 
 

@@ -1,8 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using DALVIZO.AppDesigner.Contracts.CompiledData;
-using DALVIZO.AppDesigner.Contracts.Extensions;
 
 
 

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
-using DALVIZO.AppDesigner.Contracts.CompiledData;
-using DALVIZO.AppDesigner.Contracts.Extensions;
 
 
 

@@ -7,14 +7,12 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
-using DALVIZO.AppDesigner.Contracts.Extensions;
 using DALVIZO.AppDesigner.Core.Interfaces;
 
 
 
 namespace DALVIZO.AppDesigner.WPF.Renderers
 {
-    using DALVIZO.AppDesigner.Contracts.CompiledData;
     using Contracts.DataTypes;
     using WPF.TreeViewItems;
 

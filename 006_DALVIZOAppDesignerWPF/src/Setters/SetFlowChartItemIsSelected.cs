@@ -23,11 +23,11 @@ namespace DALVIZO.AppDesigner.WPF.Setters
             // An empty collection selects nothing; the loops still clear the selection on every
             // other item.
             if (flowChartItems.Count == 0)
-                selectionMode = SelectionModes.NotSelectable;
+                selectionMode = SelectionModes.NotSelected;
             else if (flowChartItems.Count == 1)
-                selectionMode = SelectionModes.SingleSelectable;
+                selectionMode = SelectionModes.SingleSelected;
             else
-                selectionMode = SelectionModes.MultiSelectable;
+                selectionMode = SelectionModes.MultiSelected;
 
             foreach (var flowChartFlowRemarkItem in flowChart.FlowRemarkItems)
             {
@@ -73,13 +73,13 @@ namespace DALVIZO.AppDesigner.WPF.Setters
                     flowChartItem.SetNotSelected();
                     switch (selectionMode)
                     {
-                        case SelectionModes.MultiSelectable:
+                        case SelectionModes.MultiSelected:
                             flowChartItem.SetMultiSelect();
                             break;
-                        case SelectionModes.NotSelectable:
+                        case SelectionModes.NotSelected:
                             flowChartItem.SetNotSelected();
                             break;
-                        case SelectionModes.SingleSelectable:
+                        case SelectionModes.SingleSelected:
                             flowChartItem.SetSingleSelect();
                             break;
                         default:
@@ -89,17 +89,17 @@ namespace DALVIZO.AppDesigner.WPF.Setters
             }
             else if (flowChartItem is FlowChartStepItem)
             {
-                if (flowChartItem.IsSelected != SelectionModes.NotSelectable)
+                if (flowChartItem.IsSelected != SelectionModes.NotSelected)
                     flowChartItem.SetNotSelected();
                 var flowChartStepItem = (FlowChartStepItem)flowChartItem;
                 foreach (var inputPinItem in flowChartStepItem.InputPinItems)
                 {
-                    if (inputPinItem.IsSelected != SelectionModes.NotSelectable)
+                    if (inputPinItem.IsSelected != SelectionModes.NotSelected)
                         inputPinItem.SetNotSelected();
                 }
                 foreach (var outputPinItem in flowChartStepItem.OutputPinItems)
                 {
-                    if (outputPinItem.IsSelected != SelectionModes.NotSelectable)
+                    if (outputPinItem.IsSelected != SelectionModes.NotSelected)
                         outputPinItem.SetNotSelected();
                 }
             }
@@ -109,7 +109,7 @@ namespace DALVIZO.AppDesigner.WPF.Setters
             }
             else
             {
-                if (flowChartItem.IsSelected != SelectionModes.NotSelectable)
+                if (flowChartItem.IsSelected != SelectionModes.NotSelected)
                 {
                     flowChartItem.SetNotSelected();
                 }

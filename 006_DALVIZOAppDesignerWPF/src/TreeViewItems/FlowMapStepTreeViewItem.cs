@@ -79,7 +79,7 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
 					if (FlowMapItem.IsPreparedInstance)
 						Items.Add(new AttributeTreeViewItem("C", "Ctor Manually (PreparedInstance)", "No instances by AppBuilderBinder. You have to create and assign it manually"));
 
-					if (FlowMapItem.Pattern != Contracts.Enumerators.Patterns.None)
+					if (FlowMapItem.Pattern != Contracts.Enumerators.Patterns.NoPattern)
 						Items.Add(new AttributeTreeViewItem("A", FlowMapItem.Pattern.ToString() + " pattern", "No code necessary. Class is created by AppDesigner based on pattern"));
 
 					// A separator is added only when the last item is an attribute, so attributes
@@ -161,11 +161,11 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
 
 			var image = default(Image);
 			if (FlowMapItem.IsRootFlow)
-				image = new Image { Source = Resources.RootFlow64x64.ToBitmapImage(), Width = 16 };
+				image = new Image { Source = Properties.Resources.RootFlow64x64.ToBitmapImage(), Width = 16 };
 			else if (FlowMapItem.IsFlowStep)
-				image = new Image { Source = Resources.FlowStep64x64.ToBitmapImage(), Width = 16 };
+				image = new Image { Source = Properties.Resources.FlowStep64x64.ToBitmapImage(), Width = 16 };
 			else
-				image = new Image { Source = Resources.CodeStep64x64.ToBitmapImage(), Width = 16 };
+				image = new Image { Source = Properties.Resources.CodeStep64x64.ToBitmapImage(), Width = 16 };
 
 			return new MenuItem
 				   {
@@ -189,7 +189,7 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
 			var item = new MenuItem
 					   {
 							Header = editCaption,
-						    Icon = new Image {Source = Resources.EditIcon64x64.ToBitmapImage(), Width = 16}
+						    Icon = new Image {Source = Properties.Resources.EditIcon64x64.ToBitmapImage(), Width = 16}
 					   };
 			item.Click += (sender, e) => EditClicked(FlowMapItem);
 			return item;
@@ -207,7 +207,7 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
 			var item = new MenuItem
 					   {
 							Header = removeCaption,
-						    Icon = new Image { Source = Resources.RemoveIcon_64x64.ToBitmapImage(), Width = 16 }
+						    Icon = new Image { Source = Properties.Resources.RemoveIcon_64x64.ToBitmapImage(), Width = 16 }
 					   };
 			item.Click += (sender, e) => RemoveClicked(FlowMapItem);
 			return item;

@@ -89,11 +89,11 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
 
 			var icon = default(Image);
 			if (FlowMapItem.IsRootFlow)
-				icon = new Image { Source = Resources.RootFlow64x64.ToBitmapImage(), Width = 16 };
+				icon = new Image { Source = Properties.Resources.RootFlow64x64.ToBitmapImage(), Width = 16 };
 			else if (FlowMapItem.IsFlowStep)
-				icon = new Image { Source = Resources.FlowStep64x64.ToBitmapImage(), Width = 16 };
+				icon = new Image { Source = Properties.Resources.FlowStep64x64.ToBitmapImage(), Width = 16 };
 			else
-				icon = new Image { Source = Resources.CodeStep64x64.ToBitmapImage(), Width = 16 };
+				icon = new Image { Source = Properties.Resources.CodeStep64x64.ToBitmapImage(), Width = 16 };
 
 			return new MenuItem
 					{
@@ -117,7 +117,7 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
 			var item = new MenuItem
 					   {
 							Header = editCaption,
-							Icon = new Image {Source = Resources.EditIcon64x64.ToBitmapImage(), Width = 16}
+							Icon = new Image {Source = Properties.Resources.EditIcon64x64.ToBitmapImage(), Width = 16}
 					   };
 			item.Click += (sender, e) => EditClicked(FlowMapItem);
 			return item;
@@ -135,7 +135,7 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
 			var item = new MenuItem
 					   {
 							Header = removeCaption,
-							Icon = new Image { Source = Resources.RemoveIcon_64x64.ToBitmapImage(), Width = 16 }
+							Icon = new Image { Source = Properties.Resources.RemoveIcon_64x64.ToBitmapImage(), Width = 16 }
 					   };
 			item.Click += (sender, e) => RemoveClicked(FlowMapItem);
 			return item;

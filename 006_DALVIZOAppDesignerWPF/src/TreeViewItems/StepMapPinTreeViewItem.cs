@@ -69,7 +69,7 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
 			var item = new MenuItem
 						{
 							Header = "Edit Properties",
-							Icon = new Image {Source = Resources.EditIcon64x64.ToBitmapImage(), Width = 16},
+							Icon = new Image {Source = Properties.Resources.EditIcon64x64.ToBitmapImage(), Width = 16},
 							ToolTip = "Note: Edit affects ALL related wires in ALL flows!"
 						};
 			item.Click += (sender, e) => EditClicked(PinItem);
@@ -80,7 +80,7 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
 			var item = new MenuItem
 						{
 							Header = "Remove Pin",
-							Icon = new Image { Source = Resources.RemoveIcon_64x64.ToBitmapImage(), Width = 16 }
+							Icon = new Image { Source = Properties.Resources.RemoveIcon_64x64.ToBitmapImage(), Width = 16 }
 						};
 			item.Click += (sender, e) => RemoveClicked(PinItem);
 			return item;

@@ -91,7 +91,7 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
                         Items.Add(new AttributeTreeViewItem("1", "Single Instance", "Defined by flag SingleInstance"));
                     if (StepMapItem.IsPreparedInstance == true) 
                         Items.Add(new AttributeTreeViewItem("C", "Ctor Manually (PreparedInstance)", "No instances by AppBuilderBinder. You have to create and assign it manually"));
-                    if (StepMapItem.Pattern != Contracts.Enumerators.Patterns.None)
+                    if (StepMapItem.Pattern != Contracts.Enumerators.Patterns.NoPattern)
                         Items.Add(new AttributeTreeViewItem("A", StepMapItem.Pattern.ToString() + " pattern", "No code necessary. Class is created by AppDesigner based on pattern"));
                     // A closing separator is added only if at least one attribute was just added.
                     // Without attributes, the path separator stays the last item.

@@ -24,14 +24,14 @@ namespace DALVIZO.AppDesigner.WPF.TypeConverters
 
                 // FlowPin and StepPin share one rule: the element key decides the name, not the
                 // declared element type.
-                case ElementTypes.FlowPin:
+                case ElementTypes.InputPin:
                     if (PinHelperEx.IsFlowPin(designAttribute.ElementKey))
                         value = "FlowPin";
                     else
                         value = "StepPin";
                     break;
 
-                case ElementTypes.StepPin:
+                case ElementTypes.OutputPin:
                     if (PinHelperEx.IsFlowPin(designAttribute.ElementKey))
                         value = "FlowPin";
                     else

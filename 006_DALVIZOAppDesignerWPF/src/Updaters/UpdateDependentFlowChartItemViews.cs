@@ -18,7 +18,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
 		{
 			// Only the last selected item redraws its own wires; other selection states other than
 			// NotSelected throw below.
-			if (flowChartItem.IsSelected == SelectionModes.LastSelected)
+			if (flowChartItem.IsSelected == SelectionModes.SingleSelected)
 			{
 				if (flowChartItem is FlowChartFlowRemarkItem)
 				{

@@ -30,7 +30,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                 AppFlowMapItem tFlow = (AppFlowMapItem)pinItem.Parent;
                 if (tFlow.IsRootFlow)
                 {
-                    if (pinItem.Direction == Directions.Input)
+                    if (pinItem.Direction == Directions.In)
                     {
                         // Throws KeyNotFoundException if the old key is missing, since the indexer
                         // is used without a ContainsKey check.
@@ -57,7 +57,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
 
                     // Inside a root flow, its own input pins are the source of wires with an empty
                     // StepKeyName, and its output pins are the target of such wires.
-                    if (pinItem.Direction == Directions.Input)
+                    if (pinItem.Direction == Directions.In)
                     {
                         // Matching uses the old name because the wire still holds it.
                         foreach (AppWireMapItem tItem in tFlow.WireItems.Where(w => string.IsNullOrEmpty(w.Source.StepKeyName) && w.Source.PinKeyName == tItemPinKeyName))
@@ -78,7 +78,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                     //Update Pin
                     foreach (AppFlowMapItem tFlowMapItem in tFlow.ParentStepMapItem.FlowMapItems)
                     {
-                        if (pinItem.Direction == Directions.Input)
+                        if (pinItem.Direction == Directions.In)
                         {
                             tPinItem = tFlowMapItem.InputPins[tItemPinKeyName];
                             tFlowMapItem.InputPins.Remove(tPinItem.KeyName);
@@ -103,7 +103,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                     {
                         // Outside the flow, an input pin is a wire target and an output pin is a
                         // wire source on the step that owns this flow.
-                        if (pinItem.Direction == Directions.Input)
+                        if (pinItem.Direction == Directions.In)
                         {
                             foreach (AppWireMapItem tWireItem in tFlowStepItem
                                 .ParentFlowMapItem
@@ -131,7 +131,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                     // own pins.
                     foreach (AppFlowMapItem tFlowMapItem in tFlow.ParentStepMapItem.FlowMapItems)
                     {
-                        if (pinItem.Direction == Directions.Input)
+                        if (pinItem.Direction == Directions.In)
                         {
                             foreach (AppWireMapItem tItem in tFlowMapItem.WireItems.Where(w => string.IsNullOrEmpty(w.Source.StepKeyName) && w.Source.PinKeyName == tItemPinKeyName))
                             {
@@ -155,7 +155,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                     //Update Pin
                     foreach (AppFlowMapItem tSimilarStep in tSimilarFlowMapItems)
                     {
-                        if (pinItem.Direction == Directions.Input)
+                        if (pinItem.Direction == Directions.In)
                         {
                             tPinItem = tSimilarStep.InputPins[tItemPinKeyName];
                             tSimilarStep.InputPins.Remove(tPinItem.KeyName);
@@ -182,7 +182,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                         //Update Relative Wire
                         foreach (AppFlowMapItem tSimilarStep in tSimilarFlowMapItems)
                         {
-                            if (pinItem.Direction == Directions.Input)
+                            if (pinItem.Direction == Directions.In)
                             {
                                 foreach (AppWireMapItem tWireItem in tSimilarStep
                                     .ParentFlowMapItem
@@ -217,7 +217,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                 {
                     // ContainsKey is checked here, so flows without the pin are skipped instead of
                     // throwing.
-                    if (pinItem.Direction == Directions.Input)
+                    if (pinItem.Direction == Directions.In)
                     {
                         if (tFlowMapItem.InputPins.ContainsKey(tItemPinKeyName))
                         {
@@ -245,7 +245,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                     //2. Update relative Wire target
                     if (!tParent.IsRootFlow)
                     {
-                        if (pinItem.Direction == Directions.Input)
+                        if (pinItem.Direction == Directions.In)
                         {
                             foreach (AppWireMapItem tWireItem in tFlowMapItem
                                 .ParentFlowMapItem
@@ -272,7 +272,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                     //3. update relative wire source
                     if (tParent.IsRootFlow || tParent.IsFlowStep)
                     {
-                        if (pinItem.Direction == Directions.Input)
+                        if (pinItem.Direction == Directions.In)
                         {
                             foreach (AppWireMapItem tItem in tFlowMapItem.WireItems.Where(w => string.IsNullOrEmpty(w.Source.StepKeyName) && w.Source.PinKeyName == tItemPinKeyName))
                             {

@@ -51,7 +51,7 @@ namespace DALVIZO.AppDesigner.WPF.Validators
                 message = "Type Name: Contains illegal character!";
             else if (!mapItem.IsFlowStep && !ValidateEx.CodeStepTypeNameContainsLegalChars(typeName))
                 message = "Type Name: Contains illegal character!";
-            else if (mapItem.Pattern == Patterns.Terminater && mapItem.IsSingleInstance)
+            else if (mapItem.Pattern == Patterns.Terminator && mapItem.IsSingleInstance)
                 message = "Single instance: A terminater pattern based step can't be used as single instance because datatypes depends on previous step. => Unselect single instance";
             else if (!string.IsNullOrEmpty(customName))
             {

@@ -42,11 +42,11 @@ namespace DALVIZO.AppDesigner.WPF.Validators
             // parent is checked against that parent's pins.
             switch (newItem.Direction)
             {
-                case Directions.Input:
+                case Directions.In:
                     if (newItem.Parent.InputPins.ContainsKey(newItem.KeyName))
                         message = string.Format("Input pin with name '{0}' already exists! Do you want to use the existing pin instead?", newItem.KeyName);
                     break;
-                case Directions.Output:
+                case Directions.Out:
                     if (newItem.Parent.OutputPins.ContainsKey(newItem.KeyName))
                         message = string.Format("Output pin with name '{0}' already exists! Do you want to use the existing pin instead?", newItem.KeyName);
                     break;
