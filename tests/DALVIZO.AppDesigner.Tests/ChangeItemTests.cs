@@ -1,0 +1,182 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using DALVIZO.AppDesigner.Contracts.DataTypes;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
+using DALVIZO.AppDesigner.Core.Patterns;
+using DALVIZO.AppDesigner.Persistance.Steps;
+using DALVIZO.AppDesigner.WPF.Clearers;
+using DALVIZO.AppDesigner.WPF.Finders;
+using DALVIZO.AppDesigner.WPF.Optimizers;
+using DALVIZO.AppDesigner.WPF.Preparers;
+using DALVIZO.AppDesigner.WPF.Presenters;
+using DALVIZO.AppDesigner.WPF.Steps;
+using DALVIZO.AppDesigner.WPF.TypeConverters;
+using Xunit;
+
+namespace DALVIZO.AppDesigner.Tests
+{
+    public class ChangeItemTests
+    {
+        [Fact]
+        public void ChangeInTheMap_ReachesTheText_AndTheTextGivesTheSameMap()
+        {
+            new PersistanceTests.OpenFlow(PersistanceTests.CopyData("Orders.dalvizo")).Run();
+            var openedContent = AppDefinition.Instance.File.Content.ToList();
+            var rootFlows = PrepareMaps();
+
+            // Edits as the chart and the trees make them: a moved step, a moved step pin, a wire
+            // point, a new remark, a changed pattern parameter.
+            var main = rootFlows.Single(w => w.TypeName == "MainFlow");
+            main.Children["LoadOrders"].Position = new AppAbsolutePosition { Left = 140, Top = 90 };
+            main.Children["LoadOrders"].OutputPins["Loaded"].StepPinPosition = new AppEdgePosition { Edge = PinEdges.BottomEdge, Offset = 30 };
+            main.WireItems[2].Points.Add(new AppAbsolutePosition { Left = 300, Top = 120 });
+            main.FlowRemarks.Add(new AppFlowRemarkItem { ParentFlowMapItem = main, Caption = "New", Position = new AppAbsolutePosition { Left = 5, Top = 6 }, Size = new AppSize { Width = 70, Height = 30 } });
+            main.Children["InBackground"].PatternParameters = "TaskLockOptions=UnlockedTask";
+            string changedMap = DescribeMap(rootFlows);
+
+            ConvertToFileContent();
+
+            Assert.Equal(2, AppDefinition.Instance.File.UndoContentStates.Count);
+            Assert.Contains("\t$Step TaskAsynchronizer { CustomName = \"InBackground\" Pattern = \"TaskAsynchronizer\" PatternParameters = \"TaskLockOptions=UnlockedTask\" }", AppDefinition.Instance.File.Content);
+            Assert.Contains("$App GlobalStepDefinitions {", AppDefinition.Instance.File.Content);
+            Assert.Equal(changedMap, ParseAndDescribeMap());
+
+            // EditTextFlow: undo gives the opened text back, redo the changed one.
+            var changedContent = AppDefinition.Instance.File.Content.ToList();
+            var undo = new UndoTextChangings();
+            var redo = new RedoTextChangings();
+            int presented = 0;
+            undo.DefaultOutputPin += () => presented++;
+            redo.DefaultOutputPin += () => presented++;
+
+            undo.DefaultInputPin();
+            Assert.Equal(openedContent, AppDefinition.Instance.File.Content);
+            undo.DefaultInputPin();
+            redo.DefaultInputPin();
+            Assert.Equal(changedContent, AppDefinition.Instance.File.Content);
+            redo.DefaultInputPin();
+            Assert.Equal(2, presented);
+        }
+
+        [Fact]
+        public void TypedText_IsSetAsContent_AndDropsTheRedoStates()
+        {
+            AppDefinition.Instance = new AppDefinition();
+            AppDefinition.Instance.File.UndoContentStates.Add(new AppFileContentState(FileContentStates.Initial, "a"));
+            AppDefinition.Instance.File.RedoContentStates.Add(new AppFileContentState(FileContentStates.TextEditorChange, "b"));
+            var set = new SetAppDefinitionFileContent();
+            bool sent = false;
+            set.DefaultOutputPin += () => sent = true;
+
+            set.StringInputPin("$App Settings {\r\n}\n");
+
+            Assert.True(sent);
+            Assert.Equal(new[] { "$App Settings {", "}", "" }, AppDefinition.Instance.File.Content);
+            Assert.Equal(FileContentStates.TextEditorChange, AppDefinition.Instance.File.UndoContentStates.Last().FileContentState);
+            Assert.Empty(AppDefinition.Instance.File.RedoContentStates);
+        }
+
+        /// <summary>
+        /// PrepareMapsFlow: FindRootFlowTypeNames -> PrepareRootFlowMapItems ->
+        /// PrepareChildrenFlowMapItems -> AppFlowMapItemsCache.
+        /// </summary>
+        private static List<AppFlowMapItem> PrepareMaps()
+        {
+            var find = new FindRootFlowTypeNames();
+            var roots = new PrepareRootFlowMapItems();
+            var children = new PrepareChildrenFlowMapItems();
+            var cache = new AppFlowMapItemsCache();
+            find.Out += roots.DefaultInputPin;
+            roots.DefaultOutputPin += children.DefaultInputPin;
+            children.DefaultOutputPin += cache.ValueInputPin;
+            cache.ValueOutputPin += value => { };
+
+            find.In();
+            return AppFlowMapItemsCache.Value;
+        }
+
+        /// <summary>
+        /// ChangeItemFlow's queue end: ConvertToAppDefinitionFlow (ClearAppDefinition.WithoutSettings
+        /// -> AppFlowMapItemsCache -> ConvertToAppDefinition -> ConvertToTrigger ->
+        /// OptimizeAppDefinition), then ConvertToFileContentFlow (PrepareNewFileContent ->
+        /// ConvertAppSettingsToFileContent -> ConvertGlobalStepDefintionsToFileContent ->
+        /// ConvertFlowDefinitionsToFileContent -> SetAppDefinitionFileContent).
+        /// </summary>
+        private static void ConvertToFileContent()
+        {
+            var clear = new ClearAppDefinition();
+            var cache = new AppFlowMapItemsCache();
+            var convert = new ConvertToAppDefinition();
+            var trigger = new ConvertToTrigger<IEnumerable<AppFlowMapItem>>();
+            var optimize = new OptimizeAppDefinition();
+            var newContent = new PrepareNewFileContent();
+            var settings = new ConvertAppSettingsToFileContent();
+            var globalSteps = new ConvertGlobalStepDefintionsToFileContent();
+            var flows = new ConvertFlowDefinitionsToFileContent();
+            var set = new SetAppDefinitionFileContent();
+            bool done = false;
+            clear.Out += cache.SendValueInputPin;
+            cache.ValueOutputPin += convert.FlowMapItems;
+            convert.Out += trigger.DefaultInputPin;
+            trigger.DefaultOutputPin += optimize.In;
+            optimize.Out += newContent.In;
+            newContent.Out += settings.DefaultInputPin;
+            settings.DefaultOutputPin += globalSteps.DefaultInputPin;
+            globalSteps.DefaultOutputPin += flows.DefaultInputPin;
+            flows.DefaultOutputPin += set.ListOfStringInputPin;
+            set.DefaultOutputPin += () => done = true;
+
+            clear.WithoutSettings();
+            Assert.True(done);
+        }
+
+        /// <summary>
+        /// T-PARSE: ParseFileContentFlow on the current content, then the maps.
+        /// </summary>
+        private static string ParseAndDescribeMap()
+        {
+            var clear = new ClearAppDefinition();
+            var parseSettings = new ParseAppSettings();
+            var parseCodeGeneration = new ParseAppCodeGenerationSettings();
+            var parseGlobalSteps = new ParseAppGlobalStepDefinitions();
+            var parseFlows = new ParseFlowDefinitions();
+            var parseSteps = new ParseStepsOfFlowDefinitions();
+            var parseWires = new ParseWireDefinitions();
+            var parseDesign = new ParseDesignAttributes();
+            clear.Out += parseSettings.DefaultInputPin;
+            parseSettings.DefaultOutputPin += parseCodeGeneration.DefaultInputPin;
+            parseCodeGeneration.DefaultOutputPin += parseGlobalSteps.DefaultInputPin;
+            parseGlobalSteps.DefaultOutputPin += parseFlows.DefaultInputPin;
+            parseFlows.DefaultOutputPin += parseSteps.DefaultInputPin;
+            parseSteps.DefaultOutputPin += parseWires.DefaultInputPin;
+            parseWires.DefaultOutputPin += parseDesign.DefaultInputPin;
+            parseDesign.DefaultOutputPin += () => { };
+
+            clear.All();
+            Assert.Empty(AppDefinition.Instance.Exceptions);
+            return DescribeMap(PrepareMaps());
+        }
+
+        private static string DescribeMap(IEnumerable<AppFlowMapItem> flowMapItems)
+        {
+            var text = new StringBuilder();
+            foreach (var flowMapItem in flowMapItems.OrderBy(o => o.TypeName))
+                DescribeFlowMapItem(text, flowMapItem, string.Empty);
+            return text.ToString();
+        }
+
+        private static void DescribeFlowMapItem(StringBuilder text, AppFlowMapItem item, string indent)
+        {
+            text.AppendLine($"{indent}{item.KeyName}|{item.TypeName}|{item.CustomName}|{item.IsRootFlow}|{item.IsFlowStep}|{item.IsGlobalDefined}|{item.IsSingleInstance}|{item.IsPreparedInstance}|{item.Pattern}|{item.PatternParameters}|{item.Position.Left},{item.Position.Top}|{item.Size.Width},{item.Size.Height}");
+            foreach (var pin in item.InputPins.Values.Concat(item.OutputPins.Values).OrderBy(o => o.Direction).ThenBy(o => o.KeyName))
+                text.AppendLine($"{indent} pin {pin.Direction}|{pin.KeyName}|{pin.FlowPinPosition.Left},{pin.FlowPinPosition.Top}|{pin.FlowPinCaptionPosition.Left},{pin.FlowPinCaptionPosition.Top}|{pin.StepPinPosition.Edge},{pin.StepPinPosition.Offset}|{pin.StepPinCaptionPosition.Left},{pin.StepPinCaptionPosition.Top}");
+            foreach (var wire in item.WireItems)
+                text.AppendLine($"{indent} wire {wire.Source.KeyName} -> {wire.Target.KeyName}|{wire.Caption}|{wire.CaptionPosition.Left},{wire.CaptionPosition.Top}|{string.Join(";", wire.Points.Select(s => s.Left + "," + s.Top))}");
+            foreach (var remark in item.FlowRemarks)
+                text.AppendLine($"{indent} remark {remark.Caption}|{remark.Position.Left},{remark.Position.Top}|{remark.Size.Width},{remark.Size.Height}");
+            foreach (var child in item.Children.OrderBy(o => o.Key))
+                DescribeFlowMapItem(text, child.Value, indent + "  ");
+        }
+    }
+}
