@@ -84,7 +84,7 @@ namespace DALVIZO.AppDesigner.WPF.Helpers
     /// target a flow output. Otherwise the named child step gets an output for the source or an
     /// input for the target. A child key missing from Children throws.
     /// </summary>
-    internal static void TryAddPinItemToParentFlowMapItem(AppWireMapItem item)
+    internal static void TryAddPinItemToParentFlowMapItem(this AppWireMapItem item)
     {
       var sourcePin = item.Source;
       var targetPin = item.Target;
