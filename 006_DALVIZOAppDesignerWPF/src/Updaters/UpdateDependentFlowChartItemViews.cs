@@ -16,9 +16,8 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
 		public event Action<IFlowChartItem> Out;
 		public void In(IFlowChartItem flowChartItem)
 		{
-			// Only the last selected item redraws its own wires; other selection states other than
-			// NotSelected throw below.
-			if (flowChartItem.IsSelected == SelectionModes.SingleSelected)
+			// The dragged or resized item, selected alone or among others, redraws its own wires.
+			if (flowChartItem.IsSelected == SelectionModes.SingleSelected || flowChartItem.IsSelected == SelectionModes.MultiSelected)
 			{
 				if (flowChartItem is FlowChartFlowRemarkItem)
 				{
