@@ -213,12 +213,16 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
         }
 
         /// <summary>
-        /// Without a decorator the icon and caption themselves report clicks and open the menu.
+        /// Without a decorator the icon and caption themselves report clicks, on the press as for
+        /// a step, and open the menu.
         /// </summary>
         private void AddMouseHandlers(FrameworkElement element)
         {
-            element.MouseLeftButtonUp += (sender, e) => { if (e.ClickCount == 1) SingleClickedEvent?.Invoke(this); };
-            element.MouseLeftButtonDown += (sender, e) => { if (e.ClickCount == 2) DoubleClicked?.Invoke(PinItem); };
+            element.MouseLeftButtonDown += (sender, e) =>
+            {
+                if (e.ClickCount == 1) SingleClickedEvent?.Invoke(this);
+                else if (e.ClickCount == 2) DoubleClicked?.Invoke(PinItem);
+            };
             element.PreviewMouseRightButtonDown += (sender, e) => { if (element.ContextMenu == null) element.ContextMenu = GetContextMenu(); };
         }
 

@@ -57,10 +57,13 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
                 Width = flowRemarkItem.Size.Width
             };
             UpdateView();
-            // Without a decorator the note itself reports clicks and opens the menu; a double
-            // click asks to edit the remark.
-            FlowRemarkBorder.MouseLeftButtonUp += (sender, e) => { if (e.ClickCount == 1) SingleClickedEvent?.Invoke(this); };
-            FlowRemarkBorder.MouseLeftButtonDown += (sender, e) => { if (e.ClickCount == 2) DoubleClicked?.Invoke(FlowRemarkItem); };
+            // Without a decorator the note itself reports clicks, on the press as for a step, and
+            // opens the menu; a double click asks to edit the remark.
+            FlowRemarkBorder.MouseLeftButtonDown += (sender, e) =>
+            {
+                if (e.ClickCount == 1) SingleClickedEvent?.Invoke(this);
+                else if (e.ClickCount == 2) DoubleClicked?.Invoke(FlowRemarkItem);
+            };
             FlowRemarkBorder.PreviewMouseRightButtonDown += (sender, e) => { if (FlowRemarkBorder.ContextMenu == null) FlowRemarkBorder.ContextMenu = GetContextMenu(); };
             ParentFlowChart.View.Children.Add(FlowRemarkBorder);
 

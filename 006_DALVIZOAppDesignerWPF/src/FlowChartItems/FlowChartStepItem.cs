@@ -84,9 +84,13 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
                 Width = flowMapItem.Size.Width
             };
             // An unselected step has no decorator, so the border itself reports clicks and opens
-            // the context menu; a double click asks to edit the step.
-            StepBorder.MouseLeftButtonUp += (sender, e) => { if (e.ClickCount == 1) SingleClickedEvent?.Invoke(this); };
-            StepBorder.MouseLeftButtonDown += (sender, e) => { if (e.ClickCount == 2) DoubleClicked?.Invoke(FlowMapItem); };
+            // the context menu. The click is reported on the press: the decorator then laid over
+            // the step swallows the release. A double click asks to edit the step.
+            StepBorder.MouseLeftButtonDown += (sender, e) =>
+            {
+                if (e.ClickCount == 1) SingleClickedEvent?.Invoke(this);
+                else if (e.ClickCount == 2) DoubleClicked?.Invoke(FlowMapItem);
+            };
             StepBorder.PreviewMouseRightButtonDown += (sender, e) => { if (StepBorder.ContextMenu == null) StepBorder.ContextMenu = GetContextMenu(); };
             ParentFlowChart.View.Children.Add(StepBorder);
 

@@ -373,13 +373,17 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
         }
 
         /// <summary>
-        /// Without a decorator the lines, arrow and caption themselves report clicks and open the
-        /// menu of the line they belong to; the arrow and the caption belong to the last line.
+        /// Without a decorator the lines, arrow and caption themselves report clicks, on the press
+        /// as for a step, and open the menu of the line they belong to; the arrow and the caption
+        /// belong to the last line.
         /// </summary>
         private void AddMouseHandlers(FrameworkElement element)
         {
-            element.MouseLeftButtonUp += (sender, e) => { if (e.ClickCount == 1) SingleClickedEvent?.Invoke(this); };
-            element.MouseLeftButtonDown += (sender, e) => { if (e.ClickCount == 2) DoubleClicked?.Invoke(WireMapItem); };
+            element.MouseLeftButtonDown += (sender, e) =>
+            {
+                if (e.ClickCount == 1) SingleClickedEvent?.Invoke(this);
+                else if (e.ClickCount == 2) DoubleClicked?.Invoke(WireMapItem);
+            };
             element.PreviewMouseRightButtonDown += (sender, e) =>
             {
                 if (element.ContextMenu == null)
