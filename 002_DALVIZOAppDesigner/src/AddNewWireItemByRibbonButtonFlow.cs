@@ -1,6 +1,5 @@
 namespace DALVIZO.AppDesigner
 {
-    using DALVIZO.AppDesigner.Contracts.Attributes;
     using DALVIZO.AppDesigner.Contracts.BaseClasses;
     using DALVIZO.AppDesigner.Contracts.DataTypes;
     using DALVIZO.AppDesigner.Contracts.Interfaces;
@@ -13,9 +12,7 @@ namespace DALVIZO.AppDesigner
     using DALVIZO.AppDesigner.WPF.FlowChartItems;
     using DALVIZO.AppDesigner.WPF.Preparers;
     using DALVIZO.AppDesigner.WPF.Senders;
-    using DALVIZO.AppDesigner.WPF.ShellManagers;
     using DALVIZO.AppDesigner.WPF.Splitters;
-    using DALVIZO.AppDesigner.WPF.UserInterfaces;
     using System;
     using System.Runtime.CompilerServices;
     using System.Windows.Controls;

@@ -1,13 +1,11 @@
 namespace DALVIZO.AppDesigner
 {
-    using DALVIZO.AppDesigner.Contracts.Attributes;
     using DALVIZO.AppDesigner.Contracts.BaseClasses;
     using DALVIZO.AppDesigner.Contracts.DataTypes;
     using DALVIZO.AppDesigner.Core.Patterns;
     using DALVIZO.AppDesigner.WPF.Caches;
     using DALVIZO.AppDesigner.WPF.FlowChartItems;
     using DALVIZO.AppDesigner.WPF.Preparers;
-    using DALVIZO.AppDesigner.WPF.UserInterfaces;
     using System;
     using System.Runtime.CompilerServices;
 

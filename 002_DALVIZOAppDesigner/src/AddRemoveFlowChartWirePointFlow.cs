@@ -1,10 +1,8 @@
 namespace DALVIZO.AppDesigner
 {
-    using DALVIZO.AppDesigner.Contracts.Attributes;
     using DALVIZO.AppDesigner.Contracts.BaseClasses;
     using DALVIZO.AppDesigner.Core.Patterns;
     using DALVIZO.AppDesigner.WPF.FlowChartItems;
-    using DALVIZO.AppDesigner.WPF.UserInterfaces;
     using DALVIZO.AppDesigner.WPF.Updaters;
     using System;
     using System.Runtime.CompilerServices;

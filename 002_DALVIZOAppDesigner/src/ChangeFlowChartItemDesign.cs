@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
-using DALVIZO.AppDesigner.Core.Extensions;
 using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.WPF.Caches;
 using DALVIZO.AppDesigner.WPF.ConvertTypes;

@@ -1,6 +1,5 @@
 namespace DALVIZO.AppDesigner
 {
-    using DALVIZO.AppDesigner.Contracts.Attributes;
     using DALVIZO.AppDesigner.Contracts.BaseClasses;
     using DALVIZO.AppDesigner.Contracts.DataTypes;
     using DALVIZO.AppDesigner.Core.Patterns;
@@ -13,7 +12,6 @@ namespace DALVIZO.AppDesigner
     using DALVIZO.AppDesigner.WPF.Removers;
     using DALVIZO.AppDesigner.WPF.Setters;
     using DALVIZO.AppDesigner.WPF.Splitters;
-    using DALVIZO.AppDesigner.WPF.UserInterfaces;
     using DALVIZO.AppDesigner.WPF.Validators;
     using System;
     using System.Runtime.CompilerServices;

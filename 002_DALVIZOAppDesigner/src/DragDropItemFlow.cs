@@ -3,23 +3,16 @@ using System.Windows;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.Interfaces;
-using DALVIZO.AppDesigner.Core.Extensions;
 using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.WPF.Adders;
 using DALVIZO.AppDesigner.WPF.Caches;
 using DALVIZO.AppDesigner.WPF.Converters;
-using DALVIZO.AppDesigner.WPF.Creators;
-using DALVIZO.AppDesigner.WPF.DataTypes;
-using DALVIZO.AppDesigner.WPF.Enumerators;
 using DALVIZO.AppDesigner.WPF.EventHandler;
 using DALVIZO.AppDesigner.WPF.Finders;
-using DALVIZO.AppDesigner.WPF.Generators;
 using DALVIZO.AppDesigner.WPF.Interfaces;
-using DALVIZO.AppDesigner.WPF.MAML.DataTypes;
 using DALVIZO.AppDesigner.WPF.Preparers;
 using DALVIZO.AppDesigner.WPF.Renderers;
 using DALVIZO.AppDesigner.WPF.Setters;
-using DALVIZO.AppDesigner.WPF.View.Controls;
 
 namespace DALVIZO.AppDesigner
 {

@@ -1,6 +1,5 @@
 namespace DALVIZO.AppDesigner
 {
-    using DALVIZO.AppDesigner.Contracts.Attributes;
     using DALVIZO.AppDesigner.Contracts.BaseClasses;
     using DALVIZO.AppDesigner.Contracts.DataTypes;
     using DALVIZO.AppDesigner.Core.Patterns;
@@ -8,7 +7,6 @@ namespace DALVIZO.AppDesigner
     using DALVIZO.AppDesigner.WPF.Editors;
     using DALVIZO.AppDesigner.WPF.FlowChartItems;
     using DALVIZO.AppDesigner.WPF.Joiners;
-    using DALVIZO.AppDesigner.WPF.UserInterfaces;
     using DALVIZO.AppDesigner.WPF.Updaters;
     using DALVIZO.AppDesigner.WPF.Validators;
     using System;

@@ -4,8 +4,6 @@ using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.Contracts.Interfaces;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
-using DALVIZO.AppDesigner.Core.BaseClasses;
-using DALVIZO.AppDesigner.WPF.Elements;
 using DALVIZO.AppDesigner.WPF.Cloners;
 using DALVIZO.AppDesigner.WPF.Editors;
 using DALVIZO.AppDesigner.WPF.Validators;

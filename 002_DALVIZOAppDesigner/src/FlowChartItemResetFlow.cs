@@ -3,13 +3,8 @@
 using System;
 
 using DALVIZO.AppBuilder.Generator;
-using DALVIZO.AppBuilder.Plugin;
 
-using DALVIZO.AppDesigner.Processes;
-using DALVIZO.AppDesigner.Processes.Interfaces;
 using DALVIZO.AppDesigner.Core.Interfaces;
-using DALVIZO.AppDesigner.Core.Functions;
-using DALVIZO.AppDesigner.Core.Extensions;
 using DALVIZO.AppDesigner.Core.Patterns;
 
 using DALVIZO.AppDesigner.Contracts.DataTypes;

@@ -8,22 +8,15 @@ using DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow;
 using DALVIZO.AppBuilder.Generator.MakeCodeFileSteps;
 using DALVIZO.AppBuilder.Generator.MakeSingleInstancesSteps;
 using DALVIZO.AppBuilder.Generator.WrapperClassParts;
-using DALVIZO.AppDesigner.Contracts.Registration;
 using DALVIZO.AppDesigner.Core;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Core.Interfaces;
 using DALVIZO.AppDesigner.Core.Patterns;
-using DALVIZO.AppDesigner.Persistance.ComponentsLib.ContainerComponent;
-using DALVIZO.AppDesigner.Persistance.Controls;
-using DALVIZO.AppDesigner.Persistance.Manage;
-using DALVIZO.AppDesigner.Persistance.XXXParts;
-using DALVIZO.AppDesigner.Persistance.XXXParts.Collections;
 using DALVIZO.AppDesigner.WPF;
 using DALVIZO.AppDesigner.WPF.EventHandler;
 using DALVIZO.AppDesigner.WPF.Presenters;
 using DALVIZO.AppDesigner.WPF.Steps;
 using DALVIZO.AppDesigner.WPF.TypeConverters;
-using DALVIZO.AppDesigner.WPF.Utils;
 
 namespace DALVIZO.AppDesigner
 {

@@ -1,9 +1,7 @@
 using DALVIZO.AppDesigner.Core.Patterns;
-using DALVIZO.AppDesigner.Core.XmlOptions;
 using DALVIZO.AppDesigner.WPF;
 using DALVIZO.AppDesigner.WPF.ConvertTypes;
 using DALVIZO.AppDesigner.WPF.EventHandler;
-using DALVIZO.AppDesigner.WPF.Modifiers;
 using DALVIZO.AppDesigner.WPF.Savers;
 using DALVIZO.AppDesigner.WPF.Senders;
 using System;

@@ -1,8 +1,6 @@
 using DALVIZO.AppDesigner.Core.Patterns;
-using DALVIZO.AppDesigner.Core.XmlOptions;
 using DALVIZO.AppDesigner.WPF;
 using DALVIZO.AppDesigner.WPF.EventHandler;
-using DALVIZO.AppDesigner.WPF.Modifiers;
 using DALVIZO.AppDesigner.WPF.Savers;
 using DALVIZO.AppDesigner.WPF.Senders;
 using System;

@@ -1,5 +1,4 @@
 using DALVIZO.AppDesigner.Core.Patterns;
-using DALVIZO.AppDesigner.Core.Triggers;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.WPF.Caches;
 using DALVIZO.AppDesigner.WPF.ConvertTypes;

@@ -6,7 +6,6 @@ using DALVIZO.AppDesigner.WPF.Setters;
 using DALVIZO.AppDesigner.WPF.TreeViewItems;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.Interfaces;
-using DALVIZO.AppDesigner.Core.Flags;
 using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.WPF.Caches;
 using DALVIZO.AppDesigner.WPF.Confirmers;
