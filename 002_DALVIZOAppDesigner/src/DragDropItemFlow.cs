@@ -3,23 +3,16 @@ using System.Windows;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.Interfaces;
-using DALVIZO.AppDesigner.Core.Extensions;
 using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.WPF.Adders;
 using DALVIZO.AppDesigner.WPF.Caches;
 using DALVIZO.AppDesigner.WPF.Converters;
-using DALVIZO.AppDesigner.WPF.Creators;
-using DALVIZO.AppDesigner.WPF.DataTypes;
-using DALVIZO.AppDesigner.WPF.Enumerators;
 using DALVIZO.AppDesigner.WPF.EventHandler;
 using DALVIZO.AppDesigner.WPF.Finders;
-using DALVIZO.AppDesigner.WPF.Generators;
 using DALVIZO.AppDesigner.WPF.Interfaces;
-using DALVIZO.AppDesigner.WPF.MAML.DataTypes;
 using DALVIZO.AppDesigner.WPF.Preparers;
 using DALVIZO.AppDesigner.WPF.Renderers;
 using DALVIZO.AppDesigner.WPF.Setters;
-using DALVIZO.AppDesigner.WPF.View.Controls;
 
 namespace DALVIZO.AppDesigner
 {
@@ -70,7 +63,7 @@ namespace DALVIZO.AppDesigner
         private AddFlowMapItem _AddFlowMapItem = null;
         private ItemCache _ItemCache = null;
         /// <summary>
-        /// TaskLockOptions.None is passed, so only the wrapper's own queuing, not a lock, orders
+        /// TaskLockOptions.UnlockedTask is passed, so only the wrapper's own queuing, not a lock, orders
         /// the work it starts.
         /// </summary>
         public TaskAsynchronizer _AsynchronizeQueueSingleTask = null;
@@ -126,7 +119,7 @@ namespace DALVIZO.AppDesigner
             _AddFlowMapItem = new AddFlowMapItem();
             _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
             // Created before the sub-flows so BuildFlows can link ReSelectFlowChartItemFlow to it.
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer(TaskLockOptions.None);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer(TaskLockOptions.UnlockedTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<IItem>();
             _TerminateAnything = new Terminator();
             #endregion
@@ -321,8 +314,8 @@ namespace DALVIZO.AppDesigner
             _PrepareNewFlowMapItem = new PrepareNewFlowMapItem();
             _HandleStepMapDragDrop = appBuilder.SingleInstances.HandleStepMapDragDropInstance;
             // Moves the drop handling off the drag and drop event into a queued task;
-            // TaskLockOptions.None adds no lock of its own.
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppStepMapItem, Point>(TaskLockOptions.None);
+            // TaskLockOptions.UnlockedTask adds no lock of its own.
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppStepMapItem, Point>(TaskLockOptions.UnlockedTask);
             #endregion
         }
 
@@ -401,7 +394,7 @@ namespace DALVIZO.AppDesigner
             #region Source Code Instantiations
             _HandleFlowMapDragDrop = appBuilder.SingleInstances.HandleFlowMapDragDropInstance;
             _PrepareNewFlowMapItem = new PrepareNewFlowMapItem();
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppFlowMapItem, Point>(TaskLockOptions.None);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<AppFlowMapItem, Point>(TaskLockOptions.UnlockedTask);
             #endregion
         }
 

@@ -4,7 +4,6 @@ using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.Contracts.Interfaces;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
-using DALVIZO.AppDesigner.Core.BaseClasses;
 using DALVIZO.AppDesigner.WPF.Cloners;
 using DALVIZO.AppDesigner.WPF.Converters;
 using DALVIZO.AppDesigner.WPF.Filters;
@@ -47,7 +46,7 @@ namespace DALVIZO.AppDesigner
 			_SetItemCache = new DALVIZO.AppDesigner.WPF.Setters.SetItemCache();
 			// Edits are serialized, so two quick saves cannot run UpdateCodeStepFlowMapItem at the
 			// same time.
-			_AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem, DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.SerializeMultiThreadedCalls);
+			_AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem, DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.QueueSingleTask);
 			_ConvertAnythingToTrigger1 = new DALVIZO.AppDesigner.Core.Patterns.ConvertToTrigger<DALVIZO.AppDesigner.Contracts.Interfaces.IItem>();
 			EditFlowMapItemValuesFlowInstance.BuildInstances(appBuilder);
 		}

@@ -4,7 +4,6 @@ using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.Contracts.Interfaces;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
-using DALVIZO.AppDesigner.Core.BaseClasses;
 using DALVIZO.AppDesigner.WPF.Cloners;
 using DALVIZO.AppDesigner.WPF.Converters;
 using DALVIZO.AppDesigner.WPF.Filters;
@@ -57,7 +56,7 @@ namespace DALVIZO.AppDesigner
 			_AppFlowMapItemCache = new DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItemCache();
 			_ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
 			// Saves run one at a time, in the order the calls arrive.
-			_AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem, DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.SerializeMultiThreadedCalls);
+			_AsynchronizeQueueSingleTask = new DALVIZO.AppDesigner.Core.Patterns.TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem, DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem>(DALVIZO.AppDesigner.Core.Patterns.TaskLockOptions.QueueSingleTask);
 			_ConvertAnythingToTrigger1 = new DALVIZO.AppDesigner.Core.Patterns.ConvertToTrigger<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>();
 			EditStepMapItemValuesFlowInstance.BuildInstances(appBuilder);
 		}

@@ -1,9 +1,7 @@
 using DALVIZO.AppDesigner.Core.Patterns;
-using DALVIZO.AppDesigner.Core.XmlOptions;
 using DALVIZO.AppDesigner.WPF;
 using DALVIZO.AppDesigner.WPF.ConvertTypes;
 using DALVIZO.AppDesigner.WPF.EventHandler;
-using DALVIZO.AppDesigner.WPF.Modifiers;
 using DALVIZO.AppDesigner.WPF.Savers;
 using DALVIZO.AppDesigner.WPF.Senders;
 using System;
@@ -30,6 +28,15 @@ namespace DALVIZO.AppDesigner
             _HandleRibbonGallerySelectionChangedEvent = new HandleRibbonGallerySelectionChangedEvent();
             _SaveStringOption = new SaveStringOption();
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<string>();
+        }
+        public void BuildFlows()
+        {
+            _SendUIControls.FlowChartFlowPinCaptionsControl += _HandleRibbonGallerySelectionChangedEvent.ControlInputPin;
+            _SendUIControls.FlowChartFlowPinCaptionsParameterName += _SaveStringOption.ParameterNameInputPin;
+            // The caption mode is saved to the cfg, then the flow chart is rendered again with it.
+            _HandleRibbonGallerySelectionChangedEvent.DefaultOutputPin += _SaveStringOption.ValueInputPin;
+            _SaveStringOption.DefaultOutputPin += _ConvertAnythingToTrigger1.DefaultInputPin;
+            _ConvertAnythingToTrigger1.DefaultOutputPin += () => DefaultOutputPin();
         }
         public void Configure(object value)
         {

@@ -1,8 +1,6 @@
 using DALVIZO.AppDesigner.Core.Patterns;
-using DALVIZO.AppDesigner.Core.XmlOptions;
 using DALVIZO.AppDesigner.WPF;
 using DALVIZO.AppDesigner.WPF.EventHandler;
-using DALVIZO.AppDesigner.WPF.Modifiers;
 using DALVIZO.AppDesigner.WPF.Savers;
 using DALVIZO.AppDesigner.WPF.Senders;
 using DALVIZO.AppDesigner.WPF.TypeConverters;
@@ -49,6 +47,18 @@ namespace DALVIZO.AppDesigner
             _ConvertToString = new ConvertToString();
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<string>();
             _SwitchRenderGridLines = new SwitchRenderGridLines();
+        }
+        public void BuildFlows()
+        {
+            _SendUIControls.FlowChartGridLinesControl += _HandleTwoStateRibbonCheckBoxClickEvent.ControlInputPin;
+            _SendUIControls.FlowChartGridLinesParameterName += _SaveBoolOption.ParameterNameInputPin;
+            // The check state is saved to the cfg and set as the "ShowGridLines" switch value, which the
+            // render flow's switch shares, then the flow chart is rendered again.
+            _HandleTwoStateRibbonCheckBoxClickEvent.DefaultOutputPin += _SaveBoolOption.ValueInputPin;
+            _SaveBoolOption.DefaultOutputPin += _ConvertToString.BoolInputPin;
+            _ConvertToString.DefaultOutputPin += _SwitchRenderGridLines.SetSwitchValueInputPin;
+            _SwitchRenderGridLines.SwitchValueOutputPin += _ConvertAnythingToTrigger1.DefaultInputPin;
+            _ConvertAnythingToTrigger1.DefaultOutputPin += () => DefaultOutputPin();
         }
         public void Configure(object value)
         {

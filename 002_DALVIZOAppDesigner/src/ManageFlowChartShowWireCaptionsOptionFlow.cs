@@ -1,8 +1,6 @@
 using DALVIZO.AppDesigner.Core.Patterns;
-using DALVIZO.AppDesigner.Core.XmlOptions;
 using DALVIZO.AppDesigner.WPF;
 using DALVIZO.AppDesigner.WPF.EventHandler;
-using DALVIZO.AppDesigner.WPF.Modifiers;
 using DALVIZO.AppDesigner.WPF.Savers;
 using DALVIZO.AppDesigner.WPF.Senders;
 using System;
@@ -29,6 +27,15 @@ namespace DALVIZO.AppDesigner
             _HandleTwoStateRibbonCheckBoxClickEvent = new HandleTwoStateRibbonCheckBoxClickEvent();
             _SaveBoolOption = new SaveBoolOption();
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<bool>();
+        }
+        public void BuildFlows()
+        {
+            _SendUIControls.FlowChartWireCaptionsControl += _HandleTwoStateRibbonCheckBoxClickEvent.ControlInputPin;
+            _SendUIControls.FlowChartWireCaptionsParameterName += _SaveBoolOption.ParameterNameInputPin;
+            // The check state is saved to the cfg, then the flow chart is rendered again with it.
+            _HandleTwoStateRibbonCheckBoxClickEvent.DefaultOutputPin += _SaveBoolOption.ValueInputPin;
+            _SaveBoolOption.DefaultOutputPin += _ConvertAnythingToTrigger1.DefaultInputPin;
+            _ConvertAnythingToTrigger1.DefaultOutputPin += () => DefaultOutputPin();
         }
         public void Configure(object value)
         {

@@ -1,24 +1,18 @@
 using System;
-using DALVIZO.AppDesigner.WPF.EventArguments;
 using DALVIZO.AppDesigner.WPF.FlowChartItems;
-using DALVIZO.AppDesigner.WPF.Lines;
 using DALVIZO.AppDesigner.WPF.Setters;
-using DALVIZO.AppDesigner.WPF.SubMenus;
 using DALVIZO.AppDesigner.WPF.TreeViewItems;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.Interfaces;
-using DALVIZO.AppDesigner.Core.Flags;
 using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.WPF;
 using DALVIZO.AppDesigner.WPF.ConvertTypes;
 using DALVIZO.AppDesigner.WPF.Filters;
 using DALVIZO.AppDesigner.WPF.TypeConverters;
 using DALVIZO.AppDesigner.WPF.Senders;
-using DALVIZO.AppDesigner.WPF.AppMenus;
 using DALVIZO.AppDesigner.WPF.Preparers;
 using DALVIZO.AppDesigner.WPF.Renderers;
 using DALVIZO.AppDesigner.WPF.Presenters;
-using DALVIZO.AppDesigner.WPF.English;
 using DALVIZO.AppDesigner.WPF.Caches;
 using DALVIZO.AppDesigner.WPF.Confirmers;
 using DALVIZO.AppDesigner.WPF.EventHandler;
@@ -82,7 +76,7 @@ namespace DALVIZO.AppDesigner
             // get instance defined in appBuilder
             _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
             _SendCachedItem = new SendCachedItem();
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer< IItem >(TaskLockOptions.Queue);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer< IItem >(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger< AppFlowMapItem >();
             // BuildInstances call for child instances
             ClearSelectedSingleItemCacheInstance.BuildInstances(appBuilder);

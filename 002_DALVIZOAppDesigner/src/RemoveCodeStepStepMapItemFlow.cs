@@ -6,7 +6,6 @@ using DALVIZO.AppDesigner.WPF.Setters;
 using DALVIZO.AppDesigner.WPF.TreeViewItems;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.Interfaces;
-using DALVIZO.AppDesigner.Core.Flags;
 using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.WPF.Caches;
 using DALVIZO.AppDesigner.WPF.Confirmers;
@@ -54,7 +53,7 @@ namespace DALVIZO.AppDesigner
             _ConvertToParentFlowMapItem = new ConvertToParentFlowMapItem();
             _AppFlowMapItemCache = new AppFlowMapItemCache();
             _FilterStepMapItem = new FilterStepMapItem();
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer< IItem >(TaskLockOptions.Queue);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer< IItem >(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger< AppFlowMapItem >();
             // BuildInstances call for child instances
             ClearSelectedSingleItemCacheInstance.BuildInstances(appBuilder);

@@ -3,13 +3,8 @@
 using System;
 
 using DALVIZO.AppBuilder.Generator;
-using DALVIZO.AppBuilder.Plugin;
 
-using DALVIZO.AppDesigner.Processes;
-using DALVIZO.AppDesigner.Processes.Interfaces;
 using DALVIZO.AppDesigner.Core.Interfaces;
-using DALVIZO.AppDesigner.Core.Functions;
-using DALVIZO.AppDesigner.Core.Extensions;
 using DALVIZO.AppDesigner.Core.Patterns;
 
 using DALVIZO.AppDesigner.Contracts.DataTypes;
@@ -61,7 +56,7 @@ namespace DALVIZO.AppDesigner
             _AppFlowMapItemCache = new AppFlowMapItemCache ();
             _ConvertToStepMapItem = new ConvertToStepMapItem ();
             _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem>(TaskLockOptions.CurrentMethod);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppStepMapItem>(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<AppFlowMapItem> ();
         	
         }

@@ -3,13 +3,8 @@
 using System;
 
 using DALVIZO.AppBuilder.Generator;
-using DALVIZO.AppBuilder.Plugin;
 
-using DALVIZO.AppDesigner.Processes;
-using DALVIZO.AppDesigner.Processes.Interfaces;
 using DALVIZO.AppDesigner.Core.Interfaces;
-using DALVIZO.AppDesigner.Core.Functions;
-using DALVIZO.AppDesigner.Core.Extensions;
 using DALVIZO.AppDesigner.Core.Patterns;
 
 using DALVIZO.AppDesigner.Contracts.DataTypes;
@@ -41,7 +36,7 @@ namespace DALVIZO.AppDesigner
             _AddUnusedPins = new AddUnusedPins ();
             // A single queued task runs one request at a time, so repeated clicks are handled in
             // turn.
-            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>(TaskLockOptions.CurrentMethod);
+            _AsynchronizeQueueSingleTask = new TaskAsynchronizer<DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItem>(TaskLockOptions.QueueSingleTask);
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<AppFlowMapItem> ();
         	
         }
