@@ -35,6 +35,7 @@ namespace DALVIZO.AppDesigner.WPF.Senders
             // One FontFamily local is reused for chart, flow map and step map. Each region
             // reassigns it before use, so the regions can be reordered but not merged.
             FontFamily = AppDesignerConfig.Instance.GetValueAsFontFamily("FlowChartFontFamily");
+            MainWindow.Instance.FlowChartFontFamilyComboBoxItems.ItemsSource = Fonts.SystemFontFamilies;
             MainWindow.Instance.FlowChartFontFamilyComboBox.SelectedItem = FontFamily;
             // The scroll viewer gets the font directly, not through the combo box, so the view
             // matches the setting even when the combo box finds no matching item.
@@ -69,6 +70,7 @@ namespace DALVIZO.AppDesigner.WPF.Senders
 
             #region Flowmap
             FontFamily = AppDesignerConfig.Instance.GetValueAsFontFamily("FlowMapFontFamily");
+            MainWindow.Instance.FlowMapFontFamilyComboBoxItems.ItemsSource = Fonts.SystemFontFamilies;
             MainWindow.Instance.FlowMapFontFamilyComboBox.SelectedItem = FontFamily;
             MainWindow.Instance.FlowMapTreeView.FontFamily = FontFamily;
             FlowMapFontFamilyControl.Invoke(MainWindow.Instance.FlowMapFontFamilyComboBox);
@@ -89,6 +91,7 @@ namespace DALVIZO.AppDesigner.WPF.Senders
 
             #region Stepmap
             FontFamily = AppDesignerConfig.Instance.GetValueAsFontFamily("StepMapFontFamily");
+            MainWindow.Instance.StepMapFontFamilyComboBoxItems.ItemsSource = Fonts.SystemFontFamilies;
             MainWindow.Instance.StepMapFontFamilyComboBox.SelectedItem = FontFamily;
             MainWindow.Instance.StepMapTreeView.FontFamily = FontFamily;
             StepMapFontFamilyControl.Invoke(MainWindow.Instance.StepMapFontFamilyComboBox);
