@@ -30,11 +30,14 @@ namespace DALVIZO.AppDesigner.WPF.TypeConverters
         }
 
         /// <summary>
-        /// A pin leads to the flow item that owns it.
+        /// A pin leads to the flow item that owns it; a pin of a step map item leads, like the
+        /// step map item, to the first flow item it groups.
         /// </summary>
         public void PinItem(AppPinItem instance)
         {
-            if (instance != null)
+            if (instance != null && instance.Parent is AppStepMapItem)
+                StepMapItem((AppStepMapItem)instance.Parent);
+            else if (instance != null)
                 Item(instance.Parent as IItem);
         }
 
