@@ -53,18 +53,18 @@ namespace DALVIZO.AppDesigner
         public void BuildFlows()
         {
             // Event flow connections
+            // Each double-click feeds the item to both the joiner's first pin and the
+            // clone-and-edit chain, so the joiner pairs the original item with its validated
+            // edited copy. Pin 1 is filled first: after a cancelled edit the next double-click
+            // replaces the waiting original instead of pairing the new edit with it.
+            FlowChartFlowRemarkItem.DoubleClicked += _JoinTwoFlowRemarkItems.InputPin1;
             FlowChartFlowRemarkItem.DoubleClicked += _CloneFlowRemarkItem.In;
-            // Each double-click feeds the item to both the clone-and-edit chain and the joiner's
-            // first pin, so the joiner pairs the original item with its validated edited copy.
             _CloneFlowRemarkItem.Out += _EditFlowRemarkItem.In;
             _EditFlowRemarkItem.Out += _ValidateFlowRemarkItem.In;
             // An invalid edit loops back into the editor, so the chain only moves on once
             // validation passes; nothing leaves this flow for an edit that never validates.
             _ValidateFlowRemarkItem.InvalidOut += _EditFlowRemarkItem.In;
             _ValidateFlowRemarkItem.IsValidOut += _JoinTwoFlowRemarkItems.InputPin2;
-            // This subscription comes after the clone chain on the same static event, so with
-            // default delegate ordering the clone handler runs first and pin 1 is filled second.
-            FlowChartFlowRemarkItem.DoubleClicked += _JoinTwoFlowRemarkItems.InputPin1;
             _JoinTwoFlowRemarkItems.OutputPin += _UpdateFlowRemarkItems.In;
             // The updated item is discarded here and only a parameterless trigger leaves the flow.
             _UpdateFlowRemarkItems.Out += _ConvertAnythingToTrigger1.DefaultInputPin;
