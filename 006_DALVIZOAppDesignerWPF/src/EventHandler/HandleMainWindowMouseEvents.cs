@@ -114,6 +114,10 @@ namespace DALVIZO.AppDesigner.WPF.EventHandler
 
         private void MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
+            // As in PreviewMouseMove: until a flow is charted there is no view to start a band on.
+            if (Cache<WPF.FlowChartItems.FlowChart>.Value == null)
+                return;
+
             // The start point is kept when the press lands on the view, its title item, the flow
             // chart border's child or a line drawn directly on the view; any other press clears
             // it.

@@ -116,6 +116,9 @@ namespace DALVIZO.AppDesigner.WPF.Finders
 		public void AllItemsIn()
 		{
 			FlowChart flowChart = Cache<FlowChart>.Value;
+			// Ctrl+A comes from anywhere in the window; with no flow charted yet there is nothing to
+			// select.
+			if (flowChart == null) return;
 			List<IFlowChartItem> tFlowChartItems = new List<IFlowChartItem>(flowChart.FlowRemarkItems);
 			tFlowChartItems.AddRange(flowChart.StepItems);
 			tFlowChartItems.AddRange(flowChart.InputPinItems);
