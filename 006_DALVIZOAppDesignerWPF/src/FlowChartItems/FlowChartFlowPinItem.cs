@@ -16,7 +16,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
     /// An input or output pin of the charted flow itself: an icon at the pin's absolute position
     /// and, depending on the caption mode, a caption centred below it.
     /// </summary>
-    public class FlowChartFlowPinItem : IFlowChartItem
+    public class FlowChartFlowPinItem : FlowChartItemBase, IFlowChartItem
     {
         private FlowChartFlowPinDecorator _Decorator;
 
@@ -30,8 +30,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
         /// Null when the caption mode shows no caption for this pin.
         /// </summary>
         public TextBlock CaptionTextBlock { get; private set; }
-
-        public SelectionModes IsSelected { get; private set; } = SelectionModes.NotSelected;
 
         /// <summary>
         /// Draws the pin and registers it in the chart's InputPinItems or OutputPinItems.
@@ -146,25 +144,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             if (CaptionTextBlock != null) CaptionTextBlock.Margin = PinItem.ToFlowPinCaptionMargin(this);
         }
 
-        public void SetSingleSelect()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.SingleSelected;
-            AddDecorator();
-        }
-
-        public void SetMultiSelect()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.MultiSelected;
-            AddDecorator();
-        }
-
-        public void SetNotSelected()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.NotSelected;
-        }
         #endregion
 
         /// <summary>
@@ -201,17 +180,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             return contextMenu;
         }
 
-        private static MenuItem GetMenuItem(string header, System.Drawing.Image icon, Action click)
-        {
-            var item = new MenuItem
-            {
-                Header = header,
-                Icon = new Image { Source = icon.ToBitmapImage(), Width = 16 }
-            };
-            item.Click += (sender, e) => click();
-            return item;
-        }
-
         /// <summary>
         /// Without a decorator the icon and caption themselves report clicks, on the press as for
         /// a step, and open the menu.
@@ -226,7 +194,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             element.PreviewMouseRightButtonDown += (sender, e) => { if (element.ContextMenu == null) element.ContextMenu = GetContextMenu(); };
         }
 
-        private void AddDecorator()
+        protected override void AddDecorator()
         {
             _Decorator = new FlowChartFlowPinDecorator(this);
             _Decorator.SingleClickedEvent += () => SingleClickedEvent?.Invoke(this);
@@ -235,7 +203,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             _Decorator.MovingEvent += (point) => MovingEvent?.Invoke(this, point);
         }
 
-        private void RemoveDecorator()
+        protected override void RemoveDecorator()
         {
             if (_Decorator != null)
             {

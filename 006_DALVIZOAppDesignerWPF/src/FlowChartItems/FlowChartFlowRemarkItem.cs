@@ -16,7 +16,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
     /// A remark of the charted flow: a yellow note at the remark's position and size that shows its
     /// caption.
     /// </summary>
-    public class FlowChartFlowRemarkItem : IFlowChartItem
+    public class FlowChartFlowRemarkItem : FlowChartItemBase, IFlowChartItem
     {
         private FlowChartFlowRemarkDecorator _Decorator;
 
@@ -31,8 +31,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
         public AppFlowRemarkItem FlowRemarkItem { get; private set; }
 
         public Border FlowRemarkBorder { get; private set; }
-
-        public SelectionModes IsSelected { get; private set; } = SelectionModes.NotSelected;
 
         /// <summary>
         /// Draws the remark and registers it in the chart's FlowRemarkItems.
@@ -107,28 +105,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             FlowRemarkBorder.ToolTip = FlowRemarkItem.Caption;
         }
 
-        /// <summary>
-        /// The single selection gets move and resize handles.
-        /// </summary>
-        public void SetSingleSelect()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.SingleSelected;
-            AddDecorator();
-        }
-
-        public void SetMultiSelect()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.MultiSelected;
-            AddDecorator();
-        }
-
-        public void SetNotSelected()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.NotSelected;
-        }
         #endregion
 
         /// <summary>
@@ -151,22 +127,11 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             return contextMenu;
         }
 
-        private static MenuItem GetMenuItem(string header, System.Drawing.Image icon, Action click)
-        {
-            var item = new MenuItem
-            {
-                Header = header,
-                Icon = new Image { Source = icon.ToBitmapImage(), Width = 16 }
-            };
-            item.Click += (sender, e) => click();
-            return item;
-        }
-
         /// <summary>
         /// The decorator's notifications are raised again as this class's static events, with the
         /// remark as sender; the decorator has already applied a resize to the border.
         /// </summary>
-        private void AddDecorator()
+        protected override void AddDecorator()
         {
             _Decorator = new FlowChartFlowRemarkDecorator(this);
             _Decorator.SingleClickedEvent += () => SingleClickedEvent?.Invoke(this);
@@ -176,7 +141,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             _Decorator.ResizingEvent += () => ResizingEvent?.Invoke(this);
         }
 
-        private void RemoveDecorator()
+        protected override void RemoveDecorator()
         {
             if (_Decorator != null)
             {

@@ -17,7 +17,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
     /// above the top left corner, and one pin item per input and output pin on the border's edges.
     /// While selected, the step decorator lies over it and reports drags, resizes and clicks.
     /// </summary>
-    public class FlowChartStepItem : IFlowChartItem
+    public class FlowChartStepItem : FlowChartItemBase, IFlowChartItem
     {
         private FlowChartStepDecorator _Decorator;
 
@@ -37,12 +37,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
         public List<FlowChartStepPinItem> InputPinItems { get; private set; } = new List<FlowChartStepPinItem>();
 
         public List<FlowChartStepPinItem> OutputPinItems { get; private set; } = new List<FlowChartStepPinItem>();
-
-        /// <summary>
-        /// Starts as NotSelected; the first declared mode is MultiSelected, so the default value
-        /// would mean a selection.
-        /// </summary>
-        public SelectionModes IsSelected { get; private set; } = SelectionModes.NotSelected;
 
         /// <summary>
         /// Draws the step on the chart's view and registers it in the chart's StepItems. The pin
@@ -166,31 +160,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             foreach (var pinItem in OutputPinItems) pinItem.UpdateView();
         }
 
-        /// <summary>
-        /// The single selection gets move and resize handles.
-        /// </summary>
-        public void SetSingleSelect()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.SingleSelected;
-            AddDecorator();
-        }
-
-        /// <summary>
-        /// Part of a multiple selection, the step gets a move handle only.
-        /// </summary>
-        public void SetMultiSelect()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.MultiSelected;
-            AddDecorator();
-        }
-
-        public void SetNotSelected()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.NotSelected;
-        }
         #endregion
 
         /// <summary>
@@ -236,22 +205,11 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             };
         }
 
-        private static MenuItem GetMenuItem(string header, System.Drawing.Image icon, Action click)
-        {
-            var item = new MenuItem
-            {
-                Header = header,
-                Icon = new Image { Source = icon.ToBitmapImage(), Width = 16 }
-            };
-            item.Click += (sender, e) => click();
-            return item;
-        }
-
         /// <summary>
         /// The decorator's notifications are raised again as this class's static events, with the
         /// step as sender. A resize first lays the pins out on the new border.
         /// </summary>
-        private void AddDecorator()
+        protected override void AddDecorator()
         {
             _Decorator = new FlowChartStepDecorator(this);
             _Decorator.SingleClickedEvent += () => SingleClickedEvent?.Invoke(this);
@@ -265,7 +223,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             };
         }
 
-        private void RemoveDecorator()
+        protected override void RemoveDecorator()
         {
             if (_Decorator != null)
             {

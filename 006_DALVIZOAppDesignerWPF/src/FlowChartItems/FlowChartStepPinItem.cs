@@ -16,7 +16,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
     /// A pin of a step: a small icon on one edge of the step's border and, depending on the caption
     /// mode, a caption beside it. A dragged pin slides along the step's edges.
     /// </summary>
-    public class FlowChartStepPinItem : IFlowChartItem
+    public class FlowChartStepPinItem : FlowChartItemBase, IFlowChartItem
     {
         private FlowChartStepPinDecorator _Decorator;
 
@@ -30,8 +30,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
         /// Null when the caption mode shows no caption for this pin.
         /// </summary>
         public TextBlock CaptionTextBlock { get; private set; }
-
-        public SelectionModes IsSelected { get; private set; } = SelectionModes.NotSelected;
 
         /// <summary>
         /// Draws the pin at its edge position and registers it in its step's InputPinItems or
@@ -179,25 +177,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             if (CaptionTextBlock != null) CaptionTextBlock.Margin = this.ToStepPinCaptionMargin();
         }
 
-        public void SetSingleSelect()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.SingleSelected;
-            AddDecorator();
-        }
-
-        public void SetMultiSelect()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.MultiSelected;
-            AddDecorator();
-        }
-
-        public void SetNotSelected()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.NotSelected;
-        }
         #endregion
 
         /// <summary>
@@ -231,17 +210,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             return contextMenu;
         }
 
-        private static MenuItem GetMenuItem(string header, System.Drawing.Image icon, Action click)
-        {
-            var item = new MenuItem
-            {
-                Header = header,
-                Icon = new Image { Source = icon.ToBitmapImage(), Width = 16 }
-            };
-            item.Click += (sender, e) => click();
-            return item;
-        }
-
         /// <summary>
         /// Without a decorator the icon and caption themselves report clicks, on the press as for
         /// a step, and open the menu.
@@ -256,7 +224,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             element.PreviewMouseRightButtonDown += (sender, e) => { if (element.ContextMenu == null) element.ContextMenu = GetContextMenu(); };
         }
 
-        private void AddDecorator()
+        protected override void AddDecorator()
         {
             _Decorator = new FlowChartStepPinDecorator(this);
             _Decorator.SingleClickedEvent += () => SingleClickedEvent?.Invoke(this);
@@ -265,7 +233,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             _Decorator.MovingEvent += (point) => MovingEvent?.Invoke(this, point);
         }
 
-        private void RemoveDecorator()
+        protected override void RemoveDecorator()
         {
             if (_Decorator != null)
             {

@@ -20,7 +20,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
     /// to the target pin, an arrow at the target and, when wire captions are switched on, the
     /// wire's caption beside the last line.
     /// </summary>
-    public class FlowChartWireItem : IFlowChartItem
+    public class FlowChartWireItem : FlowChartItemBase, IFlowChartItem
     {
         private const double _StrokeThickness = 2;
 
@@ -55,8 +55,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
         {
             get { return string.IsNullOrEmpty(WireMapItem.Target.StepKeyName); }
         }
-
-        public SelectionModes IsSelected { get; private set; } = SelectionModes.NotSelected;
 
         /// <summary>
         /// Draws the wire between pin items already on the chart, so the renderers draw pins
@@ -187,25 +185,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             LayoutLines(Lines.Take(Lines.Count - 1).Select(s => new Point(s.X2, s.Y2)).ToList());
         }
 
-        public void SetSingleSelect()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.SingleSelected;
-            AddDecorator();
-        }
-
-        public void SetMultiSelect()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.MultiSelected;
-            AddDecorator();
-        }
-
-        public void SetNotSelected()
-        {
-            RemoveDecorator();
-            IsSelected = SelectionModes.NotSelected;
-        }
         #endregion
 
         #region Arrow
@@ -315,16 +294,6 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             return contextMenu;
         }
 
-        private static MenuItem GetMenuItem(string header, System.Drawing.Image icon, Action click)
-        {
-            var item = new MenuItem
-            {
-                Header = header,
-                Icon = new Image { Source = icon.ToBitmapImage(), Width = 16 }
-            };
-            item.Click += (sender, e) => click();
-            return item;
-        }
         #endregion
 
         /// <summary>
@@ -397,7 +366,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
         /// <summary>
         /// A selected wire is drawn in the selection colour and gets the wire decorator's handles.
         /// </summary>
-        private void AddDecorator()
+        protected override void AddDecorator()
         {
             SetStroke(new SolidColorBrush(LayoutEx.SelectedBorderColor));
             _Decorator = new FlowChartWireDecorator(this);
@@ -406,7 +375,7 @@ namespace DALVIZO.AppDesigner.WPF.FlowChartItems
             _Decorator.DesignChangedEvent += () => DesignChangedEvent?.Invoke(this);
         }
 
-        private void RemoveDecorator()
+        protected override void RemoveDecorator()
         {
             if (_Decorator != null)
             {
