@@ -35,9 +35,12 @@ namespace DALVIZO.AppDesigner.WPF.TypeConverters
         /// </summary>
         public void PinItem(AppPinItem instance)
         {
-            if (instance != null && instance.Parent is AppStepMapItem)
-                StepMapItem((AppStepMapItem)instance.Parent);
-            else if (instance != null)
+            if (instance == null)
+                return;
+
+            if (instance.Parent is AppStepMapItem stepMapItem)
+                StepMapItem(stepMapItem);
+            else
                 Item(instance.Parent as IItem);
         }
 
