@@ -11,12 +11,13 @@ namespace DALVIZO.AppDesigner
 {
     /// <summary>
     /// Finds the default flow map item, caches it as the current item, shows the remove button,
-    /// then renders the navigation bar followed by the flow chart.
+    /// then renders the navigation bar, the toolbar buttons and the flow chart.
     /// </summary>
     public class PresentDefaultFlowChartFlow
     {
         public RenderFlowChartFlow RenderFlowChartFlowInstance { get; private set; }
         public RenderNavigationBarFlow RenderNavigationBarFlowInstance { get; private set; }
+        public RenderToolBarButtons RenderToolBarButtonsInstance { get; private set; }
 
         private FindDefaultFlowMapItem _FindDefaultFlowMapItem = null;
         private SetItemCache _SetItemCache = null;
@@ -37,6 +38,7 @@ namespace DALVIZO.AppDesigner
         {
             RenderFlowChartFlowInstance = new RenderFlowChartFlow();
             RenderNavigationBarFlowInstance = new RenderNavigationBarFlow();
+            RenderToolBarButtonsInstance = new RenderToolBarButtons();
         }
 
         public void BuildInstances(AppBuilder appBuilder)
@@ -53,6 +55,7 @@ namespace DALVIZO.AppDesigner
             _SynchronizeAnything = new Synchronizer<IItem>();
             RenderFlowChartFlowInstance.BuildInstances(appBuilder);
             RenderNavigationBarFlowInstance.BuildInstances(appBuilder);
+            RenderToolBarButtonsInstance.BuildInstances(appBuilder);
         }
 
         public void BuildFlows()
@@ -67,9 +70,10 @@ namespace DALVIZO.AppDesigner
             // presented.
             _SetItemCache.Out += _SynchronizeAnything.DefaultInputPin;
             _PresentRemoveButton.Out += _ConvertAnythingToTrigger1.DefaultInputPin;
-            // The navigation bar renders before the flow chart; the chart's completion ends this
-            // flow.
-            RenderNavigationBarFlowInstance.TriggerOut += RenderFlowChartFlowInstance.TriggerIn;
+            // The navigation bar renders before the toolbar buttons, which are off while no flow
+            // is charted, and the flow chart; the chart's completion ends this flow.
+            RenderNavigationBarFlowInstance.TriggerOut += RenderToolBarButtonsInstance.TriggerIn;
+            RenderToolBarButtonsInstance.TriggerOut += RenderFlowChartFlowInstance.TriggerIn;
             _SynchronizeAnything.DefaultOutputPin += _PresentRemoveButton.In;
             // The shared item cache must be handed to SetItemCache before any item reaches it.
             _ItemCache.InstanceOut += _SetItemCache.ItemCacheIn;
@@ -77,18 +81,21 @@ namespace DALVIZO.AppDesigner
 
             RenderFlowChartFlowInstance.BuildFlows();
             RenderNavigationBarFlowInstance.BuildFlows();
+            RenderToolBarButtonsInstance.BuildFlows();
         }
 
         public void Configure(object value)
         {
             RenderFlowChartFlowInstance.Configure(value);
             RenderNavigationBarFlowInstance.Configure(value);
+            RenderToolBarButtonsInstance.Configure(value);
         }
 
         public void Initialize(object value)
         {
             RenderFlowChartFlowInstance.Initialize(value);
             RenderNavigationBarFlowInstance.Initialize(value);
+            RenderToolBarButtonsInstance.Initialize(value);
         }
 
         //  the input pin takes no arguments

@@ -12,7 +12,7 @@ using DALVIZO.AppDesigner.Contracts.Interfaces;
 namespace DALVIZO.AppDesigner
 {
 	/// <summary>
-	/// Updates the toolbar for the cached item: the remove button first, then the three add-new
+	/// Updates the toolbar for the cached item: the remove button first, then the four add-new
 	/// buttons, each enabled by the output of the previous one.
 	/// </summary>
 	public class RenderToolBarButtons
@@ -21,6 +21,7 @@ namespace DALVIZO.AppDesigner
 		private DALVIZO.AppDesigner.WPF.Presenters.PresentAddNewButton _PresentAddFlowRemarkButton = default(DALVIZO.AppDesigner.WPF.Presenters.PresentAddNewButton);
 		private DALVIZO.AppDesigner.WPF.Presenters.PresentAddNewButton _PresentAddFlowStepButton = default(DALVIZO.AppDesigner.WPF.Presenters.PresentAddNewButton);
 		private DALVIZO.AppDesigner.WPF.Presenters.PresentAddNewButton _PresentAddCodeStepButton = default(DALVIZO.AppDesigner.WPF.Presenters.PresentAddNewButton);
+		private DALVIZO.AppDesigner.WPF.Presenters.PresentAddNewButton _PresentAddWireButton = default(DALVIZO.AppDesigner.WPF.Presenters.PresentAddNewButton);
 		private DALVIZO.AppDesigner.WPF.Senders.SendCachedItem _SendCachedItem = default(DALVIZO.AppDesigner.WPF.Senders.SendCachedItem);
 		private DALVIZO.AppDesigner.WPF.Presenters.PresentRemoveButton _PresentRemoveButton = default(DALVIZO.AppDesigner.WPF.Presenters.PresentRemoveButton);
 		private DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItemCache _AppFlowMapItemCache = default(DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItemCache);
@@ -40,6 +41,7 @@ namespace DALVIZO.AppDesigner
 			this._PresentAddFlowRemarkButton = new DALVIZO.AppDesigner.WPF.Presenters.PresentAddNewButton();
 			this._PresentAddFlowStepButton = new DALVIZO.AppDesigner.WPF.Presenters.PresentAddNewButton();
 			this._PresentAddCodeStepButton = new DALVIZO.AppDesigner.WPF.Presenters.PresentAddNewButton();
+			this._PresentAddWireButton = new DALVIZO.AppDesigner.WPF.Presenters.PresentAddNewButton();
 			this._SendCachedItem = new DALVIZO.AppDesigner.WPF.Senders.SendCachedItem();
 			this._PresentRemoveButton = new DALVIZO.AppDesigner.WPF.Presenters.PresentRemoveButton();
 			this._AppFlowMapItemCache = new DALVIZO.AppDesigner.Contracts.DataTypes.AppFlowMapItemCache();
@@ -63,15 +65,17 @@ namespace DALVIZO.AppDesigner
 			this._AppFlowMapItemCache.ValueOutputPin += this._ConvertToAddNewButtonIsEnabled.FlowMapItem;
 			this._SendUIControls.AddNewFlowRemarkControl += this._PresentAddFlowRemarkButton.Control;
 			// The enabled state cascades: remark button output drives the flow step button, which
-			// drives the code step button.
+			// drives the code step button, which drives the wire button.
 			this._ConvertToAddNewButtonIsEnabled.Out += this._PresentAddFlowRemarkButton.IsEnabled;
 			this._SendUIControls.AddNewFlowStepControl += this._PresentAddFlowStepButton.Control;
 			this._PresentAddFlowRemarkButton.Out += this._PresentAddFlowStepButton.IsEnabled;
 			this._SendUIControls.AddNewCodeStepControl += this._PresentAddCodeStepButton.Control;
 			this._PresentAddFlowStepButton.Out += this._PresentAddCodeStepButton.IsEnabled;
+			this._SendUIControls.AddNewWireControl += this._PresentAddWireButton.Control;
+			this._PresentAddCodeStepButton.Out += this._PresentAddWireButton.IsEnabled;
 			// The last button's bool is turned into the outgoing trigger, so TriggerOut fires only
-			// after all three buttons are updated.
-			this._PresentAddCodeStepButton.Out += this._ConvertAnythingToTrigger2.DefaultInputPin;
+			// after all four buttons are updated.
+			this._PresentAddWireButton.Out += this._ConvertAnythingToTrigger2.DefaultInputPin;
 			// Subscribes to the shared ItemCache; calling BuildFlows twice would attach this
 			// handler twice.
 			this._ItemCache.InstanceOut += this._SendCachedItem.ItemCacheIn;

@@ -77,6 +77,53 @@ namespace DALVIZO.AppDesigner.Tests
             Assert.Empty(AppDefinition.Instance.File.RedoContentStates);
         }
 
+        [Fact]
+        public void FirstUndoAfterNew_GivesTheTemplateBack()
+        {
+            var prepare = new PrepareNewAppDefinition();
+            var set = new SetAppDefinitionFileContent();
+            var undo = new UndoTextChangings();
+            prepare.DefaultOutputPin += () => { };
+            set.DefaultOutputPin += () => { };
+            undo.DefaultOutputPin += () => { };
+
+            prepare.DefaultInputPin();
+            var template = AppDefinition.Instance.File.Content.ToList();
+            set.StringInputPin("$App Settings {\n}");
+            undo.DefaultInputPin();
+
+            Assert.Equal(template, AppDefinition.Instance.File.Content);
+        }
+
+        [Fact]
+        public void DefaultFlow_OfADesignWithoutFlows_IsNull()
+        {
+            AppFlowMapItemsCache.Value = new List<AppFlowMapItem>();
+            var find = new FindDefaultFlowMapItem();
+            var sent = new List<AppFlowMapItem>();
+            find.DefaultOutputPin += sent.Add;
+
+            find.DefaultInputPin();
+
+            Assert.Equal(new AppFlowMapItem[] { null }, sent);
+        }
+
+        [Fact]
+        public void PreviousSelectedFlow_WithNothingCharted_IsTheFirstFlow_OrNothingWithoutFlows()
+        {
+            AppFlowMapItemCache.Value = null;
+            AppFlowMapItemsCache.Value = new List<AppFlowMapItem>();
+            var find = new FindPreviousSelectedFlowMapItem();
+            var sent = new List<AppFlowMapItem>();
+            find.Out += sent.Add;
+
+            find.In();
+            AppFlowMapItemsCache.Value = new List<AppFlowMapItem> { new AppFlowMapItem(null, "ZFlow"), new AppFlowMapItem(null, "AFlow") };
+            find.In();
+
+            Assert.Equal(new[] { "AFlow" }, sent.Select(s => s.TypeName));
+        }
+
         /// <summary>
         /// PrepareMapsFlow: FindRootFlowTypeNames -> PrepareRootFlowMapItems ->
         /// PrepareChildrenFlowMapItems -> AppFlowMapItemsCache.

@@ -9,14 +9,15 @@ namespace DALVIZO.AppDesigner.WPF.Finders
 	public class FindDefaultFlowMapItem
 	{
 		/// <summary>
-		/// Emits the first flow by TypeName; with no or empty flow list nothing is emitted.
+		/// Emits the first flow by TypeName, or null for an empty flow list, so the chart shows no
+		/// flow; with no flow list nothing is emitted.
 		/// </summary>
 		public void DefaultInputPin()
 		{
-			if (Cache<List<AppFlowMapItem>>.Value != null && Cache<List<AppFlowMapItem>>.Value.Count != 0)
+			if (Cache<List<AppFlowMapItem>>.Value != null)
 			{
 				List<AppFlowMapItem> tSortedAppFlowMapItems = Cache<List<AppFlowMapItem>>.Value.OrderBy(i => i.TypeName).ToList();
-				this.DefaultOutputPin(tSortedAppFlowMapItems[0]);
+				this.DefaultOutputPin(tSortedAppFlowMapItems.FirstOrDefault());
 			}
 		}
 

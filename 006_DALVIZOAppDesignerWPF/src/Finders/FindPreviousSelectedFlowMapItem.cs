@@ -15,6 +15,7 @@ namespace DALVIZO.AppDesigner.WPF.Finders
 		public void In()
 		{
 			AppFlowMapItem tPreviousFlowMapItem = Cache<AppFlowMapItem>.Value;
+			AppFlowMapItem tNewSelectedFlowMapItem = null;
 			if (tPreviousFlowMapItem != null)
 			{
 				List<AppFlowMapItem> tPreviousAppFlowMapItems = new List<AppFlowMapItem>();
@@ -36,7 +37,6 @@ namespace DALVIZO.AppDesigner.WPF.Finders
 					// a uniform level; duplicate KeyNames would make Add throw.
 					tTempFlowMapItem.Children.Add(flowMapItem.KeyName, flowMapItem);
 				}
-				AppFlowMapItem tNewSelectedFlowMapItem = null;
 				// Loop trough all KeyNames
 				for (Int32 i = 0; i < tPreviousAppFlowMapItems.Count; i++)
 				{
@@ -52,11 +52,12 @@ namespace DALVIZO.AppDesigner.WPF.Finders
 						break;
 					}
 				}
-				// With no match, falls back to the first flow by TypeName, or null if the list is
-				// empty.
-				if (tNewSelectedFlowMapItem == null) tNewSelectedFlowMapItem = Cache<List<AppFlowMapItem>>.Value.OrderBy(i => i.TypeName).ToList().FirstOrDefault();
-				this.Out(tNewSelectedFlowMapItem);
 			}
+			// With no match, or when nothing was charted before, falls back to the first flow by
+			// TypeName, or null if the list is empty.
+			if (tNewSelectedFlowMapItem == null) tNewSelectedFlowMapItem = Cache<List<AppFlowMapItem>>.Value.OrderBy(i => i.TypeName).ToList().FirstOrDefault();
+			// With nothing charted before and no flow now there is no chart to change.
+			if (tPreviousFlowMapItem != null || tNewSelectedFlowMapItem != null) this.Out(tNewSelectedFlowMapItem);
 		}
 
 		public event Action<AppFlowMapItem> Out;

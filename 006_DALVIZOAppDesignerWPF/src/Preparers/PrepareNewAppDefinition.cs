@@ -16,8 +16,6 @@ namespace DALVIZO.AppDesigner.WPF.Preparers {
 
     public void DefaultInputPin() {
       AppDefinition.Instance = new AppDefinition();
-      // The first undo state records an unchanged empty content.
-      AppDefinition.Instance.File.UndoContentStates.Add(new AppFileContentState(FileContentStates.Initial, string.Empty));
       var dir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
       var path = Path.Combine(dir, "DALVIZO.NewFileTemplate.dalvizo");
       // If the template file is not found, the new definition keeps its default content and no
@@ -25,6 +23,8 @@ namespace DALVIZO.AppDesigner.WPF.Preparers {
       if(File.Exists(path)) {
         AppDefinition.Instance.File.Content = new List<string>(File.ReadAllLines(path));
       }
+      // The first undo state records the content the new definition starts with.
+      AppDefinition.Instance.File.UndoContentStates.Add(new AppFileContentState(FileContentStates.Initial, AppDefinition.Instance.File.Content));
 
       DefaultOutputPin.Invoke();
     }
