@@ -4,6 +4,8 @@ using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.Interfaces;
 using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.WPF.Confirmers;
+using DALVIZO.AppDesigner.WPF.ConvertTypes;
+using DALVIZO.AppDesigner.WPF.EventHandler;
 using DALVIZO.AppDesigner.WPF.FlowChartItems;
 using DALVIZO.AppDesigner.WPF.Removers;
 using DALVIZO.AppDesigner.WPF.Senders;
@@ -12,9 +14,9 @@ using DALVIZO.AppDesigner.WPF.TreeViewItems;
 namespace DALVIZO.AppDesigner
 {
 /// <summary>
-/// Removes a pin selected from any of four sources: the step pin or flow pin on the flowchart, or
-/// the step map or flow map pin in the tree view. Every source shares one confirmation step, the
-/// queue and the selection clear.
+/// Removes a pin selected from any of five sources: the step pin or flow pin on the flowchart, the
+/// step map or flow map pin in the tree view, or the ribbon remove button acting on the cached
+/// selected pin. Every source shares one confirmation step, the queue and the selection clear.
 /// </summary>
 public  class RemovePinItemFlow
 {
@@ -31,9 +33,15 @@ public  class RemovePinItemFlow
     private RemoveItem _RemoveItem = null;
     private FlowChartFlowPinItem _FlowChartFlowPinItem = null;
     private FlowMapPinTreeViewItem _FlowMapPinTreeViewItem = null;
+    private SendUIControls _SendUIControls = null;
+    private HandleButtonClickEvent _HandleButtonClickEvent = null;
+    private SendCachedItem _SendCachedItem = null;
+    private ConvertToPinItem _ConvertToPinItem = null;
+    private WPF.Caches.ItemCache _ItemCache = null;
 
     public TaskAsynchronizer<IItem> _AsynchronizeQueueSingleTask = null;
     public ConvertToTrigger<IItem> _ConvertAnythingToTrigger1 = null;
+    public Terminator<Exception> _TerminateAnything = null;
 
     public RemovePinItemFlow()
     {
@@ -49,6 +57,12 @@ public  class RemovePinItemFlow
         _FlowMapPinTreeViewItem = appBuilder.SingleInstances.FlowMapPinTreeViewItemInstance;
         _AsynchronizeQueueSingleTask = new TaskAsynchronizer<IItem>(TaskLockOptions.UnlockedTask);
         _ConvertAnythingToTrigger1 = new ConvertToTrigger<IItem>();
+        _SendUIControls = appBuilder.SingleInstances.SendUIControlsInstance;
+        _HandleButtonClickEvent = new HandleButtonClickEvent();
+        _SendCachedItem = new SendCachedItem();
+        _ConvertToPinItem = new ConvertToPinItem();
+        _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
+        _TerminateAnything = new Terminator<Exception>();
 
         ClearSelectedSingleItemCacheInstance.BuildInstances(appBuilder);
     }
@@ -76,6 +90,20 @@ public  class RemovePinItemFlow
         StepMapPinTreeViewItem.RemoveClicked += _ConfirmItemRemove.In;
 
         FlowMapPinTreeViewItem.RemoveClicked += _ConfirmItemRemove.In;
+
+        // The shared remove button drives the other remove flows too: only a cached pin goes on,
+        // any other item ends at the terminator.
+        _SendUIControls.RemoveButtonControl += _HandleButtonClickEvent.In;
+
+        _HandleButtonClickEvent.Out += _SendCachedItem.TriggerIn;
+
+        _SendCachedItem.Out += _ConvertToPinItem.Item;
+
+        _ConvertToPinItem.PinItemOut += _ConfirmItemRemove.In;
+
+        _ConvertToPinItem.ExceptionOut += _TerminateAnything.DefaultInputPin;
+
+        _ItemCache.InstanceOut += _SendCachedItem.ItemCacheIn;
 
         ClearSelectedSingleItemCacheInstance.BuildFlows();
     }

@@ -5,6 +5,7 @@ using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.Enumerators;
 using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.Persistance.Steps;
+using DALVIZO.AppDesigner.WPF.Adders;
 using DALVIZO.AppDesigner.WPF.Clearers;
 using DALVIZO.AppDesigner.WPF.Finders;
 using DALVIZO.AppDesigner.WPF.Optimizers;
@@ -12,6 +13,7 @@ using DALVIZO.AppDesigner.WPF.Preparers;
 using DALVIZO.AppDesigner.WPF.Presenters;
 using DALVIZO.AppDesigner.WPF.Steps;
 using DALVIZO.AppDesigner.WPF.TypeConverters;
+using DALVIZO.AppDesigner.WPF.Updaters;
 using Xunit;
 
 namespace DALVIZO.AppDesigner.Tests
@@ -122,6 +124,46 @@ namespace DALVIZO.AppDesigner.Tests
             find.In();
 
             Assert.Equal(new[] { "AFlow" }, sent.Select(s => s.TypeName));
+        }
+
+        [Fact]
+        public void RenamedPinOfAFlowAtTwoPlaces_StandsOnlyUnderItsNewName()
+        {
+            new PersistanceTests.OpenFlow(PersistanceTests.CopyData("Places.dalvizo")).Run();
+            ProgramFlows.Run(new PrepareMapsFlow());
+            var places = AppFlowMapItemsCache.Value.Where(w => w.TypeName != "FFlow").Select(s => s.Children["PFlow"]).ToList();
+            var update = new UpdatePinItem();
+            update.Out += pin => { };
+
+            update.In(places[0].InputPins["In"], new AppPinItem(places[0], Directions.In, "Begin"));
+
+            Assert.All(places, place => Assert.Equal(new[] { "Begin" }, place.InputPins.Keys));
+            Assert.All(places, place => Assert.Equal("Begin", place.WireItems.Single().Source.PinKeyName));
+        }
+
+        [Fact]
+        public void FlowDroppedOntoAFlowAtTwoPlaces_KeepsItsDefinition()
+        {
+            new PersistanceTests.OpenFlow(PersistanceTests.CopyData("Places.dalvizo")).Run();
+            ProgramFlows.Run(new PrepareMapsFlow());
+            var roots = AppFlowMapItemsCache.Value;
+            var dropTarget = roots.Single(w => w.TypeName == "BFlow").Children["PFlow"];
+            var dropped = roots.Single(w => w.TypeName == "FFlow");
+            var add = new AddFlowMapItem();
+            add.Out += item => { };
+
+            // PrepareNewFlowMapItem.DropFlowMapItem moves a dropped root flow onto the charted flow.
+            AppFlowMapItemCache.Value = dropTarget;
+            dropped.IsRootFlow = false;
+            dropped.ParentFlowMapItem = dropTarget;
+            roots.Remove(dropped);
+            add.FlowMapItem(dropped);
+            ProgramFlows.Run(new ConvertToAppDefinitionFlow());
+
+            var flow = AppDefinition.Instance.FlowDefinitions["FFlow"];
+            Assert.Equal(new[] { "MyJob" }, flow.StepDefinitions.Keys);
+            Assert.Equal("?Go -> MyJob", flow.WireDefinitions.Select(s => s.Source.KeyName + " -> " + s.Target.KeyName).Single());
+            Assert.Contains(flow.DesignAttributes, w => w.ElementKey == "MyJob" && w.Position == "40,60");
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
+using DALVIZO.AppDesigner.WPF.Preparers;
 
 namespace DALVIZO.AppDesigner.WPF.Adders
 {
@@ -74,14 +75,9 @@ namespace DALVIZO.AppDesigner.WPF.Adders
                     item0.Children.Add(item.KeyName, item);
                     continue;
                 }
-                // Only the flow-step flag and the layout are copied to sibling flows. Instance and
-                // pattern settings are not copied for flow steps.
-                var flowStepItem = new AppFlowMapItem(item0, item.TypeName, item.CustomName)
-                {
-                    IsFlowStep = true
-                };
-                flowStepItem.Position = new AppAbsolutePosition { Left = item.Position.Left, Top = item.Position.Top };
-                flowStepItem.Size = new AppSize { Height = item.Size.Height, Width = item.Size.Width };
+                // Each sibling flow gets a deep copy with the flow's steps, pins, wires and remarks,
+                // so every place of the flow holds the same content as the text.
+                var flowStepItem = PrepareNewFlowMapItem.GetDeepClone(item0, item);
 
                 item0.Children.Add(flowStepItem.KeyName, flowStepItem);
             }

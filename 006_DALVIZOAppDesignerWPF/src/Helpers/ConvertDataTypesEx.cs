@@ -77,8 +77,9 @@ namespace DALVIZO.AppDesigner.WPF.Helpers {
     internal static List<IFlowChartItem> ToFlowChartItems(this IItem item) {
       if(item == null) return new List<IFlowChartItem>();
 
-      // A multiple selection passes back its own list, not a copy.
-      if(item is MultipleFlowChartItems) return ((MultipleFlowChartItems)item).FlowChartItems;
+      // A multiple selection maps each of its items onto the chart drawn now, as a single item
+      // is; items no longer on the chart are left out.
+      if(item is MultipleFlowChartItems) return ((MultipleFlowChartItems)item).FlowChartItems.Select(s => ToFlowChartItem(s.ToItem())).Where(w => w != null).ToList();
 
       var res = new List<IFlowChartItem>();
       var tItem = ToFlowChartItem(item);

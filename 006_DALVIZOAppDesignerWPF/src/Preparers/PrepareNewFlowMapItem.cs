@@ -102,7 +102,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers
         }
 
         /// <summary> Erstellt eine Kopie aller Instance-relevanten Daten </summary>
-        private AppFlowMapItem GetDeepClone(AppFlowMapItem cloneParent, AppFlowMapItem item)
+        internal static AppFlowMapItem GetDeepClone(AppFlowMapItem cloneParent, AppFlowMapItem item)
         {
             // Every nested value object is rebuilt, so moving or resizing the copy never moves the
             // original; PatternParameters is assigned as is and is not rebuilt here.

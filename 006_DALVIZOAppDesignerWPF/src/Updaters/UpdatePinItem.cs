@@ -37,7 +37,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                         tPinItem = tFlow.InputPins[tItemPinKeyName];
                         // Remove before renaming: a dictionary key never follows a changed
                         // KeyName, so the entry is re-added under the new name.
-                        tFlow.InputPins.Remove(tPinItem.KeyName);
+                        tFlow.InputPins.Remove(tItemPinKeyName);
                         tPinItem.KeyName = values.KeyName;
 
                         // If the new name is already taken, the renamed pin is dropped rather than
@@ -48,7 +48,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                     else
                     {
                         tPinItem = tFlow.OutputPins[tItemPinKeyName];
-                        tFlow.OutputPins.Remove(tPinItem.KeyName);
+                        tFlow.OutputPins.Remove(tItemPinKeyName);
                         tPinItem.KeyName = values.KeyName;
 
                         if (!tFlow.OutputPins.ContainsKey(tPinItem.KeyName))
@@ -81,7 +81,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                         if (pinItem.Direction == Directions.In)
                         {
                             tPinItem = tFlowMapItem.InputPins[tItemPinKeyName];
-                            tFlowMapItem.InputPins.Remove(tPinItem.KeyName);
+                            tFlowMapItem.InputPins.Remove(tItemPinKeyName);
                             tPinItem.KeyName = values.KeyName;
 
                             if (!tFlowMapItem.InputPins.ContainsKey(tPinItem.KeyName))
@@ -90,7 +90,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                         else
                         {
                             tPinItem = tFlowMapItem.OutputPins[tItemPinKeyName];
-                            tFlowMapItem.OutputPins.Remove(tPinItem.KeyName);
+                            tFlowMapItem.OutputPins.Remove(tItemPinKeyName);
                             tPinItem.KeyName = values.KeyName;
 
                             if (!tFlowMapItem.OutputPins.ContainsKey(tPinItem.KeyName))
@@ -158,7 +158,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                         if (pinItem.Direction == Directions.In)
                         {
                             tPinItem = tSimilarStep.InputPins[tItemPinKeyName];
-                            tSimilarStep.InputPins.Remove(tPinItem.KeyName);
+                            tSimilarStep.InputPins.Remove(tItemPinKeyName);
                             tPinItem.KeyName = values.KeyName;
 
                             if (!tSimilarStep.InputPins.ContainsKey(tPinItem.KeyName))
@@ -167,7 +167,7 @@ namespace DALVIZO.AppDesigner.WPF.Updaters
                         else
                         {
                             tPinItem = tSimilarStep.OutputPins[tItemPinKeyName];
-                            tSimilarStep.OutputPins.Remove(tPinItem.KeyName);
+                            tSimilarStep.OutputPins.Remove(tItemPinKeyName);
                             tPinItem.KeyName = values.KeyName;
 
                             if (!tSimilarStep.OutputPins.ContainsKey(tPinItem.KeyName))
