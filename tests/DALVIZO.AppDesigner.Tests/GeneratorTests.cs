@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Loader;
 using System.Text.RegularExpressions;
 using DALVIZO.AppBuilder.Generator;
 using DALVIZO.AppBuilder.Generator.DataTypes;
@@ -118,6 +119,37 @@ namespace DALVIZO.AppDesigner.Tests
 
             Assert.Equal(new[] { error, "The following steps can't be done if errors occoured! Abort ..." }, generate.Errors);
             Assert.False(File.Exists(generate.CodeFileName));
+        }
+
+        [Fact]
+        public void Generate_AfterTheCodeStepsAreRebuiltWithANewPin_FindsThePin()
+        {
+            string fileName = PrepareDesign("Rebuilt", null);
+            int loadContexts = AssemblyLoadContext.All.Count();
+            var generate = new GenerateFlow(fileName);
+            generate.Run();
+            Assert.Empty(generate.Errors);
+
+            // The code steps are rebuilt at the same place with an input pin Paint, and the design
+            // wires it.
+            File.Delete(generate.CodeStepsFileName);
+            string source = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "CodeSteps", "CodeSteps.cs"))
+                .Replace("public void Print(int count) { Printed(); }", "public void Print(int count) { Printed(); }\n\n        public void Paint(int count) { }");
+            Assert.True(CSharpCompilation.Create("CodeSteps", new[] { CSharpSyntaxTree.ParseText(source) }, FrameworkReferences(),
+                new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary)).Emit(generate.CodeStepsFileName).Success);
+            File.WriteAllText(fileName, File.ReadAllText(fileName).Replace("ToCaller -> Printer?Print", "ToCaller -> Printer?Paint"));
+            generate = new GenerateFlow(fileName);
+            generate.Run();
+
+            Assert.Empty(generate.Errors);
+            Assert.Contains("this._ToCaller.DefaultOutputPin += this._Printer.Paint;", File.ReadAllText(generate.CodeFileName));
+            // The load contexts of both runs are gone once nothing refers to them.
+            for (int tries = 0; tries < 10 && AssemblyLoadContext.All.Count() > loadContexts; tries++)
+            {
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+            }
+            Assert.Equal(loadContexts, AssemblyLoadContext.All.Count());
         }
 
         /// <summary>
@@ -368,14 +400,19 @@ namespace DALVIZO.AppDesigner.Tests
         /// Compiles the text against the framework, Core and the code-step assembly, and gives the
         /// errors.
         /// </summary>
-        private static IList<string> Compile(string text, string codeStepsFileName)
+        private static IEnumerable<MetadataReference> FrameworkReferences()
         {
             string frameworkFolder = Path.GetDirectoryName(typeof(object).Assembly.Location);
-            var references = ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
+            return ((string)AppContext.GetData("TRUSTED_PLATFORM_ASSEMBLIES")).Split(Path.PathSeparator)
                 .Where(w => Path.GetDirectoryName(w) == frameworkFolder)
-                .Append(typeof(Terminator).Assembly.Location)
-                .Append(codeStepsFileName)
-                .Select(s => (MetadataReference)MetadataReference.CreateFromFile(s));
+                .Select(s => MetadataReference.CreateFromFile(s));
+        }
+
+        private static IList<string> Compile(string text, string codeStepsFileName)
+        {
+            var references = FrameworkReferences()
+                .Append(MetadataReference.CreateFromFile(typeof(Terminator).Assembly.Location))
+                .Append(MetadataReference.CreateFromFile(codeStepsFileName));
             var compilation = CSharpCompilation.Create("Generated", new[] { CSharpSyntaxTree.ParseText(text) }, references,
                 new CSharpCompilationOptions(OutputKind.DynamicallyLinkedLibrary));
             return compilation.GetDiagnostics().Where(w => w.Severity == DiagnosticSeverity.Error).Select(s => s.ToString()).ToList();

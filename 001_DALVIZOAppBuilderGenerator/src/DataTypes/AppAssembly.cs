@@ -7,9 +7,9 @@ using System.IO;
 namespace DALVIZO.AppBuilder.Generator.DataTypes
 {
     /// <summary>
-    /// Derives from MarshalByRefObject so the loaded assembly can stay in another AppDomain behind
-    /// a proxy. Results cross that boundary, so they are materialized lists of strings or
-    /// [Serializable] arg infos.
+    /// Derives from MarshalByRefObject so the loaded assembly can stay apart from the program; on
+    /// .NET it lies in the collectible load context of AppAssemblies. Results are materialized
+    /// lists of strings or [Serializable] arg infos, so nothing keeps a type of it alive.
     /// </summary>
     public class AppAssembly : MarshalByRefObject
     {
@@ -21,12 +21,12 @@ namespace DALVIZO.AppBuilder.Generator.DataTypes
 
         /// <summary>
         /// Must be called before any other member, since the type lookups all read the
-        /// exported-type array it fills.
+        /// exported-type array it fills. AppAssemblies loads the assembly of the file.
         /// </summary>
-        public void LoadAssembly(FileSystemInfo fileInfo)
+        public void LoadAssembly(FileSystemInfo fileInfo, Assembly assembly)
         {
             FullName = fileInfo.FullName;
-            _Assembly = System.Reflection.Assembly.LoadFrom(fileInfo.FullName);
+            _Assembly = assembly;
             _ExportedTypes = _Assembly.GetExportedTypes();
         }
 
