@@ -3,16 +3,10 @@ using System.Linq;
 using System.Text;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.Enumerators;
-using DALVIZO.AppDesigner.Core.Patterns;
-using DALVIZO.AppDesigner.Persistance.Steps;
 using DALVIZO.AppDesigner.WPF.Adders;
-using DALVIZO.AppDesigner.WPF.Clearers;
 using DALVIZO.AppDesigner.WPF.Finders;
-using DALVIZO.AppDesigner.WPF.Optimizers;
 using DALVIZO.AppDesigner.WPF.Preparers;
-using DALVIZO.AppDesigner.WPF.Presenters;
 using DALVIZO.AppDesigner.WPF.Steps;
-using DALVIZO.AppDesigner.WPF.TypeConverters;
 using DALVIZO.AppDesigner.WPF.Updaters;
 using Xunit;
 
@@ -23,7 +17,7 @@ namespace DALVIZO.AppDesigner.Tests
         [Fact]
         public void ChangeInTheMap_ReachesTheText_AndTheTextGivesTheSameMap()
         {
-            new PersistanceTests.OpenFlow(PersistanceTests.CopyData("Orders.dalvizo")).Run();
+            PersistanceTests.Open(PersistanceTests.CopyData("Orders.dalvizo"));
             var openedContent = AppDefinition.Instance.File.Content.ToList();
             var rootFlows = PrepareMaps();
 
@@ -37,14 +31,16 @@ namespace DALVIZO.AppDesigner.Tests
             main.Children["InBackground"].PatternParameters = "TaskLockOptions=UnlockedTask";
             string changedMap = DescribeMap(rootFlows);
 
-            ConvertToFileContent();
+            // ChangeItemFlow's queue end.
+            ProgramFlows.Run(new ConvertToAppDefinitionFlow());
+            ProgramFlows.Run(new ConvertToFileContentFlow());
 
             Assert.Equal(2, AppDefinition.Instance.File.UndoContentStates.Count);
             Assert.Contains("\t$Step TaskAsynchronizer { CustomName = \"InBackground\" Pattern = \"TaskAsynchronizer\" PatternParameters = \"TaskLockOptions=UnlockedTask\" }", AppDefinition.Instance.File.Content);
             Assert.Contains("$App GlobalStepDefinitions {", AppDefinition.Instance.File.Content);
             Assert.Equal(changedMap, ParseAndDescribeMap());
 
-            // EditTextFlow: undo gives the opened text back, redo the changed one.
+            // Undo gives the opened text back, redo the changed one.
             var changedContent = AppDefinition.Instance.File.Content.ToList();
             var undo = new UndoTextChangings();
             var redo = new RedoTextChangings();
@@ -129,9 +125,8 @@ namespace DALVIZO.AppDesigner.Tests
         [Fact]
         public void RenamedPinOfAFlowAtTwoPlaces_StandsOnlyUnderItsNewName()
         {
-            new PersistanceTests.OpenFlow(PersistanceTests.CopyData("Places.dalvizo")).Run();
-            ProgramFlows.Run(new PrepareMapsFlow());
-            var places = AppFlowMapItemsCache.Value.Where(w => w.TypeName != "FFlow").Select(s => s.Children["PFlow"]).ToList();
+            PersistanceTests.Open(PersistanceTests.CopyData("Places.dalvizo"));
+            var places = PrepareMaps().Where(w => w.TypeName != "FFlow").Select(s => s.Children["PFlow"]).ToList();
             var update = new UpdatePinItem();
             update.Out += pin => { };
 
@@ -144,9 +139,8 @@ namespace DALVIZO.AppDesigner.Tests
         [Fact]
         public void FlowDroppedOntoAFlowAtTwoPlaces_KeepsItsDefinition()
         {
-            new PersistanceTests.OpenFlow(PersistanceTests.CopyData("Places.dalvizo")).Run();
-            ProgramFlows.Run(new PrepareMapsFlow());
-            var roots = AppFlowMapItemsCache.Value;
+            PersistanceTests.Open(PersistanceTests.CopyData("Places.dalvizo"));
+            var roots = PrepareMaps();
             var dropTarget = roots.Single(w => w.TypeName == "BFlow").Children["PFlow"];
             var dropped = roots.Single(w => w.TypeName == "FFlow");
             var add = new AddFlowMapItem();
@@ -166,83 +160,18 @@ namespace DALVIZO.AppDesigner.Tests
             Assert.Contains(flow.DesignAttributes, w => w.ElementKey == "MyJob" && w.Position == "40,60");
         }
 
-        /// <summary>
-        /// PrepareMapsFlow: FindRootFlowTypeNames -> PrepareRootFlowMapItems ->
-        /// PrepareChildrenFlowMapItems -> AppFlowMapItemsCache.
-        /// </summary>
         private static List<AppFlowMapItem> PrepareMaps()
         {
-            var find = new FindRootFlowTypeNames();
-            var roots = new PrepareRootFlowMapItems();
-            var children = new PrepareChildrenFlowMapItems();
-            var cache = new AppFlowMapItemsCache();
-            find.Out += roots.DefaultInputPin;
-            roots.DefaultOutputPin += children.DefaultInputPin;
-            children.DefaultOutputPin += cache.ValueInputPin;
-            cache.ValueOutputPin += value => { };
-
-            find.In();
+            ProgramFlows.Run(new PrepareMapsFlow());
             return AppFlowMapItemsCache.Value;
         }
 
         /// <summary>
-        /// ChangeItemFlow's queue end: ConvertToAppDefinitionFlow (ClearAppDefinition.WithoutSettings
-        /// -> AppFlowMapItemsCache -> ConvertToAppDefinition -> ConvertToTrigger ->
-        /// OptimizeAppDefinition), then ConvertToFileContentFlow (PrepareNewFileContent ->
-        /// ConvertAppSettingsToFileContent -> ConvertGlobalStepDefintionsToFileContent ->
-        /// ConvertFlowDefinitionsToFileContent -> SetAppDefinitionFileContent).
-        /// </summary>
-        private static void ConvertToFileContent()
-        {
-            var clear = new ClearAppDefinition();
-            var cache = new AppFlowMapItemsCache();
-            var convert = new ConvertToAppDefinition();
-            var trigger = new ConvertToTrigger<IEnumerable<AppFlowMapItem>>();
-            var optimize = new OptimizeAppDefinition();
-            var newContent = new PrepareNewFileContent();
-            var settings = new ConvertAppSettingsToFileContent();
-            var globalSteps = new ConvertGlobalStepDefintionsToFileContent();
-            var flows = new ConvertFlowDefinitionsToFileContent();
-            var set = new SetAppDefinitionFileContent();
-            bool done = false;
-            clear.Out += cache.SendValueInputPin;
-            cache.ValueOutputPin += convert.FlowMapItems;
-            convert.Out += trigger.DefaultInputPin;
-            trigger.DefaultOutputPin += optimize.In;
-            optimize.Out += newContent.In;
-            newContent.Out += settings.DefaultInputPin;
-            settings.DefaultOutputPin += globalSteps.DefaultInputPin;
-            globalSteps.DefaultOutputPin += flows.DefaultInputPin;
-            flows.DefaultOutputPin += set.ListOfStringInputPin;
-            set.DefaultOutputPin += () => done = true;
-
-            clear.WithoutSettings();
-            Assert.True(done);
-        }
-
-        /// <summary>
-        /// T-PARSE: ParseFileContentFlow on the current content, then the maps.
+        /// EditTextFlow's parse of the current content, then the maps.
         /// </summary>
         private static string ParseAndDescribeMap()
         {
-            var clear = new ClearAppDefinition();
-            var parseSettings = new ParseAppSettings();
-            var parseCodeGeneration = new ParseAppCodeGenerationSettings();
-            var parseGlobalSteps = new ParseAppGlobalStepDefinitions();
-            var parseFlows = new ParseFlowDefinitions();
-            var parseSteps = new ParseStepsOfFlowDefinitions();
-            var parseWires = new ParseWireDefinitions();
-            var parseDesign = new ParseDesignAttributes();
-            clear.Out += parseSettings.DefaultInputPin;
-            parseSettings.DefaultOutputPin += parseCodeGeneration.DefaultInputPin;
-            parseCodeGeneration.DefaultOutputPin += parseGlobalSteps.DefaultInputPin;
-            parseGlobalSteps.DefaultOutputPin += parseFlows.DefaultInputPin;
-            parseFlows.DefaultOutputPin += parseSteps.DefaultInputPin;
-            parseSteps.DefaultOutputPin += parseWires.DefaultInputPin;
-            parseWires.DefaultOutputPin += parseDesign.DefaultInputPin;
-            parseDesign.DefaultOutputPin += () => { };
-
-            clear.All();
+            ProgramFlows.Run(new ParseFileContentFlow());
             Assert.Empty(AppDefinition.Instance.Exceptions);
             return DescribeMap(PrepareMaps());
         }

@@ -6,20 +6,10 @@ using System.Runtime.Loader;
 using System.Text.RegularExpressions;
 using DALVIZO.AppBuilder.Generator;
 using DALVIZO.AppBuilder.Generator.DataTypes;
-using DALVIZO.AppBuilder.Generator.FlowClassParts;
-using DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps;
-using DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow;
-using DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow;
-using DALVIZO.AppBuilder.Generator.MakeCodeFileSteps;
-using DALVIZO.AppBuilder.Generator.MakeSingleInstancesSteps;
-using DALVIZO.AppBuilder.Generator.ReflectAssembliesSteps;
-using DALVIZO.AppBuilder.Generator.WrapperClassParts;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.Enumerators;
 using DALVIZO.AppDesigner.Core.Patterns;
 using DALVIZO.AppDesigner.Persistance.Steps;
-using DALVIZO.AppDesigner.WPF.Finders;
-using DALVIZO.AppDesigner.WPF.Preparers;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
 using Xunit;
@@ -153,74 +143,20 @@ namespace DALVIZO.AppDesigner.Tests
         }
 
         /// <summary>
-        /// Job 9, the chain after the design file is open (OpenFileFlow, as PersistanceTests.OpenFlow
-        /// runs it), without its task asynchronizer and message presenters, so it runs on the test's
-        /// thread. PrepareMapsFlow: FindRootFlowTypeNames -> PrepareRootFlowMapItems ->
-        /// PrepareChildrenFlowMapItems -> AppFlowMapItemsCache -> UpdateStepMapItemsCache
-        /// (PrepareStepMapItems -> AppStepMapItemsCache). GenerateSourcecodeFlow: SaveFile ->
-        /// PrepareAppBuilderDefinition -> ReflectAssembliesFlow (LoadAppAssemblies ->
-        /// FindAppCodeClassInfos -> FindAppCodeClassMethodInfos -> FindAppCodeClassEventInfos ->
-        /// UnloadAppAssemblies) -> AbortAppBuilderDefinitionErrors -> MakeCodeFileFlow with its
-        /// sub-flows in ManageAppBuilderFlow.cs.
+        /// Generate source code on a design file, after it is opened (PersistanceTests.Open) and
+        /// its maps are prepared (PrepareMapsFlow): GenerateSourcecodeFlow from the step after its
+        /// click handler, without its task asynchronizer and message presenters, so it runs on the
+        /// test's thread. SaveFile -> PrepareAppBuilderDefinition -> ReflectAssembliesFlow ->
+        /// AbortAppBuilderDefinitionErrors -> MakeCodeFileFlow.
         /// </summary>
         private class GenerateFlow
         {
             private readonly string _FileName;
-            private readonly FindRootFlowTypeNames _FindRootFlowTypeNames = new FindRootFlowTypeNames();
-            private readonly PrepareRootFlowMapItems _PrepareRootFlowMapItems = new PrepareRootFlowMapItems();
-            private readonly PrepareChildrenFlowMapItems _PrepareChildrenFlowMapItems = new PrepareChildrenFlowMapItems();
-            private readonly AppFlowMapItemsCache _AppFlowMapItemsCache = new AppFlowMapItemsCache();
-            private readonly ConvertToTrigger<List<AppFlowMapItem>> _ConvertAnythingToTrigger1 = new ConvertToTrigger<List<AppFlowMapItem>>();
-            private readonly PrepareStepMapItems _PrepareStepMapItems = new PrepareStepMapItems();
-            private readonly AppStepMapItemsCache _AppStepMapItemsCache = new AppStepMapItemsCache();
-            private readonly SaveFile _SaveFile = new SaveFile();
-            private readonly PrepareAppBuilderDefinition _PrepareAppBuilderDefinition = new PrepareAppBuilderDefinition();
-            private readonly LoadAppAssemblies _LoadAppAssemblies = new LoadAppAssemblies();
-            private readonly FindAppCodeClassInfos _FindAppCodeClassInfos = new FindAppCodeClassInfos();
-            private readonly FindAppCodeClassMethodInfos _FindAppCodeClassMethodInfos = new FindAppCodeClassMethodInfos();
-            private readonly FindAppCodeClassEventInfos _FindAppCodeClassEventInfos = new FindAppCodeClassEventInfos();
-            private readonly UnloadAppAssemblies _UnloadAppAssemblies = new UnloadAppAssemblies();
-            private readonly AbortAppBuilderDefinitionErrors _AbortAppBuilderDefinitionErrors = new AbortAppBuilderDefinitionErrors();
-            private readonly MakeUsings _MakeUsings = new MakeUsings();
-            private readonly MakeNamespaceHeader _MakeNamespaceHeader = new MakeNamespaceHeader();
-            private readonly MakeNamespaceFooter _MakeNamespaceFooter = new MakeNamespaceFooter();
-            private readonly MakeFile _MakeFile = new MakeFile();
             private IEnumerable<AppProgressMessage> _Messages = null;
-            private bool _MapsPrepared;
-            private bool _Generated;
 
             public GenerateFlow(string fileName)
             {
                 _FileName = fileName;
-
-                _FindRootFlowTypeNames.Out += _PrepareRootFlowMapItems.DefaultInputPin;
-                _PrepareRootFlowMapItems.DefaultOutputPin += _PrepareChildrenFlowMapItems.DefaultInputPin;
-                _PrepareChildrenFlowMapItems.DefaultOutputPin += _AppFlowMapItemsCache.ValueInputPin;
-                _AppFlowMapItemsCache.ValueOutputPin += _ConvertAnythingToTrigger1.DefaultInputPin;
-                _ConvertAnythingToTrigger1.DefaultOutputPin += _PrepareStepMapItems.DefaultInputPin;
-                _PrepareStepMapItems.DefaultOutputPin += _AppStepMapItemsCache.ValueInputPin;
-                _AppStepMapItemsCache.ValueOutputPin += items => _MapsPrepared = true;
-
-                _SaveFile.DefaultOutputPin += _PrepareAppBuilderDefinition.DefaultInputPin;
-                _PrepareAppBuilderDefinition.MessagesOutputPin += messages => _Messages = messages;
-                _PrepareAppBuilderDefinition.TriggerOut += _LoadAppAssemblies.DefaultInputPin;
-                _LoadAppAssemblies.DefaultOutputPin += _FindAppCodeClassInfos.DefaultInputPin;
-                _FindAppCodeClassInfos.DefaultOutputPin += _FindAppCodeClassMethodInfos.DefaultInputPin;
-                _FindAppCodeClassMethodInfos.DefaultOutputPin += _FindAppCodeClassEventInfos.DefaultInputPin;
-                _FindAppCodeClassEventInfos.DefaultOutputPin += _UnloadAppAssemblies.DefaultInputPin;
-                _UnloadAppAssemblies.DefaultOutputPin += _AbortAppBuilderDefinitionErrors.DefaultInputPin;
-                _AbortAppBuilderDefinitionErrors.DefaultOutputPin += _MakeUsings.DefaultInputPin;
-
-                var appBuilderClass = new MakeAppBuilderClassFlow();
-                var singleInstances = new MakeAppSingleInstancesFlow();
-                var flowClasses = new MakeAppFlowClassesFlow();
-                _MakeUsings.DefaultOutputPin += _MakeNamespaceHeader.DefaultInputPin;
-                _MakeNamespaceHeader.DefaultOutputPin += appBuilderClass.DefaultInputPin;
-                appBuilderClass.DefaultOutputPin += singleInstances.DefaultInputPin;
-                singleInstances.DefaultOutputPin += flowClasses.DefaultInputPin;
-                flowClasses.DefaultOutputPin += _MakeNamespaceFooter.DefaultInputPin;
-                _MakeNamespaceFooter.DefaultOutputPin += _MakeFile.DefaultInputPin;
-                _MakeFile.DefaultOutputPin += () => _Generated = true;
             }
 
             public string CodeFileName => Path.Combine(Path.GetDirectoryName(_FileName), "generated", Path.GetFileNameWithoutExtension(_FileName) + ".cs");
@@ -231,140 +167,24 @@ namespace DALVIZO.AppDesigner.Tests
 
             public void Run()
             {
-                new PersistanceTests.OpenFlow(_FileName).Run();
-                _FindRootFlowTypeNames.In();
-                Assert.True(_MapsPrepared);
-                _SaveFile.DefaultInputPin();
-                Assert.Equal(Errors.Count == 0, _Generated);
+                PersistanceTests.Open(_FileName);
+                ProgramFlows.Run(new PrepareMapsFlow());
+                var saveFile = new SaveFile();
+                var prepareAppBuilderDefinition = new PrepareAppBuilderDefinition();
+                var reflectAssemblies = ProgramFlows.Build(new ReflectAssembliesFlow());
+                var abortAppBuilderDefinitionErrors = new AbortAppBuilderDefinitionErrors();
+                var makeCodeFile = ProgramFlows.Build(new MakeCodeFileFlow());
+                bool generated = false;
+                saveFile.DefaultOutputPin += prepareAppBuilderDefinition.DefaultInputPin;
+                prepareAppBuilderDefinition.MessagesOutputPin += messages => _Messages = messages;
+                prepareAppBuilderDefinition.TriggerOut += reflectAssemblies.DefaultInputPin;
+                reflectAssemblies.DefaultOutputPin += abortAppBuilderDefinitionErrors.DefaultInputPin;
+                abortAppBuilderDefinitionErrors.DefaultOutputPin += makeCodeFile.DefaultInputPin;
+                makeCodeFile.DefaultOutputPin += () => generated = true;
+
+                saveFile.DefaultInputPin();
+                Assert.Equal(Errors.Count == 0, generated);
             }
-        }
-
-        /// <summary>
-        /// MakeAppBuilderClassFlow in ManageAppBuilderFlow.cs.
-        /// </summary>
-        private class MakeAppBuilderClassFlow
-        {
-            private readonly MakeAppBuilderHeader _MakeAppBuilderHeader = new MakeAppBuilderHeader();
-
-            public MakeAppBuilderClassFlow()
-            {
-                var properties = new MakeAppBuilderProperties();
-                var ctor = new MakeAppBuilderCtor();
-                var buildApp = new MakeAppBuilderBuildApp();
-                var buildInstances = new MakeAppBuilderBuildInstances();
-                var buildFlows = new MakeAppBuilderBuildFlows();
-                var configure = new MakeAppBuilderConfigure();
-                var initialize = new MakeAppBuilderInitialize();
-                var footer = new MakeAppBuilderFooter();
-                _MakeAppBuilderHeader.DefaultOutputPin += properties.DefaultInputPin;
-                properties.DefaultOutputPin += ctor.DefaultInputPin;
-                ctor.DefaultOutputPin += buildApp.DefaultInputPin;
-                buildApp.DefaultOutputPin += buildInstances.DefaultInputPin;
-                buildInstances.DefaultOutputPin += buildFlows.DefaultInputPin;
-                buildFlows.DefaultOutputPin += configure.DefaultInputPin;
-                configure.DefaultOutputPin += initialize.DefaultInputPin;
-                initialize.DefaultOutputPin += footer.DefaultInputPin;
-                footer.DefaultOutputPin += () => DefaultOutputPin();
-            }
-
-            public void DefaultInputPin() => _MakeAppBuilderHeader.DefaultInputPin();
-
-            public event Action DefaultOutputPin;
-        }
-
-        /// <summary>
-        /// MakeAppSingleInstancesFlow in ManageAppBuilderFlow.cs.
-        /// </summary>
-        private class MakeAppSingleInstancesFlow
-        {
-            private readonly MakeAppSingleInstancesHeader _MakeAppSingleInstancesHeader = new MakeAppSingleInstancesHeader();
-
-            public MakeAppSingleInstancesFlow()
-            {
-                var properties = new MakeAppSingleInstancesProperties();
-                var buildInstances = new MakeAppSingleInstancesBuildInstances();
-                var configure = new MakeAppSingleInstancesConfigure();
-                var initialize = new MakeAppSingleInstancesInitialize();
-                var footer = new MakeAppSingleInstancesFooter();
-                _MakeAppSingleInstancesHeader.DefaultOutputPin += properties.DefaultInputPin;
-                properties.DefaultOutputPin += buildInstances.DefaultInputPin;
-                buildInstances.DefaultOutputPin += configure.DefaultInputPin;
-                configure.DefaultOutputPin += initialize.DefaultInputPin;
-                initialize.DefaultOutputPin += footer.DefaultInputPin;
-                footer.DefaultOutputPin += () => DefaultOutputPin();
-            }
-
-            public void DefaultInputPin() => _MakeAppSingleInstancesHeader.DefaultInputPin();
-
-            public event Action DefaultOutputPin;
-        }
-
-        /// <summary>
-        /// MakeAppFlowClassesFlow with MakeAppWrapperClassesFlow in ManageAppBuilderFlow.cs.
-        /// </summary>
-        private class MakeAppFlowClassesFlow
-        {
-            private readonly MakeFlowClassContainers _MakeFlowClassContainers = new MakeFlowClassContainers();
-
-            public MakeAppFlowClassesFlow()
-            {
-                var header = new MakeFlowClassHeader();
-                var flowClassFields = new MakeFlowClassFields();
-                var codeClassFields = new MakeCodeClassFields();
-                var wrapperClassFields = new MakeWrapperClassFields();
-                var patternClassFields = new MakePatternClassFields();
-                var patternClasses = new MakePatternClasses();
-                var wrapperClassContainers = new MakeWrapperClassContainers();
-                var ctor = new MakeFlowClassCtor();
-                var buildInstances = new MakeFlowBuildInstances();
-                var buildFlows = new MakeFlowBuildFlows();
-                var configure = new MakeFlowConfigure();
-                var initialize = new MakeFlowInitialize();
-                var inputPins = new MakeFlowClassInputPins();
-                var outputPins = new MakeFlowClassOutputPins();
-                var footer = new MakeFlowClassFooter();
-                _MakeFlowClassContainers.SingleFlowClassContainerOutputPin += header.DefaultInputPin;
-                header.DefaultOutputPin += flowClassFields.DefaultInputPin;
-                flowClassFields.DefaultOutputPin += codeClassFields.DefaultInputPin;
-                codeClassFields.DefaultOutputPin += wrapperClassFields.DefaultInputPin;
-                wrapperClassFields.DefaultOutputPin += patternClassFields.DefaultInputPin;
-                patternClassFields.DefaultOutputPin += patternClasses.DefaultInputPin;
-                patternClasses.DefaultOutputPin += wrapperClassContainers.DefaultInputPin;
-                wrapperClassContainers.DefaultOutputPin += ctor.DefaultInputPin;
-                ctor.DefaultOutputPin += buildInstances.DefaultInputPin;
-                buildInstances.DefaultOutputPin += buildFlows.DefaultInputPin;
-                buildFlows.DefaultOutputPin += configure.DefaultInputPin;
-                configure.DefaultOutputPin += initialize.DefaultInputPin;
-                initialize.DefaultOutputPin += inputPins.DefaultInputPin;
-                inputPins.DefaultOutputPin += outputPins.DefaultInputPin;
-                outputPins.DefaultOutputPin += footer.DefaultInputPin;
-                _MakeFlowClassContainers.DefaultOutputPin += () => DefaultOutputPin();
-                footer.DefaultOutputPin += new Terminator<AppFlowClassContainer>().DefaultInputPin;
-
-                var wrapperHeader = new MakeWrapperClassHeader();
-                var wrapperCodeClassField = new MakeWrapperCodeClassField();
-                var wrapperBuildInstances = new MakeWrapperBuildInstances();
-                var wrapperBuildFlows = new MakeWrapperBuildFlows();
-                var wrapperConfigure = new MakeWrapperConfigure();
-                var wrapperInitialize = new MakeWrapperInitialize();
-                var wrapperInputPins = new MakeWrapperClassInputPins();
-                var wrapperOutputPins = new MakeWrapperClassOutputPins();
-                var wrapperFooter = new MakeWrapperClassFooter();
-                wrapperClassContainers.SingleWrapperClassContainerOutputPin += wrapperHeader.DefaultInputPin;
-                wrapperHeader.DefaultOutputPin += wrapperCodeClassField.DefaultInputPin;
-                wrapperCodeClassField.DefaultOutputPin += wrapperBuildInstances.DefaultInputPin;
-                wrapperBuildInstances.DefaultOutputPin += wrapperBuildFlows.DefaultInputPin;
-                wrapperBuildFlows.DefaultOutputPin += wrapperConfigure.DefaultInputPin;
-                wrapperConfigure.DefaultOutputPin += wrapperInitialize.DefaultInputPin;
-                wrapperInitialize.DefaultOutputPin += wrapperInputPins.DefaultInputPin;
-                wrapperInputPins.DefaultOutputPin += wrapperOutputPins.DefaultInputPin;
-                wrapperOutputPins.DefaultOutputPin += wrapperFooter.DefaultInputPin;
-                wrapperFooter.DefaultOutputPin += new Terminator<AppWrapperClassContainer>().DefaultInputPin;
-            }
-
-            public void DefaultInputPin() => _MakeFlowClassContainers.DefaultInputPin();
-
-            public event Action DefaultOutputPin;
         }
 
         /// <summary>

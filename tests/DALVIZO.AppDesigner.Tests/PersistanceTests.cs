@@ -6,7 +6,6 @@ using System.Text;
 using System.Threading;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Persistance.Steps;
-using DALVIZO.AppDesigner.WPF.Clearers;
 using DALVIZO.AppDesigner.WPF.Preparers;
 using Xunit;
 
@@ -20,11 +19,8 @@ namespace DALVIZO.AppDesigner.Tests
         public void OpenLastFile_ParsesTheFileIntoTheDefinition_AndStoresLastFileName()
         {
             string fileName = CopyData("Orders.dalvizo");
-            var open = new OpenFlow(fileName);
 
-            open.Run();
-
-            Assert.False(open.NewFileRaised);
+            Assert.False(Open(fileName));
             Assert.Empty(AppDefinition.Instance.Exceptions);
             Assert.Equal(fileName, AppDefinition.Instance.File.Name);
             Assert.Equal("generated", AppDefinition.Instance.Settings.CodeFolder);
@@ -55,11 +51,7 @@ namespace DALVIZO.AppDesigner.Tests
         [Fact]
         public void OpenLastFile_WithAMissingFile_StartsTheNewFileTemplate()
         {
-            var open = new OpenFlow(Path.Combine(OutputFolder, "Missing.dalvizo"));
-
-            open.Run();
-
-            Assert.True(open.NewFileRaised);
+            Assert.True(Open(Path.Combine(OutputFolder, "Missing.dalvizo")));
             Assert.Equal(string.Empty, AppDefinition.Instance.File.Name);
             Assert.NotEmpty(AppDefinition.Instance.File.Content);
             Assert.True(AppDefinition.Instance.Settings.TextRange.IsValid);
@@ -69,9 +61,7 @@ namespace DALVIZO.AppDesigner.Tests
         [Fact]
         public void ParseBrokenFile_RecordsEachFaultWithItsLine_AndDoesNotThrow()
         {
-            var open = new OpenFlow(CopyData("Broken.dalvizo"));
-
-            open.Run();
+            Open(CopyData("Broken.dalvizo"));
 
             Assert.Equal(new[]
             {
@@ -86,32 +76,23 @@ namespace DALVIZO.AppDesigner.Tests
         [Fact]
         public void ConvertAndSave_WritesTextThatOpensToTheSameDefinition()
         {
-            new OpenFlow(CopyData("Orders.dalvizo")).Run();
+            Open(CopyData("Orders.dalvizo"));
             string opened = Describe(AppDefinition.Instance);
             string savedName = Path.Combine(OutputFolder, "Saved.dalvizo");
             File.Delete(savedName);
 
-            // ConvertToFileContentFlow: PrepareNewFileContent -> ConvertAppSettingsToFileContent ->
-            // ConvertGlobalStepDefintionsToFileContent -> ConvertFlowDefinitionsToFileContent ->
-            // SetAppDefinitionFileContent; then SaveFileFlow: SaveFile.
-            var settings = new ConvertAppSettingsToFileContent();
-            var globalSteps = new ConvertGlobalStepDefintionsToFileContent();
-            var flows = new ConvertFlowDefinitionsToFileContent();
+            // ConvertToFileContentFlow, then the SaveFile step of SaveFileFlow, whose next step is
+            // a message window.
+            ProgramFlows.Run(new ConvertToFileContentFlow());
             var save = new SaveFile();
             bool saved = false;
-            settings.DefaultOutputPin += globalSteps.DefaultInputPin;
-            globalSteps.DefaultOutputPin += flows.DefaultInputPin;
-            flows.DefaultOutputPin += content => AppDefinition.Instance.File.Content = content;
             save.DefaultOutputPin += () => saved = true;
-
-            settings.DefaultInputPin(new List<string>());
             AppDefinition.Instance.File.Name = savedName;
             save.DefaultInputPin();
 
             Assert.True(saved);
             Assert.True(File.Exists(savedName));
-            var reopen = new OpenFlow(savedName);
-            reopen.Run();
+            Open(savedName);
             Assert.Empty(AppDefinition.Instance.Exceptions);
             Assert.Equal(opened, Describe(AppDefinition.Instance));
         }
@@ -139,52 +120,25 @@ namespace DALVIZO.AppDesigner.Tests
 
         /// <summary>
         /// OpenFileFlow at start: OpenLastFileHandler -> LoadFile, or PrepareNewAppDefinition when
-        /// the last file is gone; then ParseFileContentFlow: ClearAppDefinition -> ParseAppSettings
-        /// -> ParseAppCodeGenerationSettings -> ParseAppGlobalStepDefinitions -> ParseFlowDefinitions
-        /// -> ParseStepsOfFlowDefinitions -> ParseWireDefinitions -> ParseDesignAttributes.
+        /// the last file is gone. Its presenters come next, so the test goes on with the flow after
+        /// them, ParseFileContentFlow. True when the new file template was prepared.
         /// </summary>
-        internal class OpenFlow
+        internal static bool Open(string lastFileName)
         {
-            private readonly OpenLastFileHandler _OpenLastFileHandler = new OpenLastFileHandler();
-            private readonly LoadFile _LoadFile = new LoadFile();
-            private readonly PrepareNewAppDefinition _PrepareNewAppDefinition = new PrepareNewAppDefinition();
-            private readonly ClearAppDefinition _ClearAppDefinition = new ClearAppDefinition();
-            private readonly ParseAppSettings _ParseAppSettings = new ParseAppSettings();
-            private readonly ParseAppCodeGenerationSettings _ParseAppCodeGenerationSettings = new ParseAppCodeGenerationSettings();
-            private readonly ParseAppGlobalStepDefinitions _ParseAppGlobalStepDefinitions = new ParseAppGlobalStepDefinitions();
-            private readonly ParseFlowDefinitions _ParseFlowDefinitions = new ParseFlowDefinitions();
-            private readonly ParseStepsOfFlowDefinitions _ParseStepsOfFlowDefinitions = new ParseStepsOfFlowDefinitions();
-            private readonly ParseWireDefinitions _ParseWireDefinitions = new ParseWireDefinitions();
-            private readonly ParseDesignAttributes _ParseDesignAttributes = new ParseDesignAttributes();
+            SetLastFileName(lastFileName);
+            var openLastFile = new OpenLastFileHandler();
+            var loadFile = new LoadFile();
+            var prepareNew = new PrepareNewAppDefinition();
+            bool newFile = false;
+            openLastFile.FileExistsOutputPin += loadFile.DefaultInputPin;
+            openLastFile.NewFileOutputPin += () => newFile = true;
+            openLastFile.NewFileOutputPin += prepareNew.DefaultInputPin;
+            loadFile.DefaultOutputPin += () => { };
+            prepareNew.DefaultOutputPin += () => { };
 
-            public bool NewFileRaised { get; private set; }
-
-            public bool Parsed { get; private set; }
-
-            public OpenFlow(string lastFileName)
-            {
-                SetLastFileName(lastFileName);
-
-                _OpenLastFileHandler.FileExistsOutputPin += _LoadFile.DefaultInputPin;
-                _OpenLastFileHandler.NewFileOutputPin += () => NewFileRaised = true;
-                _OpenLastFileHandler.NewFileOutputPin += _PrepareNewAppDefinition.DefaultInputPin;
-                _LoadFile.DefaultOutputPin += _ClearAppDefinition.All;
-                _PrepareNewAppDefinition.DefaultOutputPin += _ClearAppDefinition.All;
-                _ClearAppDefinition.Out += _ParseAppSettings.DefaultInputPin;
-                _ParseAppSettings.DefaultOutputPin += _ParseAppCodeGenerationSettings.DefaultInputPin;
-                _ParseAppCodeGenerationSettings.DefaultOutputPin += _ParseAppGlobalStepDefinitions.DefaultInputPin;
-                _ParseAppGlobalStepDefinitions.DefaultOutputPin += _ParseFlowDefinitions.DefaultInputPin;
-                _ParseFlowDefinitions.DefaultOutputPin += _ParseStepsOfFlowDefinitions.DefaultInputPin;
-                _ParseStepsOfFlowDefinitions.DefaultOutputPin += _ParseWireDefinitions.DefaultInputPin;
-                _ParseWireDefinitions.DefaultOutputPin += _ParseDesignAttributes.DefaultInputPin;
-                _ParseDesignAttributes.DefaultOutputPin += () => Parsed = true;
-            }
-
-            public void Run()
-            {
-                _OpenLastFileHandler.Initialize(null);
-                Assert.True(Parsed);
-            }
+            openLastFile.Initialize(null);
+            ProgramFlows.Run(new ParseFileContentFlow());
+            return newFile;
         }
 
         /// <summary>
