@@ -235,9 +235,9 @@ namespace DALVIZO.AppDesigner
 
   /// <summary>
   /// Groups every flow that changes a designer item and connects them into one refresh pipeline.
-  /// The full chain is: cache update, flow map, step map, navigation bar, flow chart, flow chart
-  /// reselect, map reselect, async queue, app definition, file content, rendered file content,
-  /// terminator.
+  /// The full chain is: cache update, flow map, step map, navigation bar, toolbar buttons, flow
+  /// chart, flow chart reselect, map reselect, async queue, app definition, file content, rendered
+  /// file content, terminator.
   /// </summary>
   public class ChangeItemFlow
   {
@@ -248,6 +248,8 @@ namespace DALVIZO.AppDesigner
     public RenderStepMapItemsFlow RenderStepMapItemsFlowInstance { get; private set; }
 
     public RenderNavigationBarFlow RenderNavigationBarFlowInstance { get; private set; }
+
+    public RenderToolBarButtons RenderToolBarButtonsInstance { get; private set; }
 
     public RenderFlowChartFlow RenderFlowChartFlowInstance { get; private set; }
 
@@ -291,6 +293,7 @@ namespace DALVIZO.AppDesigner
       RenderFlowMapItemsFlowInstance = new RenderFlowMapItemsFlow();
       RenderStepMapItemsFlowInstance = new RenderStepMapItemsFlow();
       RenderNavigationBarFlowInstance = new RenderNavigationBarFlow();
+      RenderToolBarButtonsInstance = new RenderToolBarButtons();
       RenderFlowChartFlowInstance = new RenderFlowChartFlow();
       ReSelectMapItemFlowInstance = new ReSelectMapItemFlow();
       ConvertToAppDefinitionFlowInstance = new ConvertToAppDefinitionFlow();
@@ -323,6 +326,7 @@ namespace DALVIZO.AppDesigner
       RenderFlowMapItemsFlowInstance.BuildInstances(appBuilder);
       RenderStepMapItemsFlowInstance.BuildInstances(appBuilder);
       RenderNavigationBarFlowInstance.BuildInstances(appBuilder);
+      RenderToolBarButtonsInstance.BuildInstances(appBuilder);
       RenderFlowChartFlowInstance.BuildInstances(appBuilder);
       ReSelectMapItemFlowInstance.BuildInstances(appBuilder);
       ConvertToAppDefinitionFlowInstance.BuildInstances(appBuilder);
@@ -349,7 +353,10 @@ namespace DALVIZO.AppDesigner
       ChangeCodeStepItemFlowInstance.TriggerOut += UpdateStepMapItemsCacheInstance.TriggerIn;
       RenderFlowMapItemsFlowInstance.TriggerOut += RenderStepMapItemsFlowInstance.TriggerIn;
       RenderStepMapItemsFlowInstance.TriggerOut += RenderNavigationBarFlowInstance.TriggerIn;
-      RenderNavigationBarFlowInstance.TriggerOut += RenderFlowChartFlowInstance.TriggerIn;
+      // The toolbar follows the charted flow, which an added or removed root flow changes: the
+      // add-new buttons are off while no flow is charted.
+      RenderNavigationBarFlowInstance.TriggerOut += RenderToolBarButtonsInstance.TriggerIn;
+      RenderToolBarButtonsInstance.TriggerOut += RenderFlowChartFlowInstance.TriggerIn;
       RenderFlowChartFlowInstance.TriggerOut += ReSelectFlowChartItemFlowInstance.TriggerIn;
       // This is the single place where the render chain hands off to the queue. File content is
       // produced only after both reselect stages have run.
@@ -384,6 +391,7 @@ namespace DALVIZO.AppDesigner
       RenderFlowMapItemsFlowInstance.BuildFlows();
       RenderStepMapItemsFlowInstance.BuildFlows();
       RenderNavigationBarFlowInstance.BuildFlows();
+      RenderToolBarButtonsInstance.BuildFlows();
       RenderFlowChartFlowInstance.BuildFlows();
       ReSelectMapItemFlowInstance.BuildFlows();
       ConvertToAppDefinitionFlowInstance.BuildFlows();
@@ -409,6 +417,7 @@ namespace DALVIZO.AppDesigner
       RenderFlowMapItemsFlowInstance.Configure(value);
       RenderStepMapItemsFlowInstance.Configure(value);
       RenderNavigationBarFlowInstance.Configure(value);
+      RenderToolBarButtonsInstance.Configure(value);
       RenderFlowChartFlowInstance.Configure(value);
       ReSelectMapItemFlowInstance.Configure(value);
       ConvertToAppDefinitionFlowInstance.Configure(value);
@@ -434,6 +443,7 @@ namespace DALVIZO.AppDesigner
       RenderFlowMapItemsFlowInstance.Initialize(value);
       RenderStepMapItemsFlowInstance.Initialize(value);
       RenderNavigationBarFlowInstance.Initialize(value);
+      RenderToolBarButtonsInstance.Initialize(value);
       RenderFlowChartFlowInstance.Initialize(value);
       ReSelectMapItemFlowInstance.Initialize(value);
       ConvertToAppDefinitionFlowInstance.Initialize(value);

@@ -21,7 +21,6 @@ namespace DALVIZO.AppDesigner
     public class RemoveRootFlowMapItemFlow
     {
         public ClearSelectedSingleItemCache ClearSelectedSingleItemCacheInstance { get; private set; }
-        public RenderToolBarButtons RenderToolBarButtonsInstance { get; private set; }
         public FlowMapStepTreeViewItem FlowMapStepTreeViewItemInstance { get; set; }
         public StepMapPathTreeViewItem StepMapPathTreeViewItemInstance { get; set; }
         public StepMapStepTreeViewItem StepMapStepTreeViewItemInstance { get; set; }
@@ -45,7 +44,6 @@ namespace DALVIZO.AppDesigner
         public RemoveRootFlowMapItemFlow()
         {
             ClearSelectedSingleItemCacheInstance = new ClearSelectedSingleItemCache();
-            RenderToolBarButtonsInstance = new RenderToolBarButtons();
         }
 
         /// <summary>
@@ -69,7 +67,6 @@ namespace DALVIZO.AppDesigner
             _ConvertAnythingToTrigger1 = new ConvertToTrigger<IItem>();
             _ConvertAnythingToTrigger2 = new ConvertToTrigger<AppFlowMapItem>();
             ClearSelectedSingleItemCacheInstance.BuildInstances(appBuilder);
-            RenderToolBarButtonsInstance.BuildInstances(appBuilder);
         }
 
         /// <summary>
@@ -89,10 +86,7 @@ namespace DALVIZO.AppDesigner
             _ConvertAnythingToTrigger1.DefaultOutputPin += () => _FindDefaultFlowMapItem.DefaultInputPin();
             _AppFlowMapItemCache.ValueOutputPin += (value) => _ConvertAnythingToTrigger2.DefaultInputPin(value);
             _ConvertAnythingToTrigger2.DefaultOutputPin += () => ClearSelectedSingleItemCacheInstance.TriggerIn();
-            // The toolbar follows the cleared selection and the default flow, which is null after
-            // the last root flow is gone.
-            ClearSelectedSingleItemCacheInstance.TriggerOut += () => RenderToolBarButtonsInstance.TriggerIn();
-            RenderToolBarButtonsInstance.TriggerOut += () => TriggerOut();
+            ClearSelectedSingleItemCacheInstance.TriggerOut += () => TriggerOut();
             // The shared remove button also drives RemoveFlowRemarkItemFlow, so one click reaches
             // both pipelines and each converter and filter decides which one acts.
             _SendUIControls.RemoveButtonControl += (RibbonButton value) => _HandleButtonClickEvent.In(value);
@@ -112,19 +106,16 @@ namespace DALVIZO.AppDesigner
             // selection when the button fires.
             _ItemCache.InstanceOut += (value) => _SendCachedItem.ItemCacheIn(value);
             ClearSelectedSingleItemCacheInstance.BuildFlows();
-            RenderToolBarButtonsInstance.BuildFlows();
         }
 
         public void Configure(object value)
         {
             ClearSelectedSingleItemCacheInstance.Configure(value);
-            RenderToolBarButtonsInstance.Configure(value);
         }
 
         public void Initialize(object value)
         {
             ClearSelectedSingleItemCacheInstance.Initialize(value);
-            RenderToolBarButtonsInstance.Initialize(value);
         }
     }
 }
