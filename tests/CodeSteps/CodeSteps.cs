@@ -41,4 +41,11 @@ namespace CodeSteps
 
         public static event Action<string> Logged;
     }
+
+    public static class Counter
+    {
+        public static void Reset(int count) { }
+
+        public static int Next(int count) { return count + 1; }
+    }
 }

@@ -80,6 +80,20 @@ namespace DALVIZO.AppDesigner.Tests
             Assert.Empty(Compile(text, generate.CodeStepsFileName));
         }
 
+        [Fact]
+        public void Generate_WithAWrappedStaticCodeClass_CallsItsMethodsThroughTheClass()
+        {
+            var generate = new GenerateFlow(PrepareDesign("Static", content => content.Replace("\t$Wire ?Count -> Validator",
+                "\t$Step Counter\n\t$Wire ?Count -> Validator\n\t$Wire ?Count -> Counter?Reset\n\t$Wire Validator?Checked -> Counter?Next\n\t$Wire Counter?Next -> Printer?Print")));
+
+            generate.Run();
+
+            Assert.Empty(generate.Errors);
+            string text = File.ReadAllText(generate.CodeFileName);
+            Assert.Contains("CodeSteps.Counter.Reset(count);", text);
+            Assert.Empty(Compile(text, generate.CodeStepsFileName));
+        }
+
         [Theory]
         [InlineData("", "Code generation failed because of missing bin folder parameter!")]
         [InlineData("nowhere", "Folder '{0}' of app libraries does NOT exist! Abort ...")]

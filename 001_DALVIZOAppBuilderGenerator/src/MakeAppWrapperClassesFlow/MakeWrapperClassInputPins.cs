@@ -33,7 +33,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 					{ // Normal method
 						outFileContent.Add("			public void " + methodInfo.MethodName + "(" + methodInfo.ParameterArgInfos.ToArgParameterExpression() + ")");
 						outFileContent.Add("			{");
-						outFileContent.Add("				" + wrapperClassContainer.WrappedInstanceName + "." + methodInfo.MethodName + "(" + methodInfo.ParameterArgInfos.ToArgNames() + ");");
+						outFileContent.Add("				" + (wrapperClassContainer.CodeClassInfo.IsStatic == true ? wrapperClassContainer.CodeClassInfo.ClassName : wrapperClassContainer.WrappedInstanceName) + "." + methodInfo.MethodName + "(" + methodInfo.ParameterArgInfos.ToArgNames() + ");");
 						outFileContent.Add("			}");
 					}
 					else if (methodInfo.IsFunction == true && wrapperClassContainer.CodeClassInfo.IsStatic == true)
