@@ -422,10 +422,18 @@ namespace DALVIZO.AppDesigner.Contracts.DataTypes {
         /// </summary>
         private void SaveAppConfigValues() {
             lock (_Lock) {
-                using (System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(_AppConfigFullFileName, false)) {
-                    foreach (string currentContentLine in _FileContent) {
-                        streamWriter.WriteLine(currentContentLine);
+                try {
+                    using (System.IO.StreamWriter streamWriter = new System.IO.StreamWriter(_AppConfigFullFileName, false)) {
+                        foreach (string currentContentLine in _FileContent) {
+                            streamWriter.WriteLine(currentContentLine);
+                        }
                     }
+                }
+                catch (System.IO.IOException exception) {
+                    System.Diagnostics.Trace.TraceError("AppDesignerConfig: Saving the config file failed: " + exception.Message);
+                }
+                catch (System.UnauthorizedAccessException exception) {
+                    System.Diagnostics.Trace.TraceError("AppDesignerConfig: Saving the config file failed: " + exception.Message);
                 }
             }
         }
