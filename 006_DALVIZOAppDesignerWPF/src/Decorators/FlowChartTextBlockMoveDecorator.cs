@@ -33,7 +33,13 @@ namespace DALVIZO.AppDesigner.WPF.Decorators
             _DecoratedInstance = decoratedInstance;
             // The handle follows the text block on every layout pass, including the ones its own
             // moves cause.
-            _DecoratedInstance.LayoutUpdated += (sender, e) => UpdateLayout();
+            _DecoratedInstance.LayoutUpdated += DecoratedInstance_LayoutUpdated;
+            View.Loaded += (sender, e) =>
+            {
+                _DecoratedInstance.LayoutUpdated -= DecoratedInstance_LayoutUpdated;
+                _DecoratedInstance.LayoutUpdated += DecoratedInstance_LayoutUpdated;
+            };
+            View.Unloaded += (sender, e) => _DecoratedInstance.LayoutUpdated -= DecoratedInstance_LayoutUpdated;
             _ViewMoved = false;
             View.DragDelta += View_DragDelta;
             View.PreviewMouseLeftButtonUp += View_PreviewMouseLeftButtonUp;
@@ -42,6 +48,11 @@ namespace DALVIZO.AppDesigner.WPF.Decorators
 
         public event Action<FlowChartTextBlockMoveDecorator, Point> MovingEvent;
         public event Action<FlowChartTextBlockMoveDecorator> MovedEvent;
+
+        private void DecoratedInstance_LayoutUpdated(object sender, EventArgs e)
+        {
+            UpdateLayout();
+        }
 
         private void View_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
