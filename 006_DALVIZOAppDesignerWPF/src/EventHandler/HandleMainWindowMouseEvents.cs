@@ -91,7 +91,7 @@ namespace DALVIZO.AppDesigner.WPF.EventHandler
             {
                 // The corner is rebuilt from the start point on each move, so the band follows the
                 // pointer in either direction.
-                Thickness thickness = new Thickness(_SelectionBorder.Margin.Left, _SelectionBorder.Margin.Top, 0, 0);
+                Thickness thickness = new Thickness(startPoint.X, startPoint.Y, 0, 0);
                 double diffX = mousePosition.X - startPoint.X;
                 double diffY = mousePosition.Y - startPoint.Y;
 
