@@ -85,7 +85,8 @@ namespace DALVIZO.AppDesigner.WPF.Finders
 			{
 				// Without Ctrl, a plain click selects the item, a second click on the sole
 				// selected item clears the selection, and anything else selects just the item.
-				if (tFlowChartItems.Count == 0) tFlowChartItems.Add(flowChartItem);
+				if (flowChartItem == null) tFlowChartItems = new List<IFlowChartItem>();
+				else if (tFlowChartItems.Count == 0) tFlowChartItems.Add(flowChartItem);
 				else if (tFlowChartItems.Count == 1)
 				{
 					if (tFlowChartItems[0] == flowChartItem) tFlowChartItems = new List<IFlowChartItem>();
