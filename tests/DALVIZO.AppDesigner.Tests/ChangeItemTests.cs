@@ -160,6 +160,20 @@ namespace DALVIZO.AppDesigner.Tests
             Assert.Contains(flow.DesignAttributes, w => w.ElementKey == "MyJob" && w.Position == "40,60");
         }
 
+        [Fact]
+        public void GlobalStepUsedInTwoFlows_IsOneStepOfTheStepMap()
+        {
+            string fileName = PersistanceTests.CopyData("Places.dalvizo");
+            System.IO.File.WriteAllText(fileName, System.IO.File.ReadAllText(fileName)
+                .Replace("$Flow AFlow  {\n\t$Step PFlow", "$App GlobalStepDefinitions {\n\t$Step Job { CustomName = \"A\" }\n\t$Step Job { CustomName = \"B\" }\n}\n\n$Flow AFlow  {\n\t$Step PFlow\n\t$Step A\n\t$Step B")
+                .Replace("$Flow BFlow  {\n\t$Step PFlow", "$Flow BFlow  {\n\t$Step PFlow\n\t$Step B"));
+            PersistanceTests.Open(fileName);
+
+            PrepareMaps();
+
+            Assert.Equal(new[] { "AFlow", "BFlow" }, AppStepMapItemsCache.Value.Single(w => w.CustomName == "B").FlowMapItems.Select(s => s.ParentFlowMapItem.TypeName));
+        }
+
         private static List<AppFlowMapItem> PrepareMaps()
         {
             ProgramFlows.Run(new PrepareMapsFlow());

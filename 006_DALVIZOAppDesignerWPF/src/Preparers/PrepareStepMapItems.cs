@@ -52,6 +52,7 @@ namespace DALVIZO.AppDesigner.WPF.Preparers {
           && w.IsSingleInstance == tFlowMapItem.IsSingleInstance
           && w.Pattern == tFlowMapItem.Pattern
           && w.PatternParameters == tFlowMapItem.PatternParameters
+          && (!w.IsGlobalDefined || w.FlowMapItems[0].CustomName == tFlowMapItem.CustomName)
           );
 
         // Items with equal type name, flags, pattern and pattern parameters share one step map
