@@ -38,11 +38,13 @@ namespace DALVIZO.AppDesigner.WPF.SlowDowns
         }
 
         /// <summary>
-        /// Handles additions only: e.NewItems is null for Reset or Remove events, and the loop
-        /// would then throw.
+        /// Handles additions only: e.NewItems is null for Reset or Remove events, and those
+        /// events are ignored.
         /// </summary>
         private void messages_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {
+            if (e.NewItems == null)
+                return;
             lock (_Messages)
             {
                 foreach (var newItem in e.NewItems)
