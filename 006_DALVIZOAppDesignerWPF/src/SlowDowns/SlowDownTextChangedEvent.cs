@@ -21,8 +21,8 @@ namespace DALVIZO.AppDesigner.WPF.SlowDowns
 
         public void Configure(object arg)
         {
-            // _DelayTime sets the timer interval in milliseconds but is compared against
-            // TotalSeconds when the timer fires.
+            // _DelayTime sets the timer interval in milliseconds and is compared against
+            // TotalMilliseconds when the timer fires.
             _DelayTime = AppDesignerConfig.Instance.GetValueAsDouble("DelayTextChangingsTime");
             _ModDat = DateTime.Now;
             _Value = null;
@@ -34,7 +34,7 @@ namespace DALVIZO.AppDesigner.WPF.SlowDowns
         {
             var diff = DateTime.Now.Subtract(_ModDat);
             // _Value stays null until the first input, so no text is sent before then.
-            if (diff.TotalSeconds > _DelayTime && _Value != null)
+            if (diff.TotalMilliseconds > _DelayTime && _Value != null)
             {
                 _CheckTimer.Stop();
                 try
