@@ -111,7 +111,11 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
 				}
 			};
 
-			PreviewMouseDoubleClick += (sender, e) => DoubleClicked(FlowMapItem);
+			PreviewMouseDoubleClick += (sender, e) =>
+				{
+					if (IsOwnSource(e.OriginalSource))
+						DoubleClicked(FlowMapItem);
+				};
 			// The context menu is built lazily on the first right click and then reused.
 			PreviewMouseRightButtonDown += (sender, e) =>
 			    {

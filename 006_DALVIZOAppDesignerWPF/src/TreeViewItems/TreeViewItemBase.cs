@@ -135,6 +135,20 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
 
         }
 
+        /// <summary>
+        /// Every tree entry on the route raises its own double click, so an entry reacts only
+        /// when the nearest tree entry above the clicked element is itself.
+        /// </summary>
+        internal bool IsOwnSource(object source)
+        {
+            var element = source as DependencyObject;
+            while (element != null && !(element is TreeViewItem))
+                element = element is Visual
+                    ? VisualTreeHelper.GetParent(element)
+                    : LogicalTreeHelper.GetParent(element);
+            return element == this;
+        }
+
     #endregion
     }
 
