@@ -102,8 +102,19 @@ namespace DALVIZO.AppDesigner.WPF.Decorators
             }
             // The handle is subscribed last, after Corner is set, because UpdateLayout switches on
             // Corner.
-            DecoratedInstance.LayoutUpdated += (sender, e) => UpdateLayout();
+            DecoratedInstance.LayoutUpdated += DecoratedInstance_LayoutUpdated;
+            View.Loaded += (sender, e) =>
+            {
+                DecoratedInstance.LayoutUpdated -= DecoratedInstance_LayoutUpdated;
+                DecoratedInstance.LayoutUpdated += DecoratedInstance_LayoutUpdated;
+            };
+            View.Unloaded += (sender, e) => DecoratedInstance.LayoutUpdated -= DecoratedInstance_LayoutUpdated;
 
+        }
+
+        private void DecoratedInstance_LayoutUpdated(object sender, EventArgs e)
+        {
+            UpdateLayout();
         }
 
         /// <summary>

@@ -53,7 +53,13 @@ namespace DALVIZO.AppDesigner.WPF.Decorators
             // The thumb is placed from the border's size and margin, so it is re-laid out whenever
             // the border's layout changes.
             _DecoratedInstance = decoratedInstance;
-            _DecoratedInstance.LayoutUpdated += (sender, e) => UpdateLayout();
+            _DecoratedInstance.LayoutUpdated += DecoratedInstance_LayoutUpdated;
+            View.Loaded += (sender, e) =>
+            {
+                _DecoratedInstance.LayoutUpdated -= DecoratedInstance_LayoutUpdated;
+                _DecoratedInstance.LayoutUpdated += DecoratedInstance_LayoutUpdated;
+            };
+            View.Unloaded += (sender, e) => _DecoratedInstance.LayoutUpdated -= DecoratedInstance_LayoutUpdated;
             _ViewMoved = false;
             // Drag deltas are snapped before use; sub-snap movements raise nothing.
             View.DragDelta += View_DragDelta; ;
@@ -103,6 +109,11 @@ namespace DALVIZO.AppDesigner.WPF.Decorators
                 _ViewMoved = true;
                 MovingEvent(this, move);
             }
+        }
+
+        private void DecoratedInstance_LayoutUpdated(object sender, EventArgs e)
+        {
+            UpdateLayout();
         }
 
         /// <summary>

@@ -64,10 +64,21 @@ namespace DALVIZO.AppDesigner.WPF.Decorators
                     // needs the two cases.
                     throw new ArgumentOutOfRangeException(nameof(decoratorPosition));
             }
-            DecoratedInstance.LayoutUpdated += (sender, e) => UpdateLayout();
+            DecoratedInstance.LayoutUpdated += DecoratedInstance_LayoutUpdated;
+            View.Loaded += (sender, e) =>
+            {
+                DecoratedInstance.LayoutUpdated -= DecoratedInstance_LayoutUpdated;
+                DecoratedInstance.LayoutUpdated += DecoratedInstance_LayoutUpdated;
+            };
+            View.Unloaded += (sender, e) => DecoratedInstance.LayoutUpdated -= DecoratedInstance_LayoutUpdated;
             View.DragDelta += View_DragDelta;
             View.PreviewMouseLeftButtonUp += View_PreviewMouseLeftButtonUp;
             _FirstTimeClicked = true;
+        }
+
+        private void DecoratedInstance_LayoutUpdated(object sender, EventArgs e)
+        {
+            UpdateLayout();
         }
 
         public void UpdateLayout()
