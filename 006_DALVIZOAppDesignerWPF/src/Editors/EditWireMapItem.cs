@@ -54,7 +54,7 @@ namespace DALVIZO.AppDesigner.WPF.Editors
             foreach (AppFlowMapItem tStep in tSteps)
             {
                 tStepTreeViewItem = new WireMapStepTreeViewItem(tStep, PinModes.SourcePins);
-                tStepTreeViewItem.MouseDoubleClick += (sender, e) => SourceTreeViewItemDoubleClicked(tEditWireWindow, sender, e);
+                tStepTreeViewItem.MouseDoubleClick += (sender, e) => { if (((WireMapStepTreeViewItem)sender).IsOwnSource(e.OriginalSource)) SourceTreeViewItemDoubleClicked(tEditWireWindow, sender, e); };
                 tStepTreeViewItem.PinItemDoubleClicked += (sender, e) => SourceTreeViewItemDoubleClicked(tEditWireWindow, sender, e);
                 tEditWireWindow.SourceTreeView.Items.Add(tStepTreeViewItem);
 
@@ -85,7 +85,7 @@ namespace DALVIZO.AppDesigner.WPF.Editors
             foreach (AppFlowMapItem tStep in tSteps)
             {
                 tStepTreeViewItem = new WireMapStepTreeViewItem(tStep, PinModes.TargetPins);
-                tStepTreeViewItem.MouseDoubleClick += (sender, e) => TargetTreeViewItemDoubleClicked(tEditWireWindow, sender, e);
+                tStepTreeViewItem.MouseDoubleClick += (sender, e) => { if (((WireMapStepTreeViewItem)sender).IsOwnSource(e.OriginalSource)) TargetTreeViewItemDoubleClicked(tEditWireWindow, sender, e); };
                 tStepTreeViewItem.PinItemDoubleClicked += (sender, e) => TargetTreeViewItemDoubleClicked(tEditWireWindow, sender, e);
                 tEditWireWindow.TargetTreeView.Items.Add(tStepTreeViewItem);
 

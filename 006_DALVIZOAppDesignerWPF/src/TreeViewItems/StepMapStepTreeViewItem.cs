@@ -51,7 +51,7 @@ namespace DALVIZO.AppDesigner.WPF.TreeViewItems
             CaptionTextBlock.Text = headerText;
 
             // DoubleClick bzw. Enter
-            MouseDoubleClick += (sender, e) => DoubleClicked.Invoke(StepMapItem);
+            MouseDoubleClick += (sender, e) => { if (IsOwnSource(e.OriginalSource)) DoubleClicked.Invoke(StepMapItem); };
 
             // Child-Nodes
             Items.Add(_DummyNode);
