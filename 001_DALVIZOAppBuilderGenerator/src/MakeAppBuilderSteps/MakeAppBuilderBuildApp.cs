@@ -3,6 +3,7 @@ using System;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppBuilder.Generator.DataTypes;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
 {
@@ -27,7 +28,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
             // configuration precedes initialization.
             var appBuilderDefinition = AppBuilderDefinition.Instance;
 
-            appBuilderDefinition.AddMessage(0, "AppBuilder: Make BuildApp method ...");
+            appBuilderDefinition.AddMessage(AppMessages.Debug, "AppBuilder: Make BuildApp method ...");
 
             appBuilderDefinition.FileContent.Add(string.Empty);
             appBuilderDefinition.FileContent.Add("\t\t#region BuildApp");

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppBuilder.Generator.DataTypes;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
 {
@@ -27,7 +28,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
             // One BuildFlows call per root flow from the cached flow map, in cache order.
             var appBuilderDefinition = AppBuilderDefinition.Instance;
 
-            appBuilderDefinition.AddMessage(0, "AppBuilder: Make BuildFlows method ...");
+            appBuilderDefinition.AddMessage(AppMessages.Debug, "AppBuilder: Make BuildFlows method ...");
 
             appBuilderDefinition.FileContent.Add(string.Empty);
             appBuilderDefinition.FileContent.Add("\t\t#region BuildFlows");

@@ -5,6 +5,7 @@ using System.Linq;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppBuilder.Generator.DataTypes;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
 {
@@ -29,7 +30,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
             // passed as this.
             var appBuilderDefinition = AppBuilderDefinition.Instance;
 
-            appBuilderDefinition.AddMessage(0, "AppBuilder: Make BuildInstances method ...");
+            appBuilderDefinition.AddMessage(AppMessages.Debug, "AppBuilder: Make BuildInstances method ...");
 
             appBuilderDefinition.FileContent.Add(string.Empty);
             appBuilderDefinition.FileContent.Add("\t\t#region BuildInstances");

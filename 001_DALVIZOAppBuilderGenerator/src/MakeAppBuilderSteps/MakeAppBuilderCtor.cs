@@ -5,6 +5,7 @@ using System.Linq;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppBuilder.Generator.DataTypes;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
 {
@@ -29,7 +30,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
             // must match the properties step.
             var appBuilderDefinition = AppBuilderDefinition.Instance;
 
-            appBuilderDefinition.AddMessage(0, "AppBuilder: Make ctor ...");
+            appBuilderDefinition.AddMessage(AppMessages.Debug, "AppBuilder: Make ctor ...");
 
             // Example: {0}=OrderFlowInstance, {1}=OrderFlow yields "this.OrderFlowInstance = new
             // OrderFlow();".

@@ -2,6 +2,7 @@ using System;
 
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppBuilder.Generator.DataTypes;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
 {
@@ -25,7 +26,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
             // Closes the AppBuilder class opened by the header step.
             var appBuilderDefinition = AppBuilderDefinition.Instance;
 
-            appBuilderDefinition.AddMessage(0, "AppBuilder: Make footer ...");
+            appBuilderDefinition.AddMessage(AppMessages.Debug, "AppBuilder: Make footer ...");
 
             // Inside namespace DALVIZO.AppBuilder
             appBuilderDefinition.FileContent.Add("\t}");

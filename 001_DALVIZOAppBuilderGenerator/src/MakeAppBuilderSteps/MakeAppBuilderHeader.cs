@@ -3,6 +3,7 @@ using System;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppBuilder.Generator.DataTypes;
 using System.Reflection;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
 {
@@ -32,7 +33,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
             Assembly executingAssemblies = Assembly.GetEntryAssembly();
             Version ver = executingAssemblies.GetName().Version;
 
-            appBuilderDefinition.AddMessage(0, "AppBuilder: Make header ...");
+            appBuilderDefinition.AddMessage(AppMessages.Debug, "AppBuilder: Make header ...");
 
             appBuilderDefinition.FileContent.Add("\t#region AppBuilder");
             appBuilderDefinition.FileContent.Add("\t/// <summary>");

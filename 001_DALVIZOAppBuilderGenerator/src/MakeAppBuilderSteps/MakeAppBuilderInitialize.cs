@@ -5,6 +5,7 @@ using System.Linq;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppDesigner.Contracts.BaseClasses;
 using DALVIZO.AppBuilder.Generator.DataTypes;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
 {
@@ -28,7 +29,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppBuilderSteps
             // Same pattern as Configure, for Initialize; runs last in BuildApp.
             var appBuilderDefinition = AppBuilderDefinition.Instance;
 
-            appBuilderDefinition.AddMessage(0, "AppBuilder: Make Initialize method ...");
+            appBuilderDefinition.AddMessage(AppMessages.Debug, "AppBuilder: Make Initialize method ...");
 
             appBuilderDefinition.FileContent.Add(string.Empty);
             appBuilderDefinition.FileContent.Add("\t\t#region Initialize");

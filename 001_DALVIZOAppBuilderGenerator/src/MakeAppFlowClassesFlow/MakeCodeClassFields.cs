@@ -4,6 +4,7 @@ using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppBuilder.Generator.DataTypes;
 using DALVIZO.AppBuilder.Generator.Helpers;
 using DALVIZO.AppBuilder.Generator.FlowClassParts;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
 {
@@ -27,7 +28,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
 					// properties; single instances stay private fields.
 					if (instanceItem.Key.IsPreparedInstance && !instanceItem.Key.IsSingleInstance)
 					{
-						appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make code class field '{1}' with getter / setter because it's a prepared or single instance.",
+						appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make code class field '{1}' with getter / setter because it's a prepared or single instance.",
 							flowClassContainer.FlowClassName, instanceItem.Key.ToInstanceNameString()));
 
 						// The generated XML doc summary marks the property as prepared, so it
@@ -38,7 +39,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
 					}
 					else
 					{
-						appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make code class field '{1}'.",
+						appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make code class field '{1}'.",
 							flowClassContainer.FlowClassName, instanceItem.Key.ToInstanceNameString()));
 
 						outFileContent.Add("		private " + instanceItem.Value.ClassName + " " + instanceItem.Key.ToInstanceNameString() + " = null;");

@@ -52,7 +52,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
           if (!first)
             fileContent.Add(string.Empty);
 
-          appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make input pin '{1}'.",
+          appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make input pin '{1}'.",
                                                            flowClassContainer.FlowClassName,
                                                            codeClassInputPin.MethodName));
           AddExpression(fileContent,codeClassInputPin);

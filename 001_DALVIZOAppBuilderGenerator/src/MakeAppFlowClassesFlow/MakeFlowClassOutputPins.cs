@@ -4,6 +4,7 @@ using System.Linq;
 using DALVIZO.AppBuilder.Generator.DataTypes;
 using DALVIZO.AppBuilder.Generator.FlowClassParts;
 using DALVIZO.AppBuilder.Generator.Helpers;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
 {
@@ -44,7 +45,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
         // Unlike input pins, event lines are consecutive with no blank line between them.
         foreach (var codeClassOutputPin in flowClassContainer.FlowClassOutputPins.Collection.Values)
         {
-          appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make output pin '{1}'.",
+          appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make output pin '{1}'.",
                                                            flowClassContainer.FlowClassName,
                                                            codeClassOutputPin.EventName));
           AddExpression(fileContent,codeClassOutputPin);

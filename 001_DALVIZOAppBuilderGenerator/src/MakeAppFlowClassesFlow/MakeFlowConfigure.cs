@@ -3,6 +3,7 @@ using System.Linq;
 using DALVIZO.AppBuilder.Generator.DataTypes;
 using DALVIZO.AppBuilder.Generator.FlowClassParts;
 using DALVIZO.AppBuilder.Generator.Helpers;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
 {
@@ -29,7 +30,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
       foreach(var codeClassInfo in flowClassContainer.CodeClassFields.Collection)
         if (codeClassInfo.Value.IsToConfigure && !codeClassInfo.Key.IsSingleInstance)
         {
-          appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make configure of code class field '{1}'.",
+          appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make configure of code class field '{1}'.",
                                                            flowClassContainer.FlowClassName,
                                                            codeClassInfo.Key.ToInstanceNameString()));
           fileContent.Add("\t\t\tthis." + codeClassInfo.Key.ToInstanceNameString() + ".Configure(value);");
@@ -38,7 +39,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
       // Wrappers are included only when the wrapped class needs configuring.
       foreach(var wrapperClassContainer in flowClassContainer.WrapperClassContainers.Collection.Where(w => w.WrappedClassIsToConfigure))
       {
-        appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make configure of wrapper class field '{1}'.",
+        appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make configure of wrapper class field '{1}'.",
                                                          flowClassContainer.FlowClassName,
                                                          wrapperClassContainer.FlowMapItem.ToWrapperInstanceNameString()));
         fileContent.Add("\t\t\tthis." + wrapperClassContainer.FlowMapItem.ToWrapperInstanceNameString() + ".Configure(value);");
@@ -48,7 +49,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
       // has a Configure method.
       foreach(var flowClassField in flowClassContainer.FlowClassFields.Collection)
       {
-        appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make configure of flow class field '{1}'.",
+        appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make configure of flow class field '{1}'.",
                                                          flowClassContainer.FlowClassName,
                                                          flowClassField.ToInstanceNameString()));
         fileContent.Add("\t\t\tthis." + flowClassField.ToInstanceNameString() + ".Configure(value);");

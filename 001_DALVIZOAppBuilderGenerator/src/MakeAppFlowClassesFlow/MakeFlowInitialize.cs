@@ -3,6 +3,7 @@ using System.Linq;
 using DALVIZO.AppBuilder.Generator.DataTypes;
 using DALVIZO.AppBuilder.Generator.FlowClassParts;
 using DALVIZO.AppBuilder.Generator.Helpers;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
 {
@@ -30,7 +31,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
       foreach(var codeClassInfo in flowClassContainer.CodeClassFields.Collection)
         if (codeClassInfo.Value.IsToInitialize && !codeClassInfo.Key.IsSingleInstance)
         {
-          appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make initialize of code class field '{1}'.",
+          appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make initialize of code class field '{1}'.",
                                                            flowClassContainer.FlowClassName,
                                                            codeClassInfo.Key.ToInstanceNameString()));
           fileContent.Add("\t\t\tthis." + codeClassInfo.Key.ToInstanceNameString() + ".Initialize(value);");
@@ -38,7 +39,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
 
       foreach(var wrapperClassContainer in flowClassContainer.WrapperClassContainers.Collection.Where(w => w.WrappedClassIsToInitialize))
       {
-        appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make initialize of wrapper class field '{1}'.",
+        appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make initialize of wrapper class field '{1}'.",
                                                          flowClassContainer.FlowClassName,
                                                          wrapperClassContainer.FlowMapItem.ToWrapperInstanceNameString()));
         fileContent.Add("\t\t\tthis." + wrapperClassContainer.FlowMapItem.ToWrapperInstanceNameString() + ".Initialize(value);");
@@ -48,7 +49,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
       // Initialize method.
       foreach(var flowClassField in flowClassContainer.FlowClassFields.Collection)
       {
-        appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make initialize of flow class field '{1}'.",
+        appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make initialize of flow class field '{1}'.",
                                                          flowClassContainer.FlowClassName,
                                                          flowClassField.ToInstanceNameString()));
         fileContent.Add("\t\t\tthis." + flowClassField.ToInstanceNameString() + ".Initialize(value);");

@@ -27,7 +27,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
         fileContent.Add("\t\t#region Pattern class fields");
         foreach (var flowMapItem in flowClassContainer.PatternClassFields.Collection)
         {
-          appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make pattern class field '{1}'.",
+          appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make pattern class field '{1}'.",
                                                            flowClassContainer.FlowClassName,
                                                            flowMapItem.ToPatternInstanceNameString()));
           // Switch uses its own generated nested class type; every other known pattern uses the

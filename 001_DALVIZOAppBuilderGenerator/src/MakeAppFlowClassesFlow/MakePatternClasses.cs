@@ -48,7 +48,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
       var fileContent = appBuilderDefinition.FileContent;
       try
       {
-        appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make pattern based class '{1}'.",
+        appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make pattern based class '{1}'.",
                                                          flowClassContainer.FlowClassName,
                                                          flowMapItem.ToPatternTypeString()));
 

@@ -2,6 +2,7 @@ using System;
 using DALVIZO.AppBuilder.Generator.DataTypes;
 using DALVIZO.AppBuilder.Generator.FlowClassParts;
 using DALVIZO.AppBuilder.Generator.Helpers;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
 {
@@ -25,7 +26,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppFlowClassesFlow
         fileContent.Add("\t\t#region Wrapper class fields");
         foreach (var codeClassInfo in flowClassContainer.WrapperClassFields.Collection)
         {
-          appBuilderDefinition.AddMessage(0, string.Format("Flow class '{0}': Make wrapper class field '{1}'.",
+          appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Flow class '{0}': Make wrapper class field '{1}'.",
                                                            flowClassContainer.FlowClassName,
                                                            codeClassInfo.Key.ToWrapperInstanceNameString()));
           fileContent.Add("\t\tpublic " + codeClassInfo.Key.ToWrapperTypeString() + " " + codeClassInfo.Key.ToWrapperInstanceNameString() + " { get; private set; }");

@@ -5,6 +5,7 @@ using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppBuilder.Generator.DataTypes;
 using DALVIZO.AppBuilder.Generator.Helpers;
 using DALVIZO.AppBuilder.Generator.WrapperClassParts;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 {
@@ -31,7 +32,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 				outFileContent.Add("				// No native events to wire. Only functions or continuation methods are used.");
 			foreach (AppCodeClassEventInfo eventsInfo in wrapperClassContainer.CodeClassInfo.EventInfos.Collection.Values)
 			{
-				appBuilderDefinition.AddMessage(0, "Wrapper class '{0}: Make wire connection from '{1}' -> '{2}'''",
+				appBuilderDefinition.AddMessage(AppMessages.Debug, "Wrapper class '{0}: Make wire connection from '{1}' -> '{2}'''",
 					wrapperClassContainer.WrapperClassName,
 					eventsInfo.EventName,
 					eventsInfo.EventName);

@@ -4,6 +4,7 @@ using System.Linq;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppBuilder.Generator.DataTypes;
 using DALVIZO.AppBuilder.Generator.WrapperClassParts;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 {
@@ -30,7 +31,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 				// takes the shared instance from appBuilder.SingleInstances.
 				if (wrapperClassContainer.FlowMapItem.IsSingleInstance)
 				{
-					appBuilderDefinition.AddMessage(0, string.Format("Wrapper class '{0}': Make build instance of code class field '{1}' by taking instance from single instances.",
+					appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Wrapper class '{0}': Make build instance of code class field '{1}' by taking instance from single instances.",
 						wrapperClassContainer.WrapperClassName, wrapperClassContainer.WrappedInstanceName));
 
 					outFileContent.Add("				// No instance creation because it's a single instance.");
@@ -44,7 +45,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 				}
 				else
 				{
-					appBuilderDefinition.AddMessage(0, string.Format("Wrapper class '{0}': Make build instance of code class field '{1}'.",
+					appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Wrapper class '{0}': Make build instance of code class field '{1}'.",
 						wrapperClassContainer.WrapperClassName, wrapperClassContainer.WrappedInstanceName));
 
 					// Requires a public parameterless constructor on the wrapped class.

@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DALVIZO.AppBuilder.Generator.FlowClassParts;
 using DALVIZO.AppBuilder.Generator.WrapperClassParts;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 {
@@ -19,7 +20,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 			AppBuilderDefinition appBuilderDefinition = AppBuilderDefinition.Instance;
 			IList<string> outFileContent = appBuilderDefinition.FileContent;
 
-			appBuilderDefinition.AddMessage(0, string.Format("Wrapper class '{0}': Make footer ...", wrapperClassContainer.WrapperClassName));
+			appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Wrapper class '{0}': Make footer ...", wrapperClassContainer.WrapperClassName));
 
 			// End block of class
 			outFileContent.Add("		}");

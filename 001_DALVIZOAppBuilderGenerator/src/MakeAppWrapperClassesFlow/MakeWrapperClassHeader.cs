@@ -4,6 +4,7 @@ using DALVIZO.AppBuilder.Generator.Helpers;
 using System;
 using System.Collections.Generic;
 using DALVIZO.AppBuilder.Generator.WrapperClassParts;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 {
@@ -15,7 +16,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 		public void DefaultInputPin(AppWrapperClassContainer wrapperClassContainer)
 		{
 			AppBuilderDefinition appBuilderDefinition = AppBuilderDefinition.Instance;
-			appBuilderDefinition.AddMessage(0, string.Format("Wrapper class '{0}': Make header ...", wrapperClassContainer.WrapperClassName));
+			appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Wrapper class '{0}': Make header ...", wrapperClassContainer.WrapperClassName));
 
 			IList<string> outFileContent = appBuilderDefinition.FileContent;
 

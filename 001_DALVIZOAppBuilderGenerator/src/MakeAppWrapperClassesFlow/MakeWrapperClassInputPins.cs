@@ -4,6 +4,7 @@ using DALVIZO.AppBuilder.Generator.Helpers;
 using System;
 using System.Collections.Generic;
 using DALVIZO.AppBuilder.Generator.WrapperClassParts;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 {
@@ -24,7 +25,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 				outFileContent.Add("			#region Input pins");
 				foreach (AppCodeClassMethodInfo methodInfo in wrapperClassContainer.CodeClassInfo.MethodInfos.Collection.Values)
 				{
-					appBuilderDefinition.AddMessage(0, string.Format("Wrapper class '{0}': Make input method '{1}'.",
+					appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Wrapper class '{0}': Make input method '{1}'.",
 							wrapperClassContainer.WrapperClassName,
 							methodInfo.MethodName));
 

@@ -4,6 +4,7 @@ using DALVIZO.AppBuilder.Generator.Helpers;
 using System;
 using System.Collections.Generic;
 using DALVIZO.AppBuilder.Generator.WrapperClassParts;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 {
@@ -34,7 +35,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 				// Events
 				foreach (AppCodeClassEventInfo eventsInfo in wrapperClassContainer.CodeClassInfo.EventInfos.Collection.Values)
 				{
-					appBuilderDefinition.AddMessage(0, string.Format("Wrapper class '{0}': Make output event '{1}'.", wrapperClassContainer.WrapperClassName, eventsInfo.EventName));
+					appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Wrapper class '{0}': Make output event '{1}'.", wrapperClassContainer.WrapperClassName, eventsInfo.EventName));
 
 					// public event Action<string> MyString1DoEvent;
 					outFileContent.Add("			public event " + AppCodeClassArgInfoHelper.GetEventActionArgString(eventsInfo.EventArgInfos) + " " + eventsInfo.EventName + ";");
@@ -47,7 +48,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 					AppCodeClassEventInfo eventInfo = new AppCodeClassEventInfo(methodInfo.PinKeyName, methodInfo.MethodName);
 					eventInfo.EventArgInfos.Collection.Add(methodInfo.ReturnArgInfo);
 
-					appBuilderDefinition.AddMessage(0, string.Format("Wrapper class '{0}': Make output event '{1}OutputPin'.", wrapperClassContainer.WrapperClassName, eventInfo.EventName));
+					appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Wrapper class '{0}': Make output event '{1}OutputPin'.", wrapperClassContainer.WrapperClassName, eventInfo.EventName));
 
 					// public event Action<string> MyString1OutputPin;
 					outFileContent.Add("			public event " + AppCodeClassArgInfoHelper.GetEventActionArgString(eventInfo.EventArgInfos) + " " + eventInfo.EventName + "OutputPin;");
@@ -67,7 +68,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 							if (eventArgInfo != null)
 								eventInfo.EventArgInfos.Collection.Add(eventArgInfo);
 
-							appBuilderDefinition.AddMessage(0, string.Format("Wrapper class '{0}': Make output event '{1}OutputPin'.", wrapperClassContainer.WrapperClassName, eventInfo.EventName));
+							appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Wrapper class '{0}': Make output event '{1}OutputPin'.", wrapperClassContainer.WrapperClassName, eventInfo.EventName));
 
 							// public event Action<string> MyString1OutputPin;
 							outFileContent.Add("			public event " + AppCodeClassArgInfoHelper.GetEventActionArgString(eventInfo.EventArgInfos) + " " + eventInfo.EventName + "OutputPin;");

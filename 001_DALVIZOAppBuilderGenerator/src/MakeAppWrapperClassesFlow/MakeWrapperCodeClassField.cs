@@ -4,6 +4,7 @@ using DALVIZO.AppBuilder.Generator.Helpers;
 using System;
 using System.Collections.Generic;
 using DALVIZO.AppBuilder.Generator.WrapperClassParts;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 {
@@ -27,14 +28,14 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 				// before BuildInstances runs.
 				if (wrapperClassContainer.FlowMapItem.IsPreparedInstance)
 				{
-					appBuilderDefinition.AddMessage(0, string.Format("Wrapper class '{0}': Make code class field '{1}' with getter / setter because it's a prepared or single instance.",
+					appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Wrapper class '{0}': Make code class field '{1}' with getter / setter because it's a prepared or single instance.",
 						wrapperClassContainer.WrapperClassName, wrapperClassContainer.WrappedInstanceName));
 
 					outFileContent.Add("			public " + wrapperClassContainer.CodeClassInfo.ClassName + " " + wrapperClassContainer.WrappedInstanceName + " { get; set; } // Prepared instance!");
 				}
 				else
 				{
-					appBuilderDefinition.AddMessage(0, string.Format("Wrapper class '{0}': Make code class field '{1}'.",
+					appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Wrapper class '{0}': Make code class field '{1}'.",
 						wrapperClassContainer.WrapperClassName, wrapperClassContainer.WrappedInstanceName));
 
 					// Other instances start as null and are assigned in BuildInstances.

@@ -4,6 +4,7 @@ using DALVIZO.AppBuilder.Generator.Helpers;
 using System;
 using System.Collections.Generic;
 using DALVIZO.AppBuilder.Generator.WrapperClassParts;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 {
@@ -22,9 +23,9 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 			if (wrapperClassContainer.WrappedClassIsToConfigure)
 			{
 				// Two progress messages are logged for the same step.
-				appBuilderDefinition.AddMessage(0, string.Format("Wrapper class '{0}': Make configure of code class field '{1}'.",
+				appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Wrapper class '{0}': Make configure of code class field '{1}'.",
 					wrapperClassContainer.WrapperClassName, wrapperClassContainer.WrappedInstanceName));
-				AppBuilderDefinition.Instance.AddMessage(0, "Class '{0}': Wrapper class '{1}' implements Configure method.", wrapperClassContainer.WrapperClassName, wrapperClassContainer.WrappedInstanceName);
+				AppBuilderDefinition.Instance.AddMessage(AppMessages.Debug, "Class '{0}': Wrapper class '{1}' implements Configure method.", wrapperClassContainer.WrapperClassName, wrapperClassContainer.WrappedInstanceName);
 
 				outFileContent.Add("			#region Configure(object value)");
 				outFileContent.Add("			public void Configure(object value)");

@@ -4,6 +4,7 @@ using DALVIZO.AppBuilder.Generator.Helpers;
 using System;
 using System.Collections.Generic;
 using DALVIZO.AppBuilder.Generator.WrapperClassParts;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 {
@@ -20,7 +21,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeAppWrapperClassesFlow
 			// Make initialize if wrapped class is to initialize
 			if (wrapperClassContainer.WrappedClassIsToInitialize)
 			{
-				appBuilderDefinition.AddMessage(0, string.Format("Wrapper class '{0}': Make initialize of code class field '{1}'.",
+				appBuilderDefinition.AddMessage(AppMessages.Debug, string.Format("Wrapper class '{0}': Make initialize of code class field '{1}'.",
 					wrapperClassContainer.WrapperClassName, wrapperClassContainer.WrappedInstanceName));
 
 				outFileContent.Add("			#region Initialize(object value)");

@@ -2,6 +2,7 @@ using System;
 
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppBuilder.Generator.DataTypes;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeSingleInstancesSteps
 {
@@ -26,7 +27,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeSingleInstancesSteps
             // must match that header.
             var appBuilderDefinition = AppBuilderDefinition.Instance;
 
-            appBuilderDefinition.AddMessage(0, "AppSingleInstances: Make footer ...");
+            appBuilderDefinition.AddMessage(AppMessages.Debug, "AppSingleInstances: Make footer ...");
 
             appBuilderDefinition.FileContent.Add("\t}");
             appBuilderDefinition.FileContent.Add("\t#endregion");

@@ -2,6 +2,7 @@ using System;
 
 using DALVIZO.AppDesigner.Contracts.DataTypes;
 using DALVIZO.AppBuilder.Generator.DataTypes;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 
 namespace DALVIZO.AppBuilder.Generator.MakeSingleInstancesSteps
 {
@@ -27,7 +28,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeSingleInstancesSteps
             // footer step.
             var appBuilderDefinition = AppBuilderDefinition.Instance;
 
-            appBuilderDefinition.AddMessage(0, "AppSingleInstances: Make header ...");
+            appBuilderDefinition.AddMessage(AppMessages.Debug, "AppSingleInstances: Make header ...");
 
             // Leading blank line separates this class from the previous generated content.
             appBuilderDefinition.FileContent.Add(string.Empty);

@@ -30,7 +30,7 @@ namespace DALVIZO.AppBuilder.Generator.MakeSingleInstancesSteps
 
             var appBuilderDefinition = AppBuilderDefinition.Instance;
 
-            appBuilderDefinition.AddMessage(0, "AppSingleInstance: Make properties ...");
+            appBuilderDefinition.AddMessage(AppMessages.Debug, "AppSingleInstance: Make properties ...");
 
             // Only single-instance step definitions become properties; property names are KeyName
             // + "Instance", so duplicate KeyNames would produce duplicate members.

@@ -21,7 +21,7 @@ namespace DALVIZO.AppBuilder.Generator.WrapperClassParts
 
 			var appBuilderDefinition = DALVIZO.AppBuilder.Generator.DataTypes.AppBuilderDefinition.Instance;
 
-			appBuilderDefinition.AddMessage(0, "Flow Class '{0}': Creating wrappers ...", this.FlowClassName);
+			appBuilderDefinition.AddMessage(AppMessages.Debug, "Flow Class '{0}': Creating wrappers ...", this.FlowClassName);
 
 			// The flow class itself is looked up with a null parent, and its children are the
 			// candidate steps.
@@ -39,7 +39,7 @@ namespace DALVIZO.AppBuilder.Generator.WrapperClassParts
 						this.Collection.Add(new AppWrapperClassContainer(this.FlowClassName, cci));
 				}
 				else
-					appBuilderDefinition.AddMessage(2, "Singly step '{0}': Can't find code class of step!", fmiStep.TypeName);
+					appBuilderDefinition.AddMessage(AppMessages.Error, "Singly step '{0}': Can't find code class of step!", fmiStep.TypeName);
 			}
 		}
 
