@@ -1,5 +1,6 @@
 using DALVIZO.AppDesigner.Contracts.Interfaces;
 using DALVIZO.AppDesigner.Contracts.DataTypes;
+using DALVIZO.AppDesigner.Contracts.Enumerators;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -96,9 +97,9 @@ namespace DALVIZO.AppDesigner.WPF.Presenters
         {
             AppProgressMessage tAppProgressMessage = (AppProgressMessage)listViewItem;
 
-            if (tAppProgressMessage.MessageLevel == 0 && (bool)MainWindow.Instance.CodeGenerationShowInfosCheckBox.IsChecked) return true;
-            if (tAppProgressMessage.MessageLevel == 1 && (bool)MainWindow.Instance.CodeGenerationShowWaringsCheckBox.IsChecked) return true;
-            if (tAppProgressMessage.MessageLevel == 2 && (bool)MainWindow.Instance.CodeGenerationShowErrorsCheckBox.IsChecked) return true;
+            if (tAppProgressMessage.MessageLevel == AppMessages.Debug && (bool)MainWindow.Instance.CodeGenerationShowInfosCheckBox.IsChecked) return true;
+            if (tAppProgressMessage.MessageLevel == AppMessages.Warning && (bool)MainWindow.Instance.CodeGenerationShowWaringsCheckBox.IsChecked) return true;
+            if (tAppProgressMessage.MessageLevel == AppMessages.Error && (bool)MainWindow.Instance.CodeGenerationShowErrorsCheckBox.IsChecked) return true;
 
             return false;
         }

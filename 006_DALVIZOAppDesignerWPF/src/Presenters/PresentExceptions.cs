@@ -26,7 +26,7 @@ namespace DALVIZO.AppDesigner.WPF.Presenters
                 MainWindow.Instance.ExceptionsListView.ItemsSource = AppDefinition.Instance.Exceptions;
                 // &= never enables the button here; any level 2 exception disables it, otherwise
                 // its state is kept.
-                MainWindow.Instance.GenerateSourcecodeButton.IsEnabled &= AppDefinition.Instance.Exceptions.Count(w => w.ExceptionLevel == 2) == 0;
+                MainWindow.Instance.GenerateSourcecodeButton.IsEnabled &= AppDefinition.Instance.Exceptions.Count(w => w.ExceptionLevel == AppExceptionLevels.Error) == 0;
             }
 
             Out.Invoke();
