@@ -55,7 +55,7 @@ public  class RemovePinItemFlow
         _RemoveItem = new RemoveItem();
         _FlowChartFlowPinItem = appBuilder.SingleInstances.FlowChartFlowPinItemInstance;
         _FlowMapPinTreeViewItem = appBuilder.SingleInstances.FlowMapPinTreeViewItemInstance;
-        _AsynchronizeQueueSingleTask = new TaskAsynchronizer<IItem>(TaskLockOptions.UnlockedTask);
+        _AsynchronizeQueueSingleTask = new TaskAsynchronizer<IItem>(TaskLockOptions.QueueSingleTask);
         _ConvertAnythingToTrigger1 = new ConvertToTrigger<IItem>();
         _SendUIControls = appBuilder.SingleInstances.SendUIControlsInstance;
         _HandleButtonClickEvent = new HandleButtonClickEvent();

@@ -57,7 +57,7 @@ public  class RemoveWireItemFlow
         _AppFlowMapItemCache = new AppFlowMapItemCache();
         _FlowChartWireItem = appBuilder.SingleInstances.FlowChartWireItemInstance;
         _ItemCache = appBuilder.SingleInstances.ItemCacheInstance;
-        _AsynchronizeQueueSingleTask = new TaskAsynchronizer<IItem>(TaskLockOptions.UnlockedTask);
+        _AsynchronizeQueueSingleTask = new TaskAsynchronizer<IItem>(TaskLockOptions.QueueSingleTask);
         _ConvertAnythingToTrigger1 = new ConvertToTrigger<AppFlowMapItem>();
 
         ClearSelectedSingleItemCacheInstance.BuildInstances(appBuilder);
