@@ -113,8 +113,19 @@ namespace DALVIZO.AppDesigner.WPF.Validators
             }
             else
             {
-                // Root flows are skipped when renamed, so a renamed root flow is never checked
-                // against existing flow names.
+                // A renamed root flow or flow step renames its flow, so the new type name must not
+                // be taken by another flow.
+                if ((oldItem.IsRootFlow || oldItem.IsFlowStep) && oldItem.TypeName != newItem.TypeName
+                    && AppDefinition.Instance.FlowDefinitions.ContainsKey(newItem.TypeName))
+                {
+                    message = $"Flow of type '{newItem.TypeName}' exists already! Use a different name ...";
+
+                    MessageBox.Show(message, "Validate uniqueness", MessageBoxButton.OK, MessageBoxImage.Error);
+
+                    delegateToDo = false;
+                }
+
+                // Root flows have no parent flow, so only other steps are checked for the key name.
                 if (!oldItem.IsRootFlow)
                 {
                     var pFlow = oldItem.ParentFlowMapItem;
